@@ -1,0 +1,4 @@
+namespace BravaZa.GeoCAD.Interfaces
+{
+    public delegate void ActiveLayerChangedEventHandle(ILayer prev, ILayer curr);
+}

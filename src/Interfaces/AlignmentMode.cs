@@ -1,0 +1,8 @@
+namespace BravaZa.GeoCAD.Interfaces
+{
+    public enum AlignmentMode
+    {
+        SomePoints,
+        Geometry
+    }
+}

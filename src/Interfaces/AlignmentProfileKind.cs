@@ -1,0 +1,8 @@
+namespace BravaZa.GeoCAD.Interfaces
+{
+    public enum AlignmentProfileKind
+    {
+        Design,
+        Surface
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravaZa.GeoCAD.Interfaces
+{
+    public interface ICrossSectionModelInput
+    {
+        System.IntPtr Handle { get; }
+    }
+}

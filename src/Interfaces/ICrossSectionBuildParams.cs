@@ -1,0 +1,7 @@
+namespace BravaZa.GeoCAD.Interfaces
+{
+    public interface ICrossSectionBuildParams
+    {
+        System.IntPtr Handle { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace BravaZa.GeoCAD.Interfaces;
+
+/// <summary>
+/// Exposes only the native handle.
+/// </summary>
+public interface ITriangleParamNew
+{
+    IntPtr Handle { get; }
+}

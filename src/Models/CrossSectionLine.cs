@@ -1,0 +1,178 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Modules.RoadDesign.CrossSection;
+
+namespace BravaZa.GeoCAD.Models
+{
+    public partial class CrossSectionLine : ICrossSectionLine, IDisposable
+    {
+        /// <summary>
+        /// Points to a 48-byte native line. When the line is borrowed, it lies inside the parent
+        /// section's line array.
+        /// </summary>
+        internal unsafe NtvCrossSectionLine* nativeWrapper;
+
+        internal bool ownsNative;
+
+        internal unsafe CrossSectionLine(NtvCrossSectionLine* wrapper, [MarshalAs(UnmanagedType.U1)] bool takeOwnership)
+        {
+            nativeWrapper = wrapper;
+            ownsNative = takeOwnership;
+        }
+
+        private void __Deallocate()
+        {
+            __DeallocateUnmanaged();
+        }
+
+        /// <summary>
+        /// DestroyCrossSectionLine releases the line's members before the 48-byte block itself is
+        /// deleted. Both steps run only when this wrapper owns the line.
+        /// </summary>
+        private unsafe void __DeallocateUnmanaged()
+        {
+            if (ownsNative == true)
+            {
+                NtvCrossSectionLine* ptr = nativeWrapper;
+                NtvCrossSectionLine* ptr2 = ptr;
+                if (ptr != null)
+                {
+                    ptr = ptr2;
+                    global::Module1.DestroyCrossSectionLine(ptr);
+                    global::Module1.@delete((void*)ptr, 48u);
+                    nativeWrapper = null;
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
+        public unsafe IntPtr Handle
+        {
+            get
+            {
+                IntPtr result = new IntPtr(nativeWrapper);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// The tag is a native string at offset 4. When its capacity word at +20 is 16 or more, the
+        /// first word holds a pointer to the text; otherwise the text is stored inline in the
+        /// 16-byte buffer.
+        /// </summary>
+        public unsafe string Tag
+        {
+            get
+            {
+                NtvCrossSectionLine* ptr = nativeWrapper;
+                if (ptr == null)
+                {
+                    return null;
+                }
+                byte* ptr2 = (byte*)ptr + 4;
+                sbyte* ptr3 = (sbyte*)ptr2;
+                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                {
+                    ptr3 = (sbyte*)*(int*)ptr2;
+                }
+                string result = new string(ptr3);
+                GC.KeepAlive(this);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Role is a single byte at offset 0. The setter keeps only the low 8 bits, so 300 is
+        /// stored as 44.
+        /// </summary>
+        public unsafe int Role
+        {
+            get
+            {
+                NtvCrossSectionLine* ptr = nativeWrapper;
+                return (ptr != null) ? (*(byte*)ptr) : 0;
+            }
+            set
+            {
+                NtvCrossSectionLine* ptr = nativeWrapper;
+                if (ptr != null)
+                {
+                    *(sbyte*)ptr = (sbyte)value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The point array runs from a begin pointer at offset 36 to an end pointer at offset 40,
+        /// with 4-byte entries. For example, begin 0x1000 and end 0x1010 give 4 points.
+        /// </summary>
+        public unsafe int GetPointCount()
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                return 0;
+            }
+            int num = *(int*)((byte*)ptr + 36);
+            int num2 = *(int*)((byte*)ptr + 40);
+            int result = (num2 - num) >> 2;
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        /// <summary>
+        /// Builds one wrapper per index, using the count taken once at the start.
+        /// </summary>
+        public ISectionPoint[] GetAllPoints()
+        {
+            int num = 0;
+            ISectionPoint[] array = new ISectionPoint[GetPointCount()];
+            for (; num < array.Length; num++)
+            {
+                ISectionPoint sectionPoint = GetPoint(num);
+                array[num] = sectionPoint;
+            }
+            return array;
+        }
+
+        /// <summary>
+        /// Returns false when the line is null, when the item is not a SectionPoint, or when the
+        /// item has no native block. Otherwise the result comes from the native RemovePoint.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool RemovePoint(ISectionPoint item)
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                return false;
+            }
+            if (!(item is SectionPoint sectionPoint))
+            {
+                return false;
+            }
+            NtvSectionPoint* ptr2 = sectionPoint.nativeWrapper;
+            if (ptr2 != null)
+            {
+                bool result = global::Module1.RemovePoint(ptr, ptr2);
+                GC.KeepAlive(this);
+                return result;
+            }
+            return false;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            __DeallocateUnmanaged();
+        }
+
+        public void Dispose()
+        {
+            Dispose(disposing: true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

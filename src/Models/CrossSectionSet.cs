@@ -1,0 +1,290 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Modules.RoadDesign.CrossSection;
+
+namespace BravaZa.GeoCAD.Models
+{
+    /// <summary>
+    /// Wraps a native set of sections. Its section array starts at offset 108 and holds 196-byte
+    /// entries.
+    /// </summary>
+    public class CrossSectionSet : ICrossSectionSet, IDisposable
+    {
+        internal unsafe NtvCrossSectionSet* nativeWrapper;
+
+        internal bool ownsNative;
+
+        internal unsafe CrossSectionSet(NtvCrossSectionSet* wrapper, [MarshalAs(UnmanagedType.U1)] bool takeOwnership)
+        {
+            nativeWrapper = wrapper;
+            ownsNative = takeOwnership;
+        }
+
+        private void __Deallocate()
+        {
+            __DeallocateUnmanaged();
+        }
+
+        /// <summary>
+        /// DestroyCrossSectionSet releases the members, and then the 120-byte block is deleted.
+        /// Both steps run only when this wrapper owns the set, and the pointer is cleared so that a
+        /// repeat call does nothing.
+        /// </summary>
+        private unsafe void __DeallocateUnmanaged()
+        {
+            if (ownsNative == true)
+            {
+                NtvCrossSectionSet* ptr = nativeWrapper;
+                NtvCrossSectionSet* ptr2 = ptr;
+                if (ptr != null)
+                {
+                    ptr = ptr2;
+                    global::Module1.DestroyCrossSectionSet(ptr);
+                    global::Module1.@delete((void*)ptr, 120u);
+                    nativeWrapper = null;
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
+        public unsafe IntPtr Handle
+        {
+            get
+            {
+                IntPtr result = new IntPtr(nativeWrapper);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// ModelName uses the same inline-or-pointer string layout as the line tag, starting at
+        /// offset 56.
+        /// </summary>
+        public unsafe string ModelName
+        {
+            get
+            {
+                NtvCrossSectionSet* ptr = nativeWrapper;
+                if (ptr == null)
+                {
+                    return null;
+                }
+                byte* ptr2 = (byte*)ptr + 56;
+                sbyte* ptr3 = (sbyte*)ptr2;
+                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                {
+                    ptr3 = (sbyte*)*(int*)ptr2;
+                }
+                string result = new string(ptr3);
+                GC.KeepAlive(this);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// SourcePath uses the same string layout at offset 80. Both string getters return null
+        /// when the set pointer is null.
+        /// </summary>
+        public unsafe string SourcePath
+        {
+            get
+            {
+                NtvCrossSectionSet* ptr = nativeWrapper;
+                if (ptr == null)
+                {
+                    return null;
+                }
+                byte* ptr2 = (byte*)ptr + 80;
+                sbyte* ptr3 = (sbyte*)ptr2;
+                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                {
+                    ptr3 = (sbyte*)*(int*)ptr2;
+                }
+                string result = new string(ptr3);
+                GC.KeepAlive(this);
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// SourceFormat is an int at offset 104. The code gives no meaning to its values.
+        /// </summary>
+        public unsafe int SourceFormat
+        {
+            get
+            {
+                NtvCrossSectionSet* ptr = nativeWrapper;
+                return (ptr != null) ? (*(int*)((byte*)ptr + 104)) : 0;
+            }
+            set
+            {
+                NtvCrossSectionSet* ptr = nativeWrapper;
+                if (ptr != null)
+                {
+                    *(int*)((byte*)ptr + 104) = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Count is the distance between the pointers at offsets 108 and 112, divided by 196. For
+        /// example, a difference of 588 bytes means 3 sections.
+        /// </summary>
+        public unsafe int GetSectionCount()
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                return 0;
+            }
+            int num = *(int*)((byte*)ptr + 108);
+            int num2 = *(int*)((byte*)ptr + 112);
+            int result = (num2 - num) / 196;
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        /// <summary>
+        /// The returned section is borrowed from the array. AddSection, RemoveSectionAt and Clear
+        /// can move or free it, so such wrappers should not be kept across those calls.
+        /// </summary>
+        public unsafe ICrossSection GetSection(int index)
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section set is null.");
+            }
+            if (index >= 0)
+            {
+                byte* ptr3 = (byte*)ptr + 108;
+                if (index < (*(int*)(ptr3 + 4) - *(int*)ptr3) / 196)
+                {
+                    // The address of element i is the array start plus i times 196.
+                    NtvCrossSection* ptr5 = (NtvCrossSection*)(index * 196 + *(int*)ptr3);
+                    if (ptr5 != null)
+                    {
+                        GC.KeepAlive(this);
+                        return new CrossSection(ptr5, takeOwnership: false);
+                    }
+                }
+            }
+            throw new ArgumentOutOfRangeException("index");
+        }
+
+        /// <summary>
+        /// The count is read once, so changing the set while this loop runs is not allowed.
+        /// </summary>
+        public ICrossSection[] GetAllSections()
+        {
+            int num = 0;
+            ICrossSection[] array = new ICrossSection[GetSectionCount()];
+            for (; num < array.Length; num++)
+            {
+                ICrossSection crossSection = GetSection(num);
+                array[num] = crossSection;
+            }
+            return array;
+        }
+
+        /// <summary>
+        /// Only a CrossSection with a live native block is accepted. The native push_back adds the
+        /// item's data to this set's array.
+        /// </summary>
+        public unsafe void AddSection(ICrossSection item)
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section set is null.");
+            }
+            if (!(item is CrossSection crossSection))
+            {
+                throw new ArgumentException("item");
+            }
+            NtvCrossSection* ptr2 = crossSection.nativeWrapper;
+            if (ptr2 == null)
+            {
+                throw new ArgumentException("item");
+            }
+            global::Module1.push_back((std.CrossSectionVector*)((byte*)ptr + 108), ptr2);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The native call reports a bad index by returning false, and that is turned into
+        /// ArgumentOutOfRangeException.
+        /// </summary>
+        public unsafe void RemoveSectionAt(int index)
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section set is null.");
+            }
+            if (!global::Module1.RemoveSectionAt(ptr, index))
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// When the set pointer is null this method does nothing and does not throw.
+        /// </summary>
+        public unsafe void Clear()
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr != null)
+            {
+                global::Module1.Clear(ptr);
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// The native lookup returns the index of a section whose station lies within tol of sta,
+        /// or a negative value when there is none. A null set or no match gives null instead of an
+        /// exception.
+        /// </summary>
+        public unsafe ICrossSection GetSectionBySta(double sta, double tol)
+        {
+            NtvCrossSectionSet* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                return null;
+            }
+            NtvCrossSectionSet* ptr2 = ptr;
+            int num = global::Module1.GetSectionBySta(ptr2, sta, tol);
+            NtvCrossSection* ptr4;
+            if (num >= 0)
+            {
+                // The index from the lookup is turned into an address within the 196-byte entry
+                // array.
+                NtvCrossSection* ptr3 = (NtvCrossSection*)(num * 196 + *(int*)((byte*)ptr2 + 108));
+                if (ptr3 != null)
+                {
+                    ptr4 = ptr3;
+                    GC.KeepAlive(this);
+                    return new CrossSection(ptr4, takeOwnership: false);
+                }
+            }
+            GC.KeepAlive(this);
+            return null;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            __DeallocateUnmanaged();
+        }
+
+        public void Dispose()
+        {
+            Dispose(disposing: true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

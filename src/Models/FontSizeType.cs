@@ -1,0 +1,10 @@
+namespace BravaZa.GeoCAD.Models;
+
+/// <summary>
+/// Values are implicit.
+/// </summary>
+public enum FontSizeType
+{
+    Pixel,
+    Metric
+}

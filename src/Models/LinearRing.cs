@@ -1,0 +1,414 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using BravaZa.GeoCAD;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Types;
+
+namespace BravaZa.GeoCAD.Models;
+
+public unsafe partial class LinearRing : ILinearRing, IDisposable
+{
+    /// <summary>
+    /// Set only by the constructor that takes a parent and index; segment objects built by
+    /// GetSegment and GetLineSegments refer back through it and RingIndex.
+    /// </summary>
+    internal unsafe BravaZa.GeoCAD.Polygon3D* nativeParent;
+
+    internal int RingIndex;
+
+    internal unsafe Types.LinearRing* nativeWrapper;
+
+    internal bool Dispose2Free;
+
+    /// <summary>
+    /// Allocates a 12-byte native ring that this wrapper owns, sets its state, then sizes it to
+    /// vertexCount.
+    /// </summary>
+    public unsafe LinearRing(int vertexCount, RingState state)
+    {
+        Types.LinearRing* ptr = (Types.LinearRing*)global::Module1.@new(12u);
+        // The flag is set right after the native constructor returns, so the finally block frees
+        // the raw allocation only when that constructor throws.
+        bool constructed = false;
+        Types.LinearRing* ptr2;
+        try
+        {
+            if (ptr != null)
+            {
+                ptr2 = global::Module1.gsg(ptr);
+                constructed = true;
+            }
+            else
+            {
+                ptr2 = null;
+                constructed = true;
+            }
+        }
+        finally
+        {
+            if (!constructed)
+            {
+                global::Module1.delete((void*)ptr, 12u);
+            }
+        }
+        // If the allocation returned null, ptr2 is null and the State write faults here.
+        nativeWrapper = ptr2;
+        ptr2->State = (int)state;
+        global::Module1.grv((PolyVertexArray*)nativeWrapper, (uint)vertexCount);
+        // Keeps this object reachable until the native calls above have finished with its pointer.
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// A ring built from a bare pointer takes ownership: ReleaseNative destroys and frees it.
+    /// </summary>
+    internal unsafe LinearRing(Types.LinearRing* wrapper)
+    {
+        nativeWrapper = wrapper;
+        Dispose2Free = true;
+    }
+
+    /// <summary>
+    /// A ring borrowed from a parent polygon is never freed here; the parent keeps ownership.
+    /// </summary>
+    internal unsafe LinearRing(BravaZa.GeoCAD.Polygon3D* parent, int index, Types.LinearRing* wrapper)
+    {
+        nativeParent = parent;
+        RingIndex = index;
+        nativeWrapper = wrapper;
+        Dispose2Free = false;
+    }
+
+    /// <summary>
+    /// Each read allocates a new 16-byte native vertex that the returned Vertex2D wraps.
+    /// </summary>
+    public virtual IVertex2D Centroid
+    {
+        get
+        {
+            Types.Vertex2D* ptr = (Types.Vertex2D*)global::Module1.@new(16u);
+            bool constructed = false;
+            Types.Vertex2D* ptr2;
+            try
+            {
+                if (ptr != null)
+                {
+                    ptr2 = global::Module1.hmn((PolyVertexArray*)nativeWrapper, ptr);
+                    constructed = true;
+                }
+                else
+                {
+                    ptr2 = null;
+                    constructed = true;
+                }
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    global::Module1.delete((void*)ptr, 16u);
+                }
+            }
+            Vertex2D result = new Vertex2D(ptr2);
+            GC.KeepAlive(this);
+            return result;
+        }
+    }
+
+    public virtual bool IsClockWise
+    {
+        get
+        {
+            // The vertex count is read first and passed with the raw vertex array to the
+            // orientation test.
+            uint num = global::Module1.grp((PolyVertexArray*)nativeWrapper);
+            bool result = global::Module1.hps(global::Module1.grq((PolyVertexArray*)nativeWrapper), num);
+            GC.KeepAlive(this);
+            return result;
+        }
+    }
+
+    /// <summary>
+    /// Destroys and frees the native ring only when this wrapper owns it, and always clears the
+    /// pointer so later calls see null.
+    /// </summary>
+    private void ReleaseNative()
+    {
+        if (Dispose2Free)
+        {
+            Types.LinearRing* ptr = nativeWrapper;
+            if (ptr != null)
+            {
+                global::Module1.gsi(ptr);
+                global::Module1.delete((void*)ptr, 12u);
+            }
+        }
+        nativeWrapper = null;
+        GC.KeepAlive(this);
+    }
+
+    public virtual bool IsPointIn(IVertex2D vertex)
+    {
+        void* pointer = vertex.VertexHandle.ToPointer();
+        int num = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
+        bool result = global::Module1.eby(global::Module1.grq((PolyVertexArray*)nativeWrapper), num, (Types.Vertex2D*)pointer);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public virtual bool IsPointOn(IVertex2D vertex, double tolerance, bool onlyVertex)
+    {
+        void* pointer = vertex.VertexHandle.ToPointer();
+        int num = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
+        // The native search returns -1 when no vertex or edge lies within tolerance; 24 is passed
+        // as the element stride in bytes. With onlyVertex set, only vertices are matched.
+        int num2 = ((global::Module1.ciz((void*)global::Module1.grq((PolyVertexArray*)nativeWrapper), num, 24, (Types.Vertex2D*)pointer, tolerance, onlyVertex ? 1 : 0) != -1) ? 1 : 0);
+        GC.KeepAlive(this);
+        return (byte)num2 != 0;
+    }
+
+    public IntPtr Handle
+    {
+        get
+        {
+            IntPtr result = (IntPtr)nativeWrapper;
+            return result;
+        }
+    }
+
+    public double Perimeter
+    {
+        get
+        {
+            double result = global::Module1.hmo((PolyVertexArray*)nativeWrapper);
+            GC.KeepAlive(this);
+            return result;
+        }
+    }
+
+    public double Area
+    {
+        get
+        {
+            double result = global::Module1.hmp((PolyVertexArray*)nativeWrapper);
+            GC.KeepAlive(this);
+            return result;
+        }
+    }
+
+    public unsafe IPolyVertex First()
+    {
+        // Returns null for an empty ring instead of reading element 0.
+        BravaZa.GeoCAD.Internals.PolyVertex result = ((global::Module1.grp((PolyVertexArray*)nativeWrapper) == 0) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)0)));
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public virtual IPolyVertex Last()
+    {
+        // On an empty ring the unsigned count minus 1 wraps to uint.MaxValue, which is taken to
+        // mean there is no last vertex.
+        uint num = global::Module1.grp((PolyVertexArray*)nativeWrapper) - 1;
+        BravaZa.GeoCAD.Internals.PolyVertex result = ((num == uint.MaxValue) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, num)));
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public unsafe RingState State
+    {
+        get
+        {
+            // State is read and written straight on the native struct without GC.KeepAlive.
+            return (RingState)nativeWrapper->State;
+        }
+        set
+        {
+            nativeWrapper->State = (int)value;
+        }
+    }
+
+    public virtual void Resize(int size)
+    {
+        // A negative size becomes a very large unsigned count when cast to uint.
+        global::Module1.hmm((PolyVertexArray*)nativeWrapper, (uint)size);
+        GC.KeepAlive(this);
+    }
+
+    public IEnumerator GetEnumerator()
+    {
+        return GetEnumeratorT();
+    }
+
+    public int Count
+    {
+        get
+        {
+            uint result = global::Module1.grp((PolyVertexArray*)nativeWrapper);
+            GC.KeepAlive(this);
+            return (int)result;
+        }
+    }
+
+    public bool IsReadOnly => false;
+
+    public virtual void Add(IPolyVertex item)
+    {
+        void* pointer = item.VertexHandle.ToPointer();
+        Types.LinearRing* ptr = nativeWrapper;
+        global::Module1.hmj((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        GC.KeepAlive(this);
+    }
+
+    public virtual void Clear()
+    {
+        // Resizing to zero removes every vertex.
+        global::Module1.hmm((PolyVertexArray*)nativeWrapper, 0u);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe bool Contains(IPolyVertex item)
+    {
+        void* pointer = item.VertexHandle.ToPointer();
+        Types.LinearRing* ptr = nativeWrapper;
+        bool result = global::Module1.hmq((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    /// <summary>
+    /// Each element gets a new wrapper over the native vertex at that index; arrayIndex plus Count
+    /// must fit within the array.
+    /// </summary>
+    public virtual unsafe void CopyTo(IPolyVertex[] array, int arrayIndex)
+    {
+        for (int i = 0; i < Count; i++)
+        {
+            BravaZa.GeoCAD.Internals.PolyVertex polyVertex = new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)i));
+            array[i + arrayIndex] = polyVertex;
+        }
+        GC.KeepAlive(this);
+    }
+
+    public virtual bool Remove(IPolyVertex item)
+    {
+        // Only the first matching vertex found by IndexOf is removed.
+        int num = IndexOf(item);
+        if (num == -1)
+        {
+            return false;
+        }
+        global::Module1.hml((PolyVertexArray*)nativeWrapper, (uint)num);
+        GC.KeepAlive(this);
+        return true;
+    }
+
+    public unsafe IPolyVertex this[int index]
+    {
+        get
+        {
+            // No bounds check here; a negative index becomes a large unsigned index when cast.
+            BravaZa.GeoCAD.Internals.PolyVertex result = new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)index));
+            GC.KeepAlive(this);
+            return result;
+        }
+        set
+        {
+            void* pointer = value.VertexHandle.ToPointer();
+            Types.LinearRing* ptr = nativeWrapper;
+            global::Module1.hmf((PolyVertexArray*)ptr, (uint)index, (PolyVertex*)pointer);
+            GC.KeepAlive(this);
+        }
+    }
+
+    public unsafe int IndexOf(IPolyVertex item)
+    {
+        void* pointer = item.VertexHandle.ToPointer();
+        Types.LinearRing* ptr = nativeWrapper;
+        int result = global::Module1.hmr((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public virtual void Insert(int index, IPolyVertex item)
+    {
+        void* pointer = item.VertexHandle.ToPointer();
+        Types.LinearRing* ptr = nativeWrapper;
+        global::Module1.hmk((PolyVertexArray*)ptr, (uint)index, (PolyVertex*)pointer);
+        GC.KeepAlive(this);
+    }
+
+    public virtual void RemoveAt(int index)
+    {
+        global::Module1.hml((PolyVertexArray*)nativeWrapper, (uint)index);
+        GC.KeepAlive(this);
+    }
+
+    public virtual IntPtr ArrayHandle
+    {
+        get
+        {
+            IntPtr result = (IntPtr)nativeWrapper;
+            return result;
+        }
+    }
+
+    public unsafe ILineSegment GetSegment(int index)
+    {
+        // The segment is addressed by parent polygon, ring index and vertex index, so it needs
+        // nativeParent.
+        return new BravaZa.GeoCAD.Types.LineSegment(nativeParent, RingIndex, index);
+    }
+
+    public void Transform(ITransform transform)
+    {
+        transform.Transform<IPolyVertex>(this);
+    }
+
+    /// <summary>
+    /// Adds one segment per pair of neighbouring vertices, Count - 1 in all; a ring of 4 vertices
+    /// yields segments 0, 1 and 2. Returns true only when at least one segment exists.
+    /// </summary>
+    public bool GetLineSegments(IList<ILineSegment> list)
+    {
+        uint num = 0u;
+        // The count is read again on every pass, so the loop follows the current vertex count.
+        if (num + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper))
+        {
+            do
+            {
+                list.Add(new BravaZa.GeoCAD.Types.LineSegment(nativeParent, RingIndex, (int)num));
+                num++;
+            }
+            while (num + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper));
+        }
+        bool result = global::Module1.grp((PolyVertexArray*)nativeWrapper) > 1;
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public unsafe void Reverse()
+    {
+        // Reverses the vertex order in place between the array start and its end pointer.
+        PolyVertex* array = global::Module1.hmg((PolyVertexArray*)nativeWrapper);
+        global::Module1.ebz(global::Module1.grq((PolyVertexArray*)nativeWrapper), array);
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// Native memory is released only on an explicit Dispose; there is no finalizer path.
+    /// </summary>
+    protected virtual void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            ReleaseNative();
+        }
+    }
+
+    public void Dispose()
+    {
+        Dispose(disposing: true);
+        GC.SuppressFinalize(this);
+    }
+}

@@ -1,0 +1,227 @@
+using System;
+using System.Runtime.ExceptionServices;
+using BravaZa.GeoCAD;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Types;
+using std;
+
+namespace BravaZa.GeoCAD.Models;
+
+public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVertexGeometry
+{
+    unsafe IntPtr IVertex2D.VertexHandle
+    {
+        get
+        {
+            BravaZa.GeoCAD.Geometry* ptr = nativeWrapper;
+            // The embedded vertex sits 72 bytes into the native geometry; a null wrapper gives a
+            // zero handle.
+            IntPtr result = (IntPtr)((ptr != null) ? ((void*)((byte*)ptr + 72)) : null);
+            return result;
+        }
+    }
+
+    public unsafe double Y
+    {
+        get
+        {
+            return nativeWrapper->Y;
+        }
+        set
+        {
+            nativeWrapper->Y = value;
+        }
+    }
+
+    public unsafe double X
+    {
+        get
+        {
+            return nativeWrapper->X;
+        }
+        set
+        {
+            nativeWrapper->X = value;
+        }
+    }
+
+    public unsafe float Z
+    {
+        get
+        {
+            return nativeWrapper->Z;
+        }
+        set
+        {
+            nativeWrapper->Z = value;
+        }
+    }
+
+    public void @set(IVertex3D other)
+    {
+        X = other.X;
+        Y = other.Y;
+        Z = other.Z;
+    }
+
+    public void @set(IVertex2D other)
+    {
+        X = other.X;
+        Y = other.Y;
+    }
+
+    public unsafe double Distance(IVertex2D other)
+    {
+        void* pointer = other.VertexHandle.ToPointer();
+        IntPtr handle = new IntPtr((byte*)nativeWrapper + 72);
+        double result = global::Module1.hmu((Types.Vertex2D*)(void*)handle, (Types.Vertex2D*)pointer);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public virtual int Hash
+    {
+        get
+        {
+            uint result = global::Module1.hmv((Types.Vertex2D*)((byte*)nativeWrapper + 72));
+            GC.KeepAlive(this);
+            return (int)result;
+        }
+    }
+
+    /// <summary>
+    /// The length is taken in three dimensions, with the float Z widened to double.
+    /// </summary>
+    public double Magnitude()
+    {
+        double num = X * X;
+        double num2 = Y * Y + num;
+        double z = Z;
+        return Math.Sqrt(Z * z + num2);
+    }
+
+    /// <summary>
+    /// Builds a new native 3D vertex as the cross product. The native constructor takes its
+    /// arguments in (x, y, z) order, and the three components are worked out before the call.
+    /// </summary>
+    public unsafe IVertex3D Cross(IVertex3D other)
+    {
+        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        bool constructed = false;
+        Types.Vertex3D* ptr2;
+        try
+        {
+            if (ptr != null)
+            {
+                // Z is stored as float, so the component loses precision when narrowed.
+                float z = (float)(X * other.Y - Y * other.X);
+                double num = Z * other.X - other.Z * X;
+                double num2 = other.Z * Y - other.Y * Z;
+                ptr2 = global::Module1.gsc(ptr, num2, num, z);
+                constructed = true;
+            }
+            else
+            {
+                ptr2 = null;
+                constructed = true;
+            }
+        }
+        finally
+        {
+            if (!constructed)
+            {
+                global::Module1.delete((void*)ptr, 20u);
+            }
+        }
+        Vertex3D result = new Vertex3D(ptr2);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public virtual unsafe IVertex3D Add(IVertex3D other)
+    {
+        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        bool constructed = false;
+        Types.Vertex3D* ptr2;
+        try
+        {
+            if (ptr != null)
+            {
+                float z = (float)(Z + other.Z);
+                // The first argument is Y + other.Y and the second is X + other.X, so the native
+                // constructor gets them in this order.
+                ptr2 = global::Module1.gsc(ptr, Y + other.Y, X + other.X, z);
+                constructed = true;
+            }
+            else
+            {
+                ptr2 = null;
+                constructed = true;
+            }
+        }
+        finally
+        {
+            if (!constructed)
+            {
+                global::Module1.delete((void*)ptr, 20u);
+            }
+        }
+        Vertex3D result = new Vertex3D(ptr2);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public unsafe IVertex3D Subtract(IVertex3D other)
+    {
+        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        bool constructed = false;
+        Types.Vertex3D* ptr2;
+        try
+        {
+            if (ptr != null)
+            {
+                float z = (float)(Z - other.Z);
+                ptr2 = global::Module1.gsc(ptr, Y - other.Y, X - other.X, z);
+                constructed = true;
+            }
+            else
+            {
+                ptr2 = null;
+                constructed = true;
+            }
+        }
+        finally
+        {
+            if (!constructed)
+            {
+                global::Module1.delete((void*)ptr, 20u);
+            }
+        }
+        Vertex3D result = new Vertex3D(ptr2);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    /// <summary>
+    /// Both paths pass to the base class, which releases the native object only when disposing is
+    /// true.
+    /// </summary>
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            try
+            {
+            }
+            finally
+            {
+                base.Dispose(disposing: true);
+            }
+        }
+        else
+        {
+            base.Dispose(disposing: false);
+        }
+    }
+}

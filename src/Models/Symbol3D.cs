@@ -1,0 +1,54 @@
+using BravaZa.GeoCAD.Interfaces;
+using System;
+using System.Windows.Media.Media3D;
+
+namespace BravaZa.GeoCAD.Models
+{
+    public unsafe partial class Symbol3D : SingleVertexGeometry, ISymbol3D
+    {
+        public sealed override String DisplayType
+        {
+            get { return "Sembol"; }
+        }
+
+        public float Angle
+        {
+            get { return geo_Symbol3D_Get_Angle(nativeWrapper); }
+            set { geo_Symbol3D_Set_Angle(nativeWrapper, value); }
+        }
+
+        public float Height
+        {
+            get { return geo_Symbol3D_Get_Height(nativeWrapper); }
+            set { geo_Symbol3D_Set_Height(nativeWrapper, value); }
+        }
+
+        public unsafe virtual String Style
+        {
+            get
+            {
+                var sym = nativeWrapper;
+                return String.Format("{0}:{1}", sym->mScale, sym->mIndex);
+            }
+
+            set
+            {
+                var items = value.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                sbyte mScale = (sbyte)Int32.Parse(items[0]);
+                nativeWrapper->mScale = mScale;
+                short mIndex = (short)Int32.Parse(items[1]);
+                nativeWrapper->mIndex = mIndex;
+            }
+        }
+
+        public sealed override IGeometry Clone()
+        {
+            return new Symbol3D(geo_Symbol3D_Clone(nativeWrapper));
+        }
+
+        public sealed override void Transform(ITransform transform)
+        {
+            transform.Transform((IVertex2D)this);
+        }
+    }
+}
