@@ -5,13 +5,11 @@ using System.Security;
 
 internal partial class Module1
 {
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void delete(void* p0, uint p1);
+	internal unsafe static void delete(void* p0, uint p1) => Marshal.FreeHGlobal((IntPtr)p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void delete(void* p0);
+	internal unsafe static void delete(void* p0) => Marshal.FreeHGlobal((IntPtr)p0);
 
 	/// <summary>
 	/// Allocates raw storage for _Count pointer-sized slots; the element size is 4 bytes, so counts

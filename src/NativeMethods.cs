@@ -6,7 +6,7 @@ namespace BravaZa.GeoCAD
   /// Thin wrappers that pass native handles straight to Module1. No handle is checked, so every
   /// list and layer must be non-null and valid for the whole call.
   /// </summary>
-  public static class NativeMethods
+  public static partial class NativeMethods
   {
     public static unsafe bool ObjectCorrectionByPoint(INativeList<IGeometry> ObjList, double Tolerance, bool isbreak)
     {

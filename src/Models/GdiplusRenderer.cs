@@ -15,7 +15,7 @@ namespace BravaZa.GeoCAD.Models
     /// Managed face of a native renderer; every member reads or writes through nativeWrapper, so
     /// none may be called once Destruct has cleared it.
     /// </summary>
-    public class GdiplusRenderer: IGDIRenderer
+    public partial class GdiplusRenderer: IGDIRenderer
     {
         /// <summary>
         /// Cached once so the reflection lookup below is not repeated per draw call.

@@ -21,7 +21,7 @@ namespace BravaZa.GeoCAD.Models
     /// process and is reached without any instance, so every command and form sees the same
     /// projects, active project and settings.
     /// </summary>
-    public static class HostApplication
+    public static partial class HostApplication
     {
         internal static readonly ICommandManager _CommandManager;
         internal static readonly List<IProject> projectList;

@@ -1,0 +1,8 @@
+using System.Reflection;
+
+namespace BravaZa.GeoCAD.Interfaces;
+
+[DefaultMember("Item")]
+public interface IGeometries : INativeList<IGeometry>
+{
+}

@@ -1,0 +1,5 @@
+namespace BravaZa.GeoCAD.Interfaces;
+
+public interface IHelperLine : IHelperObject, ILineSegment
+{
+}
