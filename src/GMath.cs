@@ -104,6 +104,14 @@ namespace BravaZa.GeoCAD
 						tolerance);
 		}
 
+		/// <summary>
+		/// Bearing in grads, 0 to 400, from first to second: clockwise from the X axis towards Y.
+		/// </summary>
+		public static double Angle(IVertex2D first, IVertex2D second)
+		{
+			return Module1.Bearing(first.Y, first.X, second.Y, second.X);
+		}
+
 		public static double Grad2Rad(double a)
 		{
 			return a * M_PI_200;

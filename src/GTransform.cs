@@ -25,7 +25,7 @@ public static partial class GTransform
             // Handles are reinterpreted as native structs; the wrappers must stay alive until the
             // native call returns or the pointers dangle.
             var pj = (Project*)project.Handle.ToPointer();
-            var lst = (BravaZa.GeoCAD.Types.Geometries*)list.Handle.ToPointer();
+            var lst = (Geometries*)list.Handle.ToPointer();
             var dtm = (Datum*)datum.Handle.ToPointer();
             return Module1.htm(pj, lst, dtm, history);
         }
@@ -59,7 +59,7 @@ public static partial class GTransform
         unsafe
         {
             var pj = (Project*)project.Handle.ToPointer();
-            var lst = (BravaZa.GeoCAD.Types.Geometries*)list.Handle.ToPointer();
+            var lst = (Geometries*)list.Handle.ToPointer();
             var dtm = (Datum*)datum.Handle.ToPointer();
             return Module1.hdh(pj, lst, dtm, history);
         }
@@ -93,7 +93,7 @@ public static partial class GTransform
         unsafe
         {
             var pj = (Project*)project.Handle.ToPointer();
-            var lst = (BravaZa.GeoCAD.Types.Geometries*)list.Handle.ToPointer();
+            var lst = (Geometries*)list.Handle.ToPointer();
             var old = (Datum*)_old.Handle.ToPointer();
             var neu = (Datum*)_new.Handle.ToPointer();
             // Old datum goes before the new one; swapping them reprojects in the opposite
@@ -168,6 +168,23 @@ public static partial class GTransform
         {
             var ptyVertex = (BravaZa.GeoCAD.Types.Vertex2D*)vertex.VertexHandle.ToPointer();
             Module1.hon(ptyVertex, DOM, slice, major, minor);
+        }
+    }
+
+    /// <summary>
+    /// Reprojects the geometries of the list from the source CRS to the target CRS (ProjNET); with history
+    /// the change can be undone.
+    /// </summary>
+    public static bool Between(CProject project, CGeometries list, CrsSnapshot source, CrsSnapshot target, bool history)
+    {
+        unsafe
+        {
+            var pj = (Project*)project.Handle.ToPointer();
+            var lst = (Geometries*)list.Handle.ToPointer();
+            var result = Crs.Apply(pj, lst, &source.Native->Crs, &target.Native->Crs, history);
+            System.GC.KeepAlive(source);
+            System.GC.KeepAlive(target);
+            return result;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using BravaZa.GeoCAD.Interfaces;
-using BravaZa.GeoCAD.Math;
 using BravaZa.GeoCAD.Models;
 
 namespace BravaZa.GeoCAD

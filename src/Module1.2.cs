@@ -3,12 +3,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using BravaZa.GeoCAD;
 using BravaZa.GeoCAD.Interfaces;
-using BravaZa.GeoCAD.io;
-using BravaZa.GeoCAD.io.RasterMaskIO.aw.__l2;
-using BravaZa.GeoCAD.LicenseV2;
-using BravaZa.GeoCAD.LicenseV2.ao.__l2;
-using BravaZa.GeoCAD.LicenseV2.am.__l2;
-using BravaZa.GeoCAD.Models;
+using SmartObject = BravaZa.GeoCAD.SmartObject;
+using SuperelevationOptions = BravaZa.GeoCAD.Modules.RoadDesign.Alignment.SuperelevationOptions;
 using BravaZa.GeoCAD.Modules.Halihazir.Delaunay;
 using BravaZa.GeoCAD.Modules.RoadDesign;
 using BravaZa.GeoCAD.Modules.RoadDesign.Alignment;
@@ -263,7 +259,7 @@ internal unsafe partial class Module1
         return @this;
     }
 
-    internal static string ckn(std.eg* text)
+    internal static string ckn(std.@string* text)
     {
         // The length at +16 counts bytes, not characters, so multi-byte UTF-8 text yields fewer
         // characters than this count.
@@ -476,8 +472,8 @@ internal unsafe partial class Module1
 
     internal static string cnh(std.eg* value)
     {
-        // The bytes are copied out of native memory first and then decoded as UTF-8, which gives
-        // the same result as the pointer-based string constructor used elsewhere.
+        // The bytes are copied out of native memory first and then decoded as UTF-8, the encoding of
+        // the engine's strings.
         byte[] bytes = new byte[*(int*)((byte*)value + 16)];
         sbyte* chars = (sbyte*)value;
         if (*(uint*)((byte*)value + 20) >= 16u)
@@ -655,8 +651,9 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool cos(WinSaveIOAction* @this, [MarshalAs(UnmanagedType.U1)] bool failpending_flag, BravaZa.String* errmsg, BravaZa.String* what)
     {
-        // This always reports false.
-        return false;
+        // Hands the error to the save action; its answer says whether writing goes on.
+        string subject = StringValue(what), error = StringValue(errmsg);
+        return cql((ov*)((byte*)@this + 4)).OnError(string.IsNullOrEmpty(subject) ? error : subject + ": " + error, out bool hide);
     }
 
     internal static void cot(WinSaveIOAction* @this)

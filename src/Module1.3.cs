@@ -107,7 +107,7 @@ internal unsafe partial class Module1
 
     internal static void dwa(std.fe* This)
     {
-        *(int*)This = ero((std.yu*)This);
+        *(std.yt**)This = ero((std.yu*)This);
     }
 
     internal static std.yv* dwb(std.fe* This, std.yv* proxy) => proxy;
@@ -166,7 +166,7 @@ internal unsafe partial class Module1
         {
             // The value is destroyed before its node is released, and the next link is read before
             // erv frees the node.
-            eru((std.xc*)p, (std.adg*)p, *(int*)((byte*)index + 8));
+            eru((std.xc*)p, (std.adg*)p, *(std.xb**)((byte*)index + 8));
             std.xb* pNodeToDelete = index;
             index = (std.xb*)*(int*)index;
             erv((std.adg*)p, pNodeToDelete);

@@ -3,6 +3,7 @@ using BravaZa.GeoCAD;
 using BravaZa.GeoCAD.Modules.RoadDesign.Alignment;
 using BravaZa.GeoCAD.Modules.RoadDesign.CrossSection;
 using BravaZa.GeoCAD.Types;
+using SmartObject = BravaZa.GeoCAD.SmartObject;
 
 internal partial class Module1
 {

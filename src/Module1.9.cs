@@ -145,7 +145,7 @@ internal unsafe partial class Module1
 
 		internal unsafe static std.yt* ghm(std.fe* self, std.akt* value)
 		{
-		    int head = *(int*)self;
+		    std.yt* head = *(std.yt**)self;
 		    return giz((std.yu*)self, head, value);
 		}
 
@@ -919,13 +919,13 @@ internal unsafe partial class Module1
 		}
 
 		/// <summary>
-		/// The first 4 bytes of self hold an IntPtr made by GCHandle.ToIntPtr. GCHandle.FromIntPtr
+		/// The first 8 bytes of self hold an IntPtr made by GCHandle.ToIntPtr. GCHandle.FromIntPtr
 		/// rejects a zero value. The handle is read here and not freed.
 		/// </summary>
 		[System.Security.SecuritySafeCritical]
 		internal unsafe static BravaZa.GeoCAD.Commands.AbstractCommand gmf(lg* self)
 		{
-			System.Runtime.InteropServices.GCHandle gchandle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new IntPtr(*(int*)self));
+			System.Runtime.InteropServices.GCHandle gchandle = System.Runtime.InteropServices.GCHandle.FromIntPtr(*(nint*)self);
 			return (BravaZa.GeoCAD.Commands.AbstractCommand)gchandle.Target;
 		}
 

@@ -611,17 +611,17 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Deletes and frees the Graphics only when the word at offset 4 is nonzero, meaning this
-    /// context owns it.
+    /// Deletes and frees the Graphics only when the owner flag is nonzero, meaning this context
+    /// owns it.
     /// </summary>
     internal static unsafe void cia(BravaZa.GeoCAD.GraphicsContext* a)
     {
-        if (*(int*)((IntPtr)a + 4) != 0)
+        if (a->Owns != 0)
         {
-            Gdiplus.Graphics* ptr = (Gdiplus.Graphics*)(*(int*)a);
+            Gdiplus.Graphics* ptr = a->Graphics;
             if (ptr != null)
             {
-                GdipDeleteGraphics(*(int*)ptr);
+                GdipDeleteGraphics(ptr->nativeGraphics);
                 GdipFree(ptr);
             }
         }
@@ -648,12 +648,12 @@ internal partial class Module1
         return a;
     }
 
-    internal static BravaZa.GeoCAD.GeometryLocation cic(BravaZa.GeoCAD.GeometryLocation a, BravaZa.GeoCAD.GeometryLocation b)
+    internal static BravaZa.GeoCAD.Types.GeometryLocation cic(BravaZa.GeoCAD.Types.GeometryLocation a, BravaZa.GeoCAD.Types.GeometryLocation b)
     {
         return a | b;
     }
 
-    internal static BravaZa.GeoCAD.GeometryLocation bwk(BravaZa.GeoCAD.GeometryLocation a, BravaZa.GeoCAD.GeometryLocation b)
+    internal static BravaZa.GeoCAD.Types.GeometryLocation bwk(BravaZa.GeoCAD.Types.GeometryLocation a, BravaZa.GeoCAD.Types.GeometryLocation b)
     {
         return a & b;
     }
@@ -727,9 +727,9 @@ internal partial class Module1
         }
     }
 
-    internal static BravaZa.GeoCAD.LayerFlags bwk(BravaZa.GeoCAD.LayerFlags a, BravaZa.GeoCAD.LayerFlags b)
+    internal static BravaZa.GeoCAD.Types.LayerFlags bwk(BravaZa.GeoCAD.Types.LayerFlags a, BravaZa.GeoCAD.Types.LayerFlags b)
     {
-        return (BravaZa.GeoCAD.LayerFlags)((ushort)a & (ushort)b);
+        return (BravaZa.GeoCAD.Types.LayerFlags)((ushort)a & (ushort)b);
     }
 
     /// <summary>

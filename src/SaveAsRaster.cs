@@ -2,10 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using BravaZa.GeoCAD.Commands;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Utils;
 
 namespace BravaZa.GeoCAD
 {
@@ -34,6 +38,16 @@ namespace BravaZa.GeoCAD
             // Required for Windows Form Designer support
             //
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The raster that OK saves.
+        /// </summary>
+        private readonly IRaster _raster;
+
+        public SaveAsRaster(IRaster raster) : this()
+        {
+            _raster = raster;
         }
 
         /// <summary>
@@ -171,6 +185,7 @@ namespace BravaZa.GeoCAD
             new DevExpress.XtraEditors.Controls.EditorButton()});
             this.beFilePath.Size = new System.Drawing.Size(300, 20);
             this.beFilePath.TabIndex = 2;
+            this.beFilePath.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.beFilePath_ButtonClick);
             // 
             // btCancel
             // 
@@ -317,9 +332,38 @@ namespace BravaZa.GeoCAD
                 cbCompression.Visible = false;
         }
 
+        /// <summary>
+        /// Saves the raster to Path in the chosen raster format; when nothing could be written the
+        /// dialog stays open.
+        /// </summary>
         private void btOK_Click(object sender, EventArgs e)
         {
-            
+            bool saved = true;
+            switch (RasterFormat)
+            {
+                case 0: _raster.SaveRSTX(Path); break;
+                case 1: _raster.SaveDRE(Path); break;
+                case 2: saved = GDALHelper.ConvertToGTif(_raster, Path); break;
+                default: saved = false; break;
+            }
+            if (!saved)
+                DialogResult = DialogResult.None;
+        }
+
+        /// <summary>
+        /// Chooses the file with saveFileDialog1, offering the raster formats of the combo.
+        /// </summary>
+        private void beFilePath_ButtonClick(object sender, ButtonPressedEventArgs e)
+        {
+            saveFileDialog1.Filter = string.Join("|", cbRasterFormat.Properties.Items.Cast<object>()
+                .Select(item => item + "|" + Regex.Match(item.ToString(), @"\((.*)\)").Groups[1].Value));
+            saveFileDialog1.FilterIndex = Math.Max(cbRasterFormat.SelectedIndex, 0) + 1;
+            saveFileDialog1.FileName = Path;
+            if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
+            {
+                beFilePath.Text = saveFileDialog1.FileName;
+                cbRasterFormat.SelectedIndex = saveFileDialog1.FilterIndex - 1;
+            }
         }
     }
 }

@@ -14,7 +14,6 @@ using DevExpress.XtraEditors.Repository;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
-using BravaZa.GeoCAD.Geometry;
 using BravaZa.GeoCAD.Commands;
 
 namespace BravaZa.GeoCAD.CommandForms
@@ -246,6 +245,7 @@ namespace BravaZa.GeoCAD.CommandForms
             ceRaster.Checked = ceRaster.Enabled;
             
             FillLayers(Command.Project);
+            simpleButton14.Enabled = Read("ObjectQuery").Length != 0;
         }
         
         protected override void OnClosed(EventArgs e)
@@ -1760,8 +1760,8 @@ namespace BravaZa.GeoCAD.CommandForms
         private void simpleButton14_Click(object sender, EventArgs e)
         {
             var location = (GeometryLocation)ReadInt32("GeometryLocation", 0);
-            ceIn.Checked = ((int)(location & GeometryLocation.InSide)) != 0;
-            ceOut.Checked = (int)(location & GeometryLocation.OutSide) != 0;
+            ceIn.Checked = ((int)(location & GeometryLocation.In)) != 0;
+            ceOut.Checked = (int)(location & GeometryLocation.Out) != 0;
             ceIntersect.Checked = (int)(location & GeometryLocation.Intersect) != 0;
             var scope = Command.Owner.CommandScope;
             var query = (ObjectQuery)ReadInt32("ObjectQuery", 0);

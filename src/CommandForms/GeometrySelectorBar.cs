@@ -5,13 +5,31 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using BravaZa.GeoCAD.Commands;
 using BravaZa.GeoCAD.Commands.Helper;
+using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
+using BravaZa.Shared;
 
 namespace BravaZa.GeoCAD.CommandForms
 {
     public partial class GeometrySelectorBar : XtraForm
     {
-        readonly GeometrySelector geometrySelector;
+        readonly Commands.GeometrySelector geometrySelector;
+
+        /// <summary>The bar of a selector, placed at the top left of the main window.</summary>
+        public GeometrySelectorBar(Commands.GeometrySelector selector)
+        {
+            geometrySelector = selector;
+            InitializeComponent();
+            if (HostApplication.MainForm is Form mainForm)
+                Location = mainForm.PointToScreen(new Point(8, 8));
+        }
+
+        /// <summary>Closing the bar by hand ends the selection as a right click does.</summary>
+        private unsafe void GeometrySelectorBar_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (e.CloseReason == CloseReason.UserClosing && geometrySelector.nativeWrapper != null)
+                geometrySelector.Execute();
+        }
 
         protected sealed override CreateParams CreateParams
         {
@@ -46,7 +64,7 @@ namespace BravaZa.GeoCAD.CommandForms
             public static extern bool ReleaseCapture();
 
             [DllImport("user32.dll")]
-            public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+            public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
         }
 
         protected override void Dispose(bool disposing)
@@ -135,6 +153,7 @@ namespace BravaZa.GeoCAD.CommandForms
             this.btDrawCircle.Size = new System.Drawing.Size(33, 33);
             this.btDrawCircle.TabIndex = 3;
             this.btDrawCircle.TabStop = false;
+            this.btDrawCircle.Tag = "5";
             this.btDrawCircle.ToolTip = "Daire Çizerek Seç";
             this.btDrawCircle.Click += new System.EventHandler(this.ButtonClick);
             this.btDrawCircle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ButtonMouseUp);
@@ -150,6 +169,7 @@ namespace BravaZa.GeoCAD.CommandForms
             this.btSelectPolygon.Size = new System.Drawing.Size(33, 33);
             this.btSelectPolygon.TabIndex = 4;
             this.btSelectPolygon.TabStop = false;
+            this.btSelectPolygon.Tag = "3";
             this.btSelectPolygon.ToolTip = "Alan ile Seç";
             this.btSelectPolygon.Click += new System.EventHandler(this.ButtonClick);
             this.btSelectPolygon.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ButtonMouseUp);
@@ -246,15 +266,16 @@ namespace BravaZa.GeoCAD.CommandForms
             this.ResumeLayout(false);
         }
 
-        private void ButtonClick(object sender, EventArgs e)
+        private unsafe void ButtonClick(object sender, EventArgs e)
         {
-            switch ((SelectionType)((SimpleButton)sender).Tag)
+            switch ((SelectionType)int.Parse((string)((SimpleButton)sender).Tag))
             {
                 case SelectionType.SelectAll:
 
-                    // The selector state is moved to its end before the whole set is drawn as
-                    // selected.
-                    geometrySelector.nativeSelector.SetStateToEnd();
+                    // The selector state is moved to its end and everything is selected before the
+                    // whole set is drawn as selected.
+                    geometrySelector.nativeSelector->SetStateToEnd();
+                    GeometrySelectorN.SelectAll(geometrySelector.nativeSelector);
 
                     using (var ctx = geometrySelector.Project.ActiveRenderer.BeginContext(geometrySelector.SelectedCanvas))
                     {
@@ -274,11 +295,13 @@ namespace BravaZa.GeoCAD.CommandForms
                 case SelectionType.SelectPolygon:
                     geometrySelector.Cursor = CommandCursor.Select;
                     geometrySelector.SelectionType = SelectionType.SelectPolygon;
+                    geometrySelector.nativeSelector->Kind = SelectionCommandKind.SelectPolyPoint;
                     geometrySelector.Message = "Nesne seçimi için bir alan seçiniz...";
                     break;
 
                 case SelectionType.DrawPolygon:
                     geometrySelector.SelectionType = SelectionType.DrawPolygon;
+                    geometrySelector.nativeSelector->Kind = SelectionCommandKind.SelectPolyDraw;
                     geometrySelector.Message = "Alanın ilk noktasını gösteriniz...";
                     // The ring command reports the drawn area through DrawPolygonCallback.
                     new CreateRing(
@@ -314,7 +337,7 @@ namespace BravaZa.GeoCAD.CommandForms
                 // title-bar grab and run its own drag, since the form has no border or caption.
                 NativeMethods.SendMessage(
                     Handle, NativeMethods.WM_NCLBUTTONDOWN,
-                    NativeMethods.HT_CAPTION, 0);
+                    (IntPtr)NativeMethods.HT_CAPTION, IntPtr.Zero);
                 // Focus goes back to the owner once the drag ends, so keyboard input keeps
                 // reaching the drawing window.
                 Owner.Focus();

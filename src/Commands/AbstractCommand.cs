@@ -94,7 +94,16 @@ public abstract partial class AbstractCommand : ICommand
     /// <summary>Preenche um objeto existente com a lista de geometrias selecionadas.<seealso cref="NativeMenuItem"/></summary>
     /// <param name="list">Lista de geometrias selecionadas para o comando.</param>
     /// <param name="selectType">Tipo de operação da pré-seleção(Padrão ou deseleção).</param>
-    public virtual void PreSelect(INativeList<IGeometry> list, SelectType selectType) { }
+    public virtual void PreSelect(INativeList<IGeometry> list, SelectType selectType)
+    {
+        foreach (var geometry in list)
+        {
+            if (selectType == SelectType.Remove)
+                Geometries.Remove(geometry);
+            else if (!Geometries.Contains(geometry))
+                Geometries.Add(geometry);
+        }
+    }
 
     public void CreateDefaultCanvas()
     {
@@ -198,6 +207,7 @@ public abstract partial class AbstractCommand : ICommand
         _Project = project;
         _commandButton = button;
         nativeWrapper = command;
+        global::Module1.CommandAttach(command, this);
 
         // The selected-geometry list is stored inside the native command at offset 76; OnDraw
         // reads the same address.
@@ -222,6 +232,16 @@ public abstract partial class AbstractCommand : ICommand
             _Project.LastCommandButton = button;
         }
     }
+
+    protected unsafe AbstractCommand(IProject project, ICommand? owner)
+        : this(project, null, global::Module1.CommandConstruct((uint)sizeof(Command)), owner)
+    {
+    }
+
+    protected unsafe AbstractCommand(IProject project, BarButtonItem? button, ICommand? owner = null)
+        : this(project, button, global::Module1.CommandConstruct((uint)sizeof(Command)), owner)
+    {
+    }
     #endregion
 
     #region __Readonly Boolean
@@ -230,10 +250,10 @@ public abstract partial class AbstractCommand : ICommand
     protected IVertex3D MousePosition => Project.MousePosition;
 
     /// <summary>Identifica se a tecla <strong>Control</strong> está em pressionada</summary>
-    protected bool IsCtrlDown => (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightCtrl));
+    protected bool IsCtrlDown => (Control.ModifierKeys & Keys.Control) != 0;
 
     /// <summary>Identifica se a tecla <strong>Shift</strong> está em pressionada</summary>
-    protected bool IsShiftDown => (System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftShift) || System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.RightShift));
+    protected bool IsShiftDown => (Control.ModifierKeys & Keys.Shift) != 0;
 
     /// <summary>Identifica se o comando está em modo de repetição/rediminução utilizando <strong>Undo/Redo</strong></summary>
     protected bool RedoMode
@@ -598,6 +618,40 @@ public abstract partial class AbstractCommand : ICommand
     public virtual bool ExitQuery()
     {
         return true;
+    }
+
+    /// <summary>Ends the command once: releases its button, frees the native command with its canvases and helper
+    /// shapes, and removes it from the project, which resumes and redraws the command beneath.</summary>
+    protected virtual unsafe void Terminate()
+    {
+        var command = nativeWrapper;
+        if (command == null)
+        {
+            return;
+        }
+        if (_commandButton != null)
+        {
+            _commandButton.Down = false;
+        }
+        global::Module1.CommandDestruct(command);
+        nativeWrapper = null;
+        _Project.Remove(this);
+    }
+
+    /// <summary>Redraws the command on its default canvas: the owner, the command's geometries, its helper shapes.</summary>
+    protected void InternalDraw([MarshalAs(UnmanagedType.U1)] bool update)
+    {
+        using (var ctx = BeginContext(DefaultCanvas))
+        {
+            ctx.ClearCanvas();
+            ((AbstractCommand)Owner)?.OnDraw(ctx);
+            if (Geometries.Count != 0)
+            {
+                ctx.Draw(Geometries, DefaultDrawParameter);
+            }
+            ctx.DrawArticle();
+            ctx.End(update);
+        }
     }
 
     #endregion

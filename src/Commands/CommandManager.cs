@@ -133,6 +133,17 @@ public class CommandManager : ICommandManager
         return commandList.IndexOf(item);
     }
 
+    /// <summary>Inserting on top is an Add (the command beneath is suspended); lower down nothing is suspended.</summary>
+    public void Insert(int index, ICommand item)
+    {
+        if (index == commandList.Count)
+        {
+            Add(item);
+            return;
+        }
+        commandList.Insert(index, item);
+    }
+
     public void RemoveAt(int index)
     {
         commandList.RemoveAt(index);

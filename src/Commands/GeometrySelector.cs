@@ -1,6 +1,4 @@
-using DevExpress.Drawing;
 using DevExpress.XtraBars;
-using DevExpress.XtraSplashScreen;
 using BravaZa.GeoCAD.CommandForms;
 using BravaZa.GeoCAD.Commands.Helper;
 using BravaZa.GeoCAD.Interfaces;
@@ -56,7 +54,7 @@ public unsafe partial class GeometrySelector : AbstractCommand
     /// U1 marshals the result as a single byte for the native caller.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal bool QuerySelectGeometry(Geometry* g) => Owner.QuerySelectGeometry(ObjectFactory.Default((Object*)g));
+    internal bool QuerySelectGeometry(Geometry* g) => Owner.QuerySelectGeometry(((IObjectFactory<IGeometry>)ObjectFactory.Default).Invoke((SpatialLite.Object*)g));
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal bool CheckSnapActive()
@@ -77,7 +75,7 @@ public unsafe partial class GeometrySelector : AbstractCommand
         if (RestrictToOwnerScope)
             scope &= CommandScope;
 
-        // Slots 9 and 13 are never written here, and slots 7 and 10 both follow the Arc flag.
+        // Slots follow ObjectType; 9 (Ellipse) and 13 (Collection) are never written here.
         SelectState[0] = scope.HasFlag(ObjectQuery.Point);
         SelectState[1] = scope.HasFlag(ObjectQuery.Symbol);
         SelectState[2] = scope.HasFlag(ObjectQuery.Line);
@@ -87,7 +85,7 @@ public unsafe partial class GeometrySelector : AbstractCommand
         SelectState[6] = scope.HasFlag(ObjectQuery.Text);
         SelectState[7] = scope.HasFlag(ObjectQuery.Arc);
         SelectState[8] = scope.HasFlag(ObjectQuery.Circle);
-        SelectState[10] = scope.HasFlag(ObjectQuery.Arc);
+        SelectState[10] = scope.HasFlag(ObjectQuery.Triangle);
         SelectState[11] = scope.HasFlag(ObjectQuery.MapSheet);
         SelectState[14] = scope.HasFlag(ObjectQuery.Raster);
         SelectState[12] = scope.HasFlag(ObjectQuery.Spiral);
@@ -355,6 +353,7 @@ public unsafe partial class GeometrySelector : AbstractCommand
 
             helperRect?.Dispose();
             helperLine?.Dispose();
+            GeometrySelectorN.Destruct(nativeSelector);
 
             // Base termination runs before the toolbar is closed and its reference dropped.
             base.Terminate();

@@ -12,6 +12,8 @@ namespace BravaZa.GeoCAD.Commands {
     /// </summary>
     public unsafe class HelperArc : HelperObject, IHelperArc, IBaseArc {
 
+        public HelperArc(AbstractCommand command) : base(command, HelperKind.Arc, sizeof(GeoCAD.HelperArc)) { }
+
         /// <summary>
         /// Points into the native struct, not a copy, so it is only usable while this wrapper's
         /// native memory is alive.
@@ -91,8 +93,33 @@ namespace BravaZa.GeoCAD.Commands {
         /// </summary>
         public IVertex3D Cross(IVertex3D other) {
             using (var ret = Module1.freeze_Vertex3D(Module1.gsc(
-            other.Y * X - other.X * Y, X * other.Z - other.X * Z, Y * other.Z - other.Y * Z)))
+            Z * other.X - X * other.Z, Y * other.Z - Z * other.Y, X * other.Y - Y * other.X)))
                 return ret.release();
+        }
+
+        public IVertex2D Delta(IVertex2D other) {
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(Y - other.Y, X - other.X)))
+                return ret.release();
+        }
+
+        public bool IsSame(IVertex2D other, double tolerance) =>
+            Module1.Vertex2DIsSame((Types.Vertex2D*)VertexHandle, (Types.Vertex2D*)other.VertexHandle, tolerance);
+
+        public bool IsSame(IVertex2D other) => IsSame(other, 0.0);
+
+        /// <summary>The middle of the arc: centre plus Radius in the direction StartAngle + SweepAngle / 2 (grads).</summary>
+        public IVertex2D ArcCenter() {
+            double a = (StartAngle + SweepAngle * 0.5) * Math.PI / 200.0;
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(Y + Radius * Math.Sin(a), X + Radius * Math.Cos(a))))
+                return ret.release();
+        }
+
+        /// <summary>1 when the vertex lies within tolerance of the arc (radius and angle range), else -1.</summary>
+        public virtual long IsPointOnCoord(IVertex2D vertex, double tolerance) {
+            if (Math.Abs(Distance(vertex) - Radius) > tolerance) return -1;
+            double a = Module1.Azimuth(vertex.Y - Y, vertex.X - X) - StartAngle;
+            a = a < 0 ? a + 400.0 : a;
+            return SweepAngle >= 0 ? (a <= SweepAngle ? 1 : -1) : (a - 400.0 >= SweepAngle ? 1 : -1);
         }
 
         public virtual IVertex3D Add(IVertex3D other) {

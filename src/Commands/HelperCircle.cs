@@ -7,6 +7,8 @@ using BravaZa.GeoCAD.Types;
 namespace BravaZa.GeoCAD.Commands {
     public unsafe class HelperCircle : HelperShape, IHelperCircle, IBaseArc {
 
+        public HelperCircle(AbstractCommand command) : base(command, HelperKind.Circle, sizeof(GeoCAD.HelperCircle)) { }
+
         public IntPtr VertexHandle => new IntPtr(&((GeoCAD.HelperCircle*)nativeWrapper)->data.vertex);
         /// <summary>
         /// Fixed at 0; the setter discards the value so callers using IBaseArc cannot change it.
@@ -96,9 +98,19 @@ namespace BravaZa.GeoCAD.Commands {
 
         public IVertex3D Cross(IVertex3D other) {
             using (var ret = Module1.freeze_Vertex3D(Module1.gsc(
-            other.Y * X - other.X * Y, X * other.Z - other.X * Z, Y * other.Z - other.Y * Z)))
+            Z * other.X - X * other.Z, Y * other.Z - Z * other.Y, X * other.Y - Y * other.X)))
                 return ret.release();
         }
+
+        public IVertex2D Delta(IVertex2D other) {
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(Y - other.Y, X - other.X)))
+                return ret.release();
+        }
+
+        public bool IsSame(IVertex2D other, double tolerance) =>
+            Module1.Vertex2DIsSame((Types.Vertex2D*)VertexHandle, (Types.Vertex2D*)other.VertexHandle, tolerance);
+
+        public bool IsSame(IVertex2D other) => IsSame(other, 0.0);
 
         public virtual IVertex3D Add(IVertex3D other) {
             using (var ret = Module1.freeze_Vertex3D(Module1.gsc(

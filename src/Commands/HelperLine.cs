@@ -9,6 +9,10 @@ namespace BravaZa.GeoCAD.Commands
 {
     public class HelperLine: HelperObject, IHelperLine
     {
+        public unsafe HelperLine(AbstractCommand command) : base(command, HelperKind.Line, sizeof(GeoCAD.HelperLine)) { }
+
+        internal HelperLine(AbstractCommand command, HelperKind kind, int size) : base(command, kind, size) { }
+
         #region Implementation of IGeometry
 
         /// <summary>
@@ -97,6 +101,33 @@ namespace BravaZa.GeoCAD.Commands
                 GC.KeepAlive(this);
                 return ret;
             }
+        }
+
+        public unsafe IVertex2D Middle
+        {
+            get
+            {
+                var l = (GeoCAD.HelperLine*)nativeWrapper;
+                using (var ret = Module1.freeze_Vertex2D(Module1.grk((l->First.Y + l->Last.Y) * 0.5, (l->First.X + l->Last.X) * 0.5)))
+                    return ret.release();
+            }
+        }
+
+        /// <summary>Vertex index 0 or 1 when within tolerance of First or Last, the on-line mark of segment 0 when on the segment between, else -1.</summary>
+        public unsafe long IsPointOnCoord(IVertex2D vertex, double tolerance)
+        {
+            var l = (GeoCAD.HelperLine*)nativeWrapper;
+            if (Module1.Dist(vertex.Y, vertex.X, l->First.Y, l->First.X) <= tolerance) return 0;
+            if (Module1.Dist(vertex.Y, vertex.X, l->Last.Y, l->Last.X) <= tolerance) return 1;
+            return Module1.SegmentDistance(vertex.Y, vertex.X, l->First.Y, l->First.X, l->Last.Y, l->Last.X) <= tolerance ? 0xF00000000L : -1;
+        }
+
+        public unsafe void Reverse()
+        {
+            var l = (GeoCAD.HelperLine*)nativeWrapper;
+            var first = l->First;
+            l->First = l->Last;
+            l->Last = first;
         }
 
         #endregion

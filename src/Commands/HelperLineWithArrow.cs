@@ -7,6 +7,8 @@ namespace BravaZa.GeoCAD.Commands
 {
     public class HelperLineWithArrow : HelperLine
     {
+        public HelperLineWithArrow(AbstractCommand command) : base(command, HelperKind.LineWithArrow, LineWithArrowSize) { }
+
         #region Destructors and dispose pattern
 
         /// <summary>

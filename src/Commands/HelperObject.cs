@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
-using System.Drawing.Drawing2D;
+using DashStyle = System.Drawing.Drawing2D.DashStyle;
 
 namespace BravaZa.GeoCAD.Commands
 {
@@ -17,6 +17,25 @@ namespace BravaZa.GeoCAD.Commands
         internal unsafe HelperObject(GeoCAD.HelperObject* wrapper)
         {
             nativeWrapper = wrapper;
+        }
+
+        private readonly ICommand _command;
+
+        /// <summary>Allocates the native helper of the given kind and registers it among the command's articles.</summary>
+        internal unsafe HelperObject(AbstractCommand command, HelperKind kind, int size)
+        {
+            _command = command;
+            nativeWrapper = global::Module1.HelperConstruct(command.nativeWrapper, this, kind, size);
+        }
+
+        public ICommand Command => _command;
+
+        /// <summary>Unregisters and frees the native helper; later calls do nothing.</summary>
+        protected unsafe void Destruct()
+        {
+            if (nativeWrapper == null) return;
+            global::Module1.HelperDestruct(nativeWrapper);
+            nativeWrapper = null;
         }
 
         #region Implementation of IHelperObject

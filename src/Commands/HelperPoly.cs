@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using BravaZa.GeoCAD.CadHelpers;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Models;
@@ -13,6 +12,8 @@ namespace BravaZa.GeoCAD.Commands;
 
 public partial class HelperPoly : HelperObject, IHelperPolyline
 {
+    public unsafe HelperPoly(AbstractCommand command) : base(command, HelperKind.Poly, sizeof(NativeHelperPoly)) { }
+
     public virtual IVertex2D Centroid
     {
         get
@@ -177,13 +178,10 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
     {
         unsafe
         {
-            // Only the native vertex behind the handle is read; it is copied by value into the
-            // list, so later changes to the item do not reach the stored vertex.
-            var hn = item.VertexHandle;
+            // The 2D item is copied by value into the list with Z 0, so later changes to the item do
+            // not reach the stored vertex.
             Vertex3DArray* array = (Vertex3DArray*)((nint)nativeWrapper + 24);
-            // A 2D item is read as a full 3D native vertex, so its handle must point at memory at
-            // least the size of NativeVertex3D.
-            var p = *(NativeVertex3D*) hn.ToPointer();
+            var p = new NativeVertex3D { Y = item.Y, X = item.X };
             global::Module1.hky(array, p);
         }
     }
@@ -225,6 +223,30 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
 
     public virtual void CopyTo(IVertex3D[] array, int arrayIndex)
     {
+        for (var i = 0; i < Count; i++)
+        {
+            array[arrayIndex + i] = this[i];
+        }
+    }
+
+    public virtual System.Collections.Generic.IEnumerator<IVertex3D> GetEnumeratorT()
+    {
+        for (var i = 0; i < Count; i++)
+        {
+            yield return this[i];
+        }
+    }
+
+    System.Collections.Generic.IEnumerator<IVertex3D> System.Collections.Generic.IEnumerable<IVertex3D>.GetEnumerator()
+    {
+        return GetEnumeratorT();
+    }
+
+    /// <summary>Set by the first click of a drawing and cleared when it is undone: the polygon is shown while hot.</summary>
+    internal bool _isHot
+    {
+        get => Visible;
+        set => Visible = value;
     }
 
     public virtual void Resize(int newSize)

@@ -6,6 +6,8 @@ using BravaZa.GeoCAD.Types;
 
 namespace BravaZa.GeoCAD.Commands {
     public unsafe partial class HelperRect : HelperShape, IHelperRect {
+
+        public HelperRect(AbstractCommand command) : base(command, HelperKind.Rect, sizeof(GeoCAD.HelperRect)) { }
         IVertex2D IExtent.BottomLeft {
             get {
                 // A new vertex is built on every access, so a change to the returned object does
@@ -35,17 +37,15 @@ namespace BravaZa.GeoCAD.Commands {
         double IExtent.Right => Math.Max(First.Y, Last.Y);
         
         /// <summary>
-        /// The setter only grows the extent: a value already inside leaves it unchanged. Because of
-        /// else-if, at most one side per axis moves. First and Last have identical setters.
+        /// First and Last set the two opposite corners (bottom/top from X, left/right from Y); the
+        /// getters read the normalised corners, so a rubber band may move either way.
         /// </summary>
         public IVertex2D First {
             get => getBottomLeft();
             set {
                 var e=(GeoCAD.HelperRect*) nativeWrapper;
-                if (e->data.bottom > value.Y) e->data.bottom = value.Y;
-                else if (e->data.top < value.Y) e->data.top = value.Y;
-                if (e->data.right < value.X) e->data.right = value.X;
-                else if (e->data.left > value.X) e->data.left = value.X;
+                e->data.bottom = value.X;
+                e->data.left = value.Y;
             }
         }
 
@@ -54,12 +54,32 @@ namespace BravaZa.GeoCAD.Commands {
             set
             {
                 var e=(GeoCAD.HelperRect*) nativeWrapper;
-                if (e->data.bottom > value.Y) e->data.bottom = value.Y;
-                else if (e->data.top < value.Y) e->data.top = value.Y;
-                if (e->data.right < value.X) e->data.right = value.X;
-                else if (e->data.left > value.X) e->data.left = value.X;
+                e->data.top = value.X;
+                e->data.right = value.Y;
             }
         }
+
+        double getBottom() => Math.Min(((GeoCAD.HelperRect*)nativeWrapper)->data.bottom, ((GeoCAD.HelperRect*)nativeWrapper)->data.top);
+        double getTop() => Math.Max(((GeoCAD.HelperRect*)nativeWrapper)->data.bottom, ((GeoCAD.HelperRect*)nativeWrapper)->data.top);
+        double getLeft() => Math.Min(((GeoCAD.HelperRect*)nativeWrapper)->data.left, ((GeoCAD.HelperRect*)nativeWrapper)->data.right);
+        double getRight() => Math.Max(((GeoCAD.HelperRect*)nativeWrapper)->data.left, ((GeoCAD.HelperRect*)nativeWrapper)->data.right);
+
+        IVertex2D getBottomLeft() {
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(getLeft(), getBottom())))
+                return ret.release();
+        }
+
+        IVertex2D getTopRight() {
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(getRight(), getTop())))
+                return ret.release();
+        }
+
+        /// <summary>A new extent grown by w on the left and right and by h at the bottom and top.</summary>
+        public IExtent Inflate(double w, double h) => new Models.Extent(getBottom() - h, getLeft() - w, getTop() + h, getRight() + w);
+
+        public IExtent Deflate(double w, double h) => Inflate(-w, -h);
+
+        public bool IsValid => getLeft() < getRight() && getBottom() < getTop();
 
         /// <summary>
         /// Computed natively from the stored sides on every read.

@@ -7,6 +7,8 @@ namespace BravaZa.GeoCAD.Commands {
     /// </summary>
     public abstract unsafe class HelperShape : HelperObject, IHelperShape {
 
+        internal HelperShape(AbstractCommand command, HelperKind kind, int size) : base(command, kind, size) { }
+
         /// <inheritdoc />
         public bool Filled {
             get => ((GeoCAD.HelperShape*)nativeWrapper)->filled;

@@ -7,16 +7,17 @@ namespace BravaZa.GeoCAD.Commands {
 
     public unsafe class HelperText : HelperObject, IHelperText {
 
-        /// <summary>
-        /// Unlike the other helpers, this handle is the wrapper pointer itself, not the address of
-        /// the vertex field.
-        /// </summary>
-        public IntPtr VertexHandle => new IntPtr(nativeWrapper);
+        public HelperText(AbstractCommand command) : base(command, HelperKind.Text, sizeof(GeoCAD.HelperText)) { }
+
+        public IntPtr VertexHandle => new IntPtr(&((GeoCAD.HelperText*)nativeWrapper)->data.vertex);
 
         /// <summary>
         /// Decoded as ANSI from native memory on every read, so each access builds a new string.
         /// </summary>
-        public string Text => Marshal.PtrToStringAnsi(new IntPtr(Module1.gsl(&((GeoCAD.HelperText*)nativeWrapper)->data.text)));
+        public string Text {
+            get => Marshal.PtrToStringAnsi(new IntPtr(Module1.gsl(&((GeoCAD.HelperText*)nativeWrapper)->data.text)));
+            set => Module1.StringAssign(&((GeoCAD.HelperText*)nativeWrapper)->data.text, value);
+        }
 
         public double Y {
             get => ((GeoCAD.HelperText*)nativeWrapper)->data.vertex.y;
@@ -40,6 +41,16 @@ namespace BravaZa.GeoCAD.Commands {
             X = other.X;
             Y = other.Y;
         }
+
+        public IVertex2D Delta(IVertex2D other) {
+            using (var ret = Module1.freeze_Vertex2D(Module1.grk(Y - other.Y, X - other.X)))
+                return ret.release();
+        }
+
+        public bool IsSame(IVertex2D other, double tolerance) =>
+            Module1.Vertex2DIsSame((Types.Vertex2D*)VertexHandle, (Types.Vertex2D*)other.VertexHandle, tolerance);
+
+        public bool IsSame(IVertex2D other) => IsSame(other, 0.0);
 #pragma warning disable 1591
 
         /// <summary>

@@ -70,4 +70,12 @@ public unsafe partial class ReportHelper : AbstractCommand
     }
 
     public sealed override CommandFlags CommandFlag => CommandFlags.AddToCommandList;
+
+    /// <summary>Ends the command, then hands the result and the list to the callback.</summary>
+    internal void DoCallBack(bool result)
+    {
+        var callback = _Callback;
+        Dispose();
+        callback?.Invoke(result, geometries);
+    }
 }

@@ -1,16 +1,12 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraBars;
 using BravaZa.GeoCAD.Commands;
-using BravaZa.GeoCAD.Controls;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
-using BravaZa.GeoCAD.CadHelpers;
-using DashStyle = BravaZa.GeoCAD.Internals.DashStyle;
 using Geometry = BravaZa.GeoCAD.Models.Geometry;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 
@@ -78,7 +74,7 @@ public class SelectPolygonCommand : AbstractCommand
                 var geometries = new Geometries<IPolygon3D>(list, ObjectFactory.Default);
                 // With firstBreak set, the search stops at the first polygon containing the
                 // cursor; if nothing is hit, the command stays active.
-                if (Project.PointInPolygon(geometries, MousePosition, _firstBreak ? FindOption.BreakOnFirst : FindOption.None))
+                if (Project.PointInPolygon(geometries, MousePosition, _firstBreak ? Types.FindOption.FirstBreak : Types.FindOption.None))
                 {
                     // The command is disposed before the callback runs, so the callback can start
                     // another command without meeting this one on the stack.

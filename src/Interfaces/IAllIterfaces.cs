@@ -1,5 +1,4 @@
 using DevExpress.Utils;
-using DevExpress.Utils.Extensions;
 using DevExpress.XtraBars;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;

@@ -35,7 +35,7 @@ namespace BravaZa.GeoCAD.Interfaces
         IMapSheet CreateMapsheet([MarshalAs(UnmanagedType.U1)] bool add);
         ISpiral CreateSpiral([MarshalAs(UnmanagedType.U1)] bool add);
         IGeometryCollection CreateCollection([MarshalAs(UnmanagedType.U1)] bool add);
-        ISmartObject CreateSmartObject(SmartObject type, [MarshalAs(UnmanagedType.U1)] bool add);
+        ISmartObject CreateSmartObject(Types.SmartObject type, [MarshalAs(UnmanagedType.U1)] bool add);
         IBlockGeometry CreateBlock(IBlockGeometryDefinition definition, double scale, [MarshalAs(UnmanagedType.U1)] bool add);
         IArc3D CreateArc([MarshalAs(UnmanagedType.U1)] bool add);
         ICircle3D CreateCircle([MarshalAs(UnmanagedType.U1)] bool add);
@@ -49,7 +49,7 @@ namespace BravaZa.GeoCAD.Interfaces
         /// <summary>
         /// ValueContainer is a plain .NET dictionary keyed by string that holds arbitrary objects.
         /// </summary>
-        Dictionary<String, object> ValueContainer{ get; }
+        Dictionary<string, object> ValueContainer{ get; }
         INativeList<IPoint3D> Points { get; }
         INativeList<ISymbol3D> Symbols { get; }
         INativeList<ILine3D> Lines { get; }

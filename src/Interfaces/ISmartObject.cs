@@ -9,7 +9,7 @@ namespace BravaZa.GeoCAD.Interfaces;
 /// </summary>
 public interface ISmartObject : ISingleVertexGeometry
 {
-    SmartObject SmartType { get; }
+    Types.SmartObject SmartType { get; }
     double ScaleFactor { get; set; }
     int Count { get; }
     float Angle { get; set; }

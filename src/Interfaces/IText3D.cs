@@ -51,5 +51,5 @@ public interface IText3D : ISingleVertexGeometry
     /// <summary>
     /// Takes glyph advance widths.
     /// </summary>
-    void Update(GlyphAdvanceWidths g);
+    void Update(Models.GlyphAdvanceWidths g);
 }

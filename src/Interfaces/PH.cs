@@ -2500,7 +2500,7 @@ namespace BravaZa.GeoCAD.Models
         /// Pointer to the native symbol object. It is set only in the constructor, and every Name
         /// read goes through it.
         /// </summary>
-        internal unsafe Symbol* nativeWrapper;
+        internal unsafe BravaZa.GeoCAD.LineType.Symbol* nativeWrapper;
 
         private byte file;
 
@@ -2510,11 +2510,19 @@ namespace BravaZa.GeoCAD.Models
         /// The constructor is internal, so only code in this assembly can pair a file and index
         /// with a native pointer.
         /// </summary>
-        internal unsafe SymbolStyle(byte file, short index, Symbol* wrapper)
+        internal unsafe SymbolStyle(byte file, short index, BravaZa.GeoCAD.LineType.Symbol* wrapper)
         {
             File = file;
             Index = index;
             this.nativeWrapper = wrapper;
+        }
+
+        /// <summary>
+        /// The symbol of that file and index in the engine's symbol libraries (a null pointer when it has none).
+        /// </summary>
+        public unsafe SymbolStyle(byte file, short index)
+            : this(file, index, Module1.SymbolAt(file, index))
+        {
         }
 
         public unsafe IntPtr Handle

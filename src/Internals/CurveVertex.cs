@@ -5,6 +5,10 @@ namespace BravaZa.GeoCAD.Internals
 {
 	unsafe partial class CurveVertex : Vertex2D, ICurveVertex
 	{
+		internal CurveVertex(Types.Vertex3D* wrapper) : base((Types.Vertex2D*) wrapper)
+		{
+		}
+
 		public bool Visible
 		{
 			// Exact equality: extra flag bits read as hidden.

@@ -27,5 +27,15 @@ namespace BravaZa.GeoCAD.Internals
 			get => nativeWrapper->Index;
 			set => nativeWrapper->Index = value;
 		}
+
+		/// <summary>
+		/// Name of the line type with this index in the active project.
+		/// </summary>
+		string ILineType.Name => Models.HostApplication.ActiveProject?.GetLineType(Index)?.Name;
+
+		/// <summary>
+		/// Name of the symbol with this file and index.
+		/// </summary>
+		string ISymbolStyle.Name => new Models.SymbolStyle(File, Index).Name;
 	}
 }

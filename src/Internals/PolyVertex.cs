@@ -4,6 +4,10 @@ namespace BravaZa.GeoCAD.Internals
 {
 	unsafe partial class PolyVertex : Vertex3D, IPolyVertex
 	{
+		internal PolyVertex(Types.PolyVertex* wrapper) : base((Types.Vertex3D*) wrapper)
+		{
+		}
+
 		/// <summary>
 		/// The low 14 bits hold the style; the top two bits are kept on write.
 		/// </summary>

@@ -5,6 +5,10 @@ namespace BravaZa.GeoCAD.Internals
 {
 	unsafe partial class Vertex3D : Vertex2D, IVertex3D
 	{
+		internal Vertex3D(Types.Vertex3D* wrapper) : base((Types.Vertex2D*) wrapper)
+		{
+		}
+
 		/// <summary>
 		/// Copies X and Y only; Z is untouched.
 		/// </summary>

@@ -36,9 +36,9 @@ namespace BravaZa.GeoCAD.Models
                 std.qg* localEnd;
                 var rdsNative = (BravaZa.GeoCAD.Modules.RoadDesign.NtvRoadDesignDataSet*)owner.Handle.ToPointer();
                 // Reads begin and end pointers of the parent's element array at byte offsets 16
-                // and 20; 4-byte pointers assume a 32-bit process.
+                // and 24.
                 localIt = *((std.qg**)((byte*)rdsNative + 16));
-                localEnd = *((std.qg**)((byte*)rdsNative + 16 + 4));
+                localEnd = *((std.qg**)((byte*)rdsNative + 16 + 8));
                 while (localIt != localEnd)
                 {
                     if (*(BravaZa.GeoCAD.Modules.RoadDesign.Alignment.NtvAlignment**)localIt == nativeWrapper)
@@ -47,8 +47,8 @@ namespace BravaZa.GeoCAD.Models
                         break;
                     }
 
-                    // Steps by 4 bytes, one 32-bit pointer per element.
-                    localIt = (std.qg*)((byte*)localIt + 4);
+                    // Steps by one pointer per element.
+                    localIt = (std.qg*)((byte*)localIt + sizeof(void*));
                 }
 
                 if (!found)
@@ -122,9 +122,9 @@ namespace BravaZa.GeoCAD.Models
             get
             {
                 EnsureAlive();
-                // When the two ints at offset 80 are equal there are no segments, so the end
+                // When the two pointers at offset 80 are equal there are no segments, so the end
                 // equals the start station.
-                double result = *(int*)((byte*)nativeWrapper + 80) == *(int*)((byte*)nativeWrapper + 80 + 4) ? ((double*)((byte*)nativeWrapper))[7] : global::Module1.gvm(nativeWrapper);
+                double result = *(nint*)((byte*)nativeWrapper + 80) == *(nint*)((byte*)nativeWrapper + 80 + 8) ? ((double*)((byte*)nativeWrapper))[7] : global::Module1.gvm(nativeWrapper);
                 GC.KeepAlive(this);
                 return result;
             }

@@ -4,13 +4,28 @@ using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
-using BravaZa.GeoCAD.UI.Properties;
-using Object = BravaZa.GeoCAD.Internals.Object;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
 	public partial class Arc3D : SingleVertexGeometry, IArc3D
 	{
+		internal unsafe Arc3D(BravaZa.GeoCAD.Arc3D* wrapper) : base((BravaZa.GeoCAD.Geometry*) wrapper)
+		{
+		}
+
+		/// <summary>
+		/// The arc's start point: centre + Radius·(sin, cos) of StartAngle (grads).
+		/// </summary>
+		public IVertex2D StartVertex => PointAt(StartAngle);
+
+		public IVertex2D SweepVertex => PointAt(StartAngle + SweepAngle);
+
+		private unsafe IVertex2D PointAt(double angle)
+		{
+			double a = GMath.Grad2Rad(angle);
+			return new Vertex2D(Module1.grk((BravaZa.GeoCAD.Types.Vertex2D*) Module1.@new(16u), Y + Radius * Math.Sin(a), X + Radius * Math.Cos(a)));
+		}
 		/// <summary>
 		/// The line type is kept as a short index at offset 26 and resolved through the layer's
 		/// project, so Layer and its Project must not be null.
@@ -169,10 +184,10 @@ namespace BravaZa.GeoCAD.Models
 			transform.Transform(sweep);
 			transform.Transform((IVertex2D)this);
 			
-			// Angles are recalculated from the new centre to the moved points, which keeps the
-			// arc's shape true under the transform.
+			// The start angle is the direction from the new centre to the moved start point; the
+			// sweep is the angle from there to the moved end point.
 			StartAngle = GMath.Angle (this, start);
-			SweepAngle = GMath.Angle (this, sweep);
+			SweepAngle = GMath.CheckAngle (GMath.Angle (this, sweep) - StartAngle);
 		}
     }
 }

@@ -1,11 +1,17 @@
 using System;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Types;
+using static Module1;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
-    public class BlockGeometry : SingleVertexGeometry, IBlockGeometry
+    public partial class BlockGeometry : SingleVertexGeometry, IBlockGeometry
     {
+        internal unsafe BlockGeometry(GeoCAD.BlockGeometry* wrapper) : base((GeoCAD.Geometry*)wrapper)
+        {
+        }
+
         #region Implementation of IGeometry
 
         /// <summary>
@@ -53,7 +59,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// The part ids are a native int vector at offset 92.
+        /// The placed parts are a native vector of geometry pointers at offset 92.
         /// </summary>
         public virtual unsafe int Count
         {
@@ -72,8 +78,8 @@ namespace BravaZa.GeoCAD.Models
             // native vector.
             if (index >= 0 && index < (int)BravaZa_IntVector_Size((std.IntVector*)((IntPtr)nativeWrapper + 92)))
             {
-                // The vector holds ids; the factory builds the managed geometry for each.
-                var ret = ObjectFactory.Default.Invoke(*(int*)BravaZa_IntVector_At((std.IntVector*)((IntPtr)nativeWrapper + 92), (uint)index));
+                // The vector holds geometry pointers; the factory builds the managed geometry for each.
+                var ret = ObjectFactory.Default.Invoke(*(Object**)BravaZa_IntVector_At((std.IntVector*)((IntPtr)nativeWrapper + 92), (uint)index));
                 GC.KeepAlive(this);
                 return ret;
             }

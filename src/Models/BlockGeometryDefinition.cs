@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
+using static Module1;
 
 namespace BravaZa.GeoCAD.Models
 {
@@ -13,9 +14,9 @@ namespace BravaZa.GeoCAD.Models
     [DefaultMember("Item")]
     public class BlockGeometryDefinition : Geometries<IGeometry>, IBlockGeometryDefinition
     {
-        internal unsafe Internals.BlockGeometryDef* wrapper;
+        internal unsafe GeoCAD.BlockGeometryDef* wrapper;
 
-        internal unsafe BlockGeometryDefinition(Internals.BlockGeometryDef* nativeWrapper) 
+        internal unsafe BlockGeometryDefinition(GeoCAD.BlockGeometryDef* nativeWrapper) 
             : base((Geometries*)nativeWrapper, ObjectFactory.Default)
         {
             // If anything fails after the base has been built, the flag remains false and the base
@@ -40,6 +41,11 @@ namespace BravaZa.GeoCAD.Models
                 GC.KeepAlive(this);
                 return ret;
             }
+            set
+            {
+                StringAssign((BravaZa.String*)((IntPtr)wrapper + 20), value);
+                GC.KeepAlive(this);
+            }
         }
 
         public unsafe IBlockGeometryDefinition Clone()
@@ -49,6 +55,15 @@ namespace BravaZa.GeoCAD.Models
             var ret = new BlockGeometryDefinition(CallMethod_BlockGeometryDef_Clone(native, *(int*)((IntPtr)native + 16)));
             GC.KeepAlive(this);
             return (ret);
+        }
+
+        /// <summary>
+        /// The definition's geometries become copies of the given ones.
+        /// </summary>
+        public unsafe void ReplaceGeometries(INativeList<IGeometry> geometries)
+        {
+            BlockGeometryDefReplace(wrapper, (GeoCAD.Geometries*)geometries.Handle.ToPointer());
+            GC.KeepAlive(this);
         }
     }
 }

@@ -4,13 +4,15 @@ using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
-using BravaZa.GeoCAD.UI.Properties;
-using Object = BravaZa.GeoCAD.Internals.Object;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
 	public partial class Circle3D : SingleVertexGeometry, ICircle3D
 	{
+		internal unsafe Circle3D(BravaZa.GeoCAD.Circle3D* wrapper) : base((BravaZa.GeoCAD.Geometry*) wrapper)
+		{
+		}
 		public override sealed string DisplayType
         {
             get { return "Daire"; }

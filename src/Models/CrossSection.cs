@@ -112,8 +112,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// The line array spans offsets 176 to 180 and uses 48-byte entries. For example, a begin
-        /// of 0x2000 and an end of 0x2090 give 3 lines.
+        /// The line array is the begin/end pointer pair at offset 176.
         /// </summary>
         public unsafe int GetLineCount()
         {
@@ -122,9 +121,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 return 0;
             }
-            int num = *(int*)((byte*)ptr + 176);
-            int num2 = *(int*)((byte*)ptr + 180);
-            int result = (num2 - num) / 48;
+            int result = ptr->lines.Count;
             GC.KeepAlive(this);
             return result;
         }
@@ -144,17 +141,16 @@ namespace BravaZa.GeoCAD.Models
             // ArgumentOutOfRangeException.
             if (index >= 0)
             {
-                byte* ptr2 = (byte*)ptr + 176;
-                if (index < (*(int*)(ptr2 + 4) - *(int*)ptr2) / 48)
+                var ptr2 = &ptr->lines;
+                if (index < ptr2->Count)
                 {
-                    int first = *(int*)ptr2;
-                    if ((uint)((*(int*)(ptr2 + 4) - first) / 48) <= (uint)index)
+                    NtvCrossSectionLine* first = ptr2->_Myfirst;
+                    if ((uint)ptr2->Count <= (uint)index)
                     {
                         global::Module1.ThrowOutOfRange();
                     }
-                    // The address of element i is the array start plus i times 48.
                     CrossSectionLine crossSectionLine =
-                        new CrossSectionLine((NtvCrossSectionLine*)(index * 48 + first), takeOwnership: false);
+                        new CrossSectionLine(first + index, takeOwnership: false);
                     GC.KeepAlive(this);
                     return crossSectionLine;
                 }
@@ -196,6 +192,33 @@ namespace BravaZa.GeoCAD.Models
             }
             global::Module1.push_back((std.CrossSectionLineVector*)((byte*)ptr + 176), ptr2);
             GC.KeepAlive(this);
+        }
+
+        public unsafe void RemoveLineAt(int index)
+        {
+            NtvCrossSection* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section is null.");
+            }
+            if (!global::Module1.CrossSectionRemoveLineAt(ptr, index))
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            GC.KeepAlive(this);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool RemoveLine(ICrossSectionLine item)
+        {
+            NtvCrossSection* ptr = nativeWrapper;
+            if (ptr == null || !(item is CrossSectionLine crossSectionLine) || crossSectionLine.nativeWrapper == null)
+            {
+                return false;
+            }
+            bool result = global::Module1.CrossSectionRemoveLine(ptr, crossSectionLine.nativeWrapper);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [HandleProcessCorruptedStateExceptions]

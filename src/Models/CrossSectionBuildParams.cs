@@ -70,8 +70,9 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                // Always wraps the stored pointer, even when it is null.
-                return new Polygon3D( *(BravaZa.GeoCAD.Polygon3D**)((byte*)this.nativeWrapper + 32));
+                // A null native border gives null.
+                var _border = *(BravaZa.GeoCAD.Polygon3D**)((byte*)this.nativeWrapper + 32);
+                return _border == null ? null : new Polygon3D(_border);
             }
             set
             {

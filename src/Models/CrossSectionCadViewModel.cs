@@ -33,6 +33,9 @@ namespace BravaZa.GeoCAD.Models {
 
         [DisplayName("Model adı"), Category("Model")]
         public string Name => Native()->entityWrapper.c_str().ToPais();
+        string ICrossSectionCadViewModel.Name {
+            get => Name; set => Module1.RdStrSet(&Native()->entityWrapper, value);
+        }
         [DisplayName("Çizime dahil et"), Category("Model")]
         public bool Visible {
             get => Native()->visible;
@@ -126,6 +129,13 @@ namespace BravaZa.GeoCAD.Models {
         }
         [DisplayName("Satır başlığı"), Category("Kutu")]
         public string Caption => Native()->caption.c_str().ToPais();
+        string ICrossSectionValueLabelSettings.Caption {
+            get => Caption; set => Module1.RdStrSet(&Native()->caption, value);
+        }
+        public double[] ExcludedOffsets {
+            get => Module1.VecToArray(&Native()->excludedOffsets);
+            set => Module1.VecFromArray(&Native()->excludedOffsets, value);
+        }
         [DisplayName("Satır sırası"), Category("Kutu")]
         public int BoxOrder {
             get => Native()->boxOrder; set => Native()->boxOrder = value;

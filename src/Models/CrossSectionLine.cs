@@ -9,7 +9,7 @@ namespace BravaZa.GeoCAD.Models
     public partial class CrossSectionLine : ICrossSectionLine, IDisposable
     {
         /// <summary>
-        /// Points to a 48-byte native line. When the line is borrowed, it lies inside the parent
+        /// Points to a native line. When the line is borrowed, it lies inside the parent
         /// section's line array.
         /// </summary>
         internal unsafe NtvCrossSectionLine* nativeWrapper;
@@ -28,7 +28,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// DestroyCrossSectionLine releases the line's members before the 48-byte block itself is
+        /// DestroyCrossSectionLine releases the line's members before the line's block itself is
         /// deleted. Both steps run only when this wrapper owns the line.
         /// </summary>
         private unsafe void __DeallocateUnmanaged()
@@ -41,7 +41,7 @@ namespace BravaZa.GeoCAD.Models
                 {
                     ptr = ptr2;
                     global::Module1.DestroyCrossSectionLine(ptr);
-                    global::Module1.@delete((void*)ptr, 48u);
+                    global::Module1.@delete((void*)ptr, (uint)sizeof(NtvCrossSectionLine));
                     nativeWrapper = null;
                 }
             }
@@ -75,7 +75,7 @@ namespace BravaZa.GeoCAD.Models
                 sbyte* ptr3 = (sbyte*)ptr2;
                 if (16u <= (uint)(*(int*)(ptr2 + 20)))
                 {
-                    ptr3 = (sbyte*)*(int*)ptr2;
+                    ptr3 = *(sbyte**)ptr2;
                 }
                 string result = new string(ptr3);
                 GC.KeepAlive(this);
@@ -105,8 +105,8 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// The point array runs from a begin pointer at offset 36 to an end pointer at offset 40,
-        /// with 4-byte entries. For example, begin 0x1000 and end 0x1010 give 4 points.
+        /// The point array runs from a begin pointer at offset 36 to an end pointer after it,
+        /// with one point pointer per entry.
         /// </summary>
         public unsafe int GetPointCount()
         {
@@ -115,9 +115,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 return 0;
             }
-            int num = *(int*)((byte*)ptr + 36);
-            int num2 = *(int*)((byte*)ptr + 40);
-            int result = (num2 - num) >> 2;
+            int result = ptr->points.Count;
             GC.KeepAlive(this);
             return result;
         }
@@ -161,6 +159,82 @@ namespace BravaZa.GeoCAD.Models
                 return result;
             }
             return false;
+        }
+
+        unsafe string ICrossSectionLine.Tag
+        {
+            get => Tag;
+            set { if (nativeWrapper != null) global::Module1.RdStrSet(&nativeWrapper->Tag, value); }
+        }
+
+        /// <summary>
+        /// The returned point is borrowed from the line; changing the line can free it.
+        /// </summary>
+        public unsafe ISectionPoint GetPoint(int index)
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section line is null.");
+            }
+            if ((uint)index >= (uint)ptr->points.Count)
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            var result = new SectionPoint((NtvSectionPoint*)ptr->points._Myfirst[index], takeOwnership: false);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        /// <summary>
+        /// The line stores its own copy of the point.
+        /// </summary>
+        public unsafe void AddPoint(ISectionPoint item)
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section line is null.");
+            }
+            if (!(item is SectionPoint sectionPoint) || sectionPoint.nativeWrapper == null)
+            {
+                throw new ArgumentException("item");
+            }
+            global::Module1.CrossSectionLineAddPoint(ptr, sectionPoint.nativeWrapper);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void SetPoint(int index, ISectionPoint item)
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section line is null.");
+            }
+            if (!(item is SectionPoint sectionPoint) || sectionPoint.nativeWrapper == null)
+            {
+                throw new ArgumentException("item");
+            }
+            if ((uint)index >= (uint)ptr->points.Count)
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            global::Module1.CrossSectionLineSetPoint(ptr, index, sectionPoint.nativeWrapper);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void RemovePointAt(int index)
+        {
+            NtvCrossSectionLine* ptr = nativeWrapper;
+            if (ptr == null)
+            {
+                throw new InvalidOperationException("Native cross section line is null.");
+            }
+            if (!global::Module1.CrossSectionLineRemovePointAt(ptr, index))
+            {
+                throw new ArgumentOutOfRangeException("index");
+            }
+            GC.KeepAlive(this);
         }
 
         [HandleProcessCorruptedStateExceptions]

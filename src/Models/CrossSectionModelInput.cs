@@ -33,13 +33,13 @@ namespace BravaZa.GeoCAD.Models
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                // Byte offset 52 lies just after the triangle list pointer at 48.
-                return ((sbyte*)this.nativeWrapper)[52] != 0;
+                // Byte offset 56 lies just after the triangle list pointer at 48.
+                return ((sbyte*)this.nativeWrapper)[56] != 0;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                ((sbyte*)this.nativeWrapper)[52] = value?((sbyte)1):(sbyte)default;
+                ((sbyte*)this.nativeWrapper)[56] = value?((sbyte)1):(sbyte)default;
             }
         }
         /// <summary>Native field <c>FixedElevation</c> from the wrapped native object.</summary>
@@ -47,12 +47,12 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                // Double index 7 is byte offset 56.
-                return ((double*)this.nativeWrapper)[7];
+                // Double index 8 is byte offset 64.
+                return ((double*)this.nativeWrapper)[8];
             }
             set
             {
-                ((double*)this.nativeWrapper)[7] = value;
+                ((double*)this.nativeWrapper)[8] = value;
             }
         }
         public string ModelName
@@ -77,7 +77,7 @@ namespace BravaZa.GeoCAD.Models
                     ptr = ((sbyte**)localThis)[0];
                 }
 
-                var result = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi( new nint( ptr));
+                var result = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi( (nint)( ptr));
                 GC.KeepAlive(this);
                 return result;
             }
@@ -103,7 +103,7 @@ namespace BravaZa.GeoCAD.Models
                     ptr = ((sbyte**)localThis)[0];
                 }
 
-                var result = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi( new nint( ptr));
+                var result = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi( (nint)( ptr));
                 GC.KeepAlive(this);
                 return result;
             }

@@ -7,8 +7,8 @@ using BravaZa.GeoCAD.Modules.RoadDesign.CrossSection;
 namespace BravaZa.GeoCAD.Models
 {
     /// <summary>
-    /// Wraps a native set of sections. Its section array starts at offset 108 and holds 196-byte
-    /// entries.
+    /// Wraps a native set of sections. Its section array starts at offset 108 and holds the
+    /// sections by value.
     /// </summary>
     public class CrossSectionSet : ICrossSectionSet, IDisposable
     {
@@ -28,7 +28,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// DestroyCrossSectionSet releases the members, and then the 120-byte block is deleted.
+        /// DestroyCrossSectionSet releases the members, and then the set's block is deleted.
         /// Both steps run only when this wrapper owns the set, and the pointer is cleared so that a
         /// repeat call does nothing.
         /// </summary>
@@ -42,7 +42,7 @@ namespace BravaZa.GeoCAD.Models
                 {
                     ptr = ptr2;
                     global::Module1.DestroyCrossSectionSet(ptr);
-                    global::Module1.@delete((void*)ptr, 120u);
+                    global::Module1.@delete((void*)ptr, (uint)sizeof(NtvCrossSectionSet));
                     nativeWrapper = null;
                 }
             }
@@ -75,7 +75,7 @@ namespace BravaZa.GeoCAD.Models
                 sbyte* ptr3 = (sbyte*)ptr2;
                 if (16u <= (uint)(*(int*)(ptr2 + 20)))
                 {
-                    ptr3 = (sbyte*)*(int*)ptr2;
+                    ptr3 = *(sbyte**)ptr2;
                 }
                 string result = new string(ptr3);
                 GC.KeepAlive(this);
@@ -100,7 +100,7 @@ namespace BravaZa.GeoCAD.Models
                 sbyte* ptr3 = (sbyte*)ptr2;
                 if (16u <= (uint)(*(int*)(ptr2 + 20)))
                 {
-                    ptr3 = (sbyte*)*(int*)ptr2;
+                    ptr3 = *(sbyte**)ptr2;
                 }
                 string result = new string(ptr3);
                 GC.KeepAlive(this);
@@ -129,8 +129,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// Count is the distance between the pointers at offsets 108 and 112, divided by 196. For
-        /// example, a difference of 588 bytes means 3 sections.
+        /// Count is the number of sections between the begin and end pointers at offset 108.
         /// </summary>
         public unsafe int GetSectionCount()
         {
@@ -139,9 +138,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 return 0;
             }
-            int num = *(int*)((byte*)ptr + 108);
-            int num2 = *(int*)((byte*)ptr + 112);
-            int result = (num2 - num) / 196;
+            int result = ptr->sections.Count;
             GC.KeepAlive(this);
             return result;
         }
@@ -159,11 +156,10 @@ namespace BravaZa.GeoCAD.Models
             }
             if (index >= 0)
             {
-                byte* ptr3 = (byte*)ptr + 108;
-                if (index < (*(int*)(ptr3 + 4) - *(int*)ptr3) / 196)
+                var ptr3 = &ptr->sections;
+                if (index < ptr3->Count)
                 {
-                    // The address of element i is the array start plus i times 196.
-                    NtvCrossSection* ptr5 = (NtvCrossSection*)(index * 196 + *(int*)ptr3);
+                    NtvCrossSection* ptr5 = ptr3->_Myfirst + index;
                     if (ptr5 != null)
                     {
                         GC.KeepAlive(this);
@@ -261,9 +257,8 @@ namespace BravaZa.GeoCAD.Models
             NtvCrossSection* ptr4;
             if (num >= 0)
             {
-                // The index from the lookup is turned into an address within the 196-byte entry
-                // array.
-                NtvCrossSection* ptr3 = (NtvCrossSection*)(num * 196 + *(int*)((byte*)ptr2 + 108));
+                // The index from the lookup is turned into an address within the section array.
+                NtvCrossSection* ptr3 = ptr2->sections._Myfirst + num;
                 if (ptr3 != null)
                 {
                     ptr4 = ptr3;
@@ -273,6 +268,18 @@ namespace BravaZa.GeoCAD.Models
             }
             GC.KeepAlive(this);
             return null;
+        }
+
+        unsafe string ICrossSectionSet.ModelName
+        {
+            get => ModelName;
+            set { if (nativeWrapper != null) global::Module1.RdStrSet(&nativeWrapper->ModelName, value); }
+        }
+
+        unsafe string ICrossSectionSet.SourcePath
+        {
+            get => SourcePath;
+            set { if (nativeWrapper != null) global::Module1.RdStrSet(&nativeWrapper->SourcePath, value); }
         }
 
         [HandleProcessCorruptedStateExceptions]

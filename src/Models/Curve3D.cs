@@ -8,26 +8,31 @@ namespace BravaZa.GeoCAD.Models
 {
     public partial class Curve3D : Geometry, ICurve3D
     {
+        internal unsafe Curve3D(GeoCAD.Curve3D* wrapper) : base((GeoCAD.Geometry*) wrapper)
+        {
+        }
+
+        private IEnumerator<ICurveVertex> GetEnumeratorT() => new Internals.Enumerator<ICurveVertex>(this);
+
         public sealed override string DisplayType => "Eğri";
 
         public virtual unsafe ICurveVertex First()
         {
-            // On an empty array, count - 1 wraps to uint.MaxValue, which signals "no vertex". Note
-            // that this returns the element at the last index, while Last below returns index 0.
-            uint num = NativeMethods.Vertex3DArray_get_Count((Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) - 1U;
-            return num != uint.MaxValue
-                ? new CurveVertex(
-                    NativeMethods.Vertex3DArray_GetAt((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (int) num))
+            // Returns null when empty; otherwise returns the vertex at index 0.
+            return NativeMethods.Vertex3DArray_get_Count((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) >
+                   0U
+                ? new Internals.CurveVertex(
+                    NativeMethods.Vertex3DArray_GetAt((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 0))
                 : null;
         }
 
         public virtual unsafe ICurveVertex Last()
         {
-            // Returns null when empty; otherwise returns the vertex at index 0.
-            return NativeMethods.Vertex3DArray_get_Count((Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) >
-                   0U
-                ? new CurveVertex(
-                    NativeMethods.Vertex3DArray_GetAt((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 0))
+            // On an empty array, count - 1 wraps to uint.MaxValue, which signals "no vertex".
+            uint num = NativeMethods.Vertex3DArray_get_Count((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) - 1U;
+            return num != uint.MaxValue
+                ? new Internals.CurveVertex(
+                    NativeMethods.Vertex3DArray_GetAt((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (int) num))
                 : null;
         }
 
@@ -50,7 +55,7 @@ namespace BravaZa.GeoCAD.Models
         /// The vertex array is embedded at byte offset 112; all vertex access goes through this
         /// address.
         /// </summary>
-        public unsafe double Perimeter => NativeMethods.Curve3D_GetPerimeter((Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
+        public unsafe double Perimeter => NativeMethods.Curve3D_GetPerimeter((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
 
         public override unsafe IGeometry Clone()
         {
@@ -68,7 +73,7 @@ namespace BravaZa.GeoCAD.Models
         }
 
         public virtual unsafe int Count =>
-            (int) NativeMethods.Vertex3DArray_get_Count((Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
+            (int) NativeMethods.Vertex3DArray_get_Count((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
 
         public virtual bool IsReadOnly
         {
@@ -80,56 +85,62 @@ namespace BravaZa.GeoCAD.Models
         {
             // The vertex is copied by value into the array, so later changes to item do not affect
             // the curve.
-            NativeMethods.Vertex3DArray_Add((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
+            NativeMethods.Vertex3DArray_Add((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
                 *(Types.Vertex3D*) item.VertexHandle.ToPointer());
         }
 
         public virtual unsafe void Clear()
         {
-            NativeMethods.Vertex3DArray_RemoveAll((Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
+            NativeMethods.Vertex3DArray_RemoveAll((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112));
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool Contains(ICurveVertex item)
         {
-            return NativeMethods.Vertex3DArray_Contains((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
+            return NativeMethods.Vertex3DArray_Contains((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
                 (Types.Vertex3D*) item.VertexHandle.ToPointer());
         }
 
         public virtual void CopyTo(ICurveVertex[] array, int arrayIndex)
         {
+            for (int i = 0; i < Count; i++)
+                array[arrayIndex + i] = this[i];
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool Remove(ICurveVertex item)
         {
-            // Always returns false and removes nothing.
-            return false;
+            int index = IndexOf(item);
+            if (index >= 0)
+                RemoveAt(index);
+            return index >= 0;
         }
 
         public virtual unsafe int IndexOf(ICurveVertex item)
         {
-            return NativeMethods.Vertex3DArray_IndexOf((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
+            return NativeMethods.Vertex3DArray_IndexOf((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
                 (Types.Vertex3D*) item.VertexHandle.ToPointer());
         }
 
-        public virtual void Insert(int index, ICurveVertex item)
+        public virtual unsafe void Insert(int index, ICurveVertex item)
         {
+            Module1.Vertex3DArrayInsert((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (uint) index,
+                (Types.Vertex3D*) item.VertexHandle.ToPointer());
         }
 
         public virtual unsafe void RemoveAt(int index)
         {
             // A negative index wraps to a large uint; there is no range check here.
-            NativeMethods.Vertex3DArray_RemoveAt((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (uint) index);
+            NativeMethods.Vertex3DArray_RemoveAt((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (uint) index);
         }
 
         public unsafe ICurveVertex this[int index]
         {
-            get => new CurveVertex(
-                NativeMethods.Vertex3DArray_GetData((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
+            get => new Internals.CurveVertex(
+                NativeMethods.Vertex3DArray_GetData((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
                     (uint) index));
             // Writes the vertex that value's handle points to into the slot at index.
-            set => NativeMethods.Vertex3DArray_SetData((Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
+            set => NativeMethods.Vertex3DArray_SetData((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), 
                 (uint) index, (Types.Vertex3D*) value.VertexHandle.ToPointer());
         }
 
@@ -140,7 +151,7 @@ namespace BravaZa.GeoCAD.Models
 
         public virtual unsafe void Reverse()
         {
-            Vertex3DArray* vertexes = (Vertex3DArray*) ((IntPtr) this.nativeWrapper + 112);
+            Types.Vertex3DArray* vertexes = (Types.Vertex3DArray*) ((IntPtr) this.nativeWrapper + 112);
             Types.Vertex3D* end = NativeMethods.Vertex3DArray_get_DataEnd(vertexes);
             // The vertices are reversed in place, so First and Last swap their results.
             NativeMethods.Vertex3DArray_Reverse(NativeMethods.Vertex3DArray_get_DataStart(vertexes), end);

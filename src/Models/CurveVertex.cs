@@ -5,6 +5,16 @@ namespace BravaZa.GeoCAD.Models
 {
 	public unsafe class CurveVertex : Vertex2D, ICurveVertex
 	{
+		public CurveVertex() : base((Types.Vertex2D*) Module1.@new(20u))
+		{
+		}
+
+		public CurveVertex(IVertex2D other, bool visible) : this()
+		{
+			set(other);
+			Visible = visible;
+		}
+
 		public bool Visible
 		{
 			// Equality, not a bit test: any other flag set alongside Visible reads as hidden.

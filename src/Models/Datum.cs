@@ -18,12 +18,8 @@ namespace BravaZa.GeoCAD.Models
 		public unsafe string ToShortString()
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-			// Projections 0 and 1 print no degree figure. Larger values print as degrees both
-			// before and after the datum name.
-			if ((int)nativeWrapper->Projection > 1)
-				stringBuilder.Append((int)nativeWrapper->Projection).Append("° ");
-			// ITRF has no case here, so the short form of an ITRF datum contains only the
-			// projection figure.
+			// Projections 0 and 1 print no degree figure. Larger values print as degrees after
+			// the datum name.
 			switch (nativeWrapper->Name)
 			{
 				case DatumType.WGS84:
@@ -35,9 +31,12 @@ namespace BravaZa.GeoCAD.Models
 				case DatumType.GRS80:
 					stringBuilder.Append("GRS80");
 					break;
+				case DatumType.ITRF:
+					stringBuilder.Append("ITRF");
+					break;
 			}
 			if ((int)nativeWrapper->Projection > 1)
-				stringBuilder.Append((int)nativeWrapper->Projection).Append("°");
+				stringBuilder.Append(" ").Append((int)nativeWrapper->Projection).Append("°");
 			return stringBuilder.ToString();
 		}
 
@@ -124,5 +123,15 @@ namespace BravaZa.GeoCAD.Models
 		public unsafe double MajorAxis => nativeWrapper->MajorAxis;
 
 		public unsafe int Slice => NativeMethods.getSliceNumber(nativeWrapper);
+
+		/// <summary>
+		/// A copy in its own native memory.
+		/// </summary>
+		public unsafe IDatum Clone()
+		{
+			var copy = (BravaZa.GeoCAD.Datum*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.Datum));
+			*copy = *nativeWrapper;
+			return new Datum(copy);
+		}
 	}
 }

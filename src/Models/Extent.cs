@@ -1,5 +1,4 @@
 using System;
-using System.Windows;
 using BravaZa.GeoCAD.Types;
 using BravaZa.GeoCAD.Interfaces;
 
@@ -62,7 +61,7 @@ namespace BravaZa.GeoCAD.Models
 			{
 				Types.Vertex2D* result = (Types.Vertex2D*)NativeMethods.@new(16u);
 				if (result != null)
-					result = NativeMethods.new_v2(result, _Left + Math.Abs(_Right - _Left) * 0.5, _Bottom + Math.Abs(_Top - _Bottom) * 0.5);
+					result = NativeMethods.new_v2(result, (_Left + _Right) * 0.5, (_Bottom + _Top) * 0.5);
 				return new Vertex2D(result);
 			}
 		}
@@ -92,6 +91,19 @@ namespace BravaZa.GeoCAD.Models
 				&& !(_Right < vertex.Y)
 				&& !(_Bottom > vertex.X);
 		}
+
+		/// <summary>
+		/// Left and Right move out by w, Bottom and Top by h.
+		/// </summary>
+		public IExtent Inflate(double w, double h) => new Extent(_Bottom - h, _Left - w, _Top + h, _Right + w);
+
+		public IExtent Deflate(double w, double h) => Inflate(-w, -h);
+
+		/// <summary>
+		/// All bounds finite and ordered (an empty extent has infinite bounds).
+		/// </summary>
+		public bool IsValid => !double.IsInfinity(_Left) && !double.IsInfinity(_Right) && !double.IsInfinity(_Bottom) && !double.IsInfinity(_Top)
+			&& !double.IsNaN(_Left + _Right + _Bottom + _Top) && _Left <= _Right && _Bottom <= _Top;
 
 		public bool IsIntersect(IExtent other)
 		{

@@ -116,6 +116,18 @@ namespace BravaZa.GeoCAD.Models
         /// An index of -1 clears the selection and redraws. Any other index must be valid for
         /// Result. Only polygons are highlighted, and that branch does not redraw here.
         /// </summary>
+        /// <summary>
+        /// Selects the match and, when FocusGeometry is set, zooms the view to it with Padding.
+        /// </summary>
+        public virtual void Focus(int index)
+        {
+            Select(index);
+            if (index == -1 || !FocusGeometry)
+                return;
+            Owner.ActiveRenderer.SetViewPort(result[index].Extent, Padding, true);
+            Owner.ActiveControl.UpdateDraw();
+        }
+
         public virtual void Select(int index)
         {
             if (SelectedGeometry?.Type == ObjectType.Polygon)

@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Types;
+using static BravaZa.GeoCAD.RendererNative;
+using static Module1;
 
 // ReSharper disable RedundantArgumentDefaultValue
 
@@ -23,14 +25,27 @@ namespace BravaZa.GeoCAD.Models
         private static readonly Type TypeOfGraphics = typeof(Graphics);
         /// <summary>
         /// Reads the private GDI+ handle out of a System.Drawing.Graphics so native code can draw
-        /// on it; this depends on that private field name existing in the framework build.
+        /// on it; the field is nativeGraphics in the .NET Framework and nativeObject in Mono.
         /// </summary>
         private static readonly FieldInfo nativeGraphics =
-            TypeOfGraphics.GetField("nativeGraphics", BindingFlags.NonPublic | BindingFlags.Instance);
+            TypeOfGraphics.GetField("nativeGraphics", BindingFlags.NonPublic | BindingFlags.Instance) ?? TypeOfGraphics.GetField("nativeObject", BindingFlags.NonPublic | BindingFlags.Instance);
 
         internal unsafe GeoCAD.GdiplusRenderer* nativeWrapper;
         
         internal IProject Project;
+
+        /// <summary>
+        /// A renderer of the project drawing for the control; it joins the project's renderers and
+        /// becomes the active one if there is none.
+        /// </summary>
+        public unsafe GdiplusRenderer(IProject project, Control control)
+        {
+            Project = project;
+            nativeWrapper = BravaZa_Renderer_Create((GeoCAD.Project*)project.Handle.ToPointer(), project, control);
+            project.Renderers.Add(this);
+            if (project.ActiveRenderer == null)
+                project.ActiveRenderer = this;
+        }
 
         #region Implementation of IObject
 
@@ -472,6 +487,29 @@ namespace BravaZa.GeoCAD.Models
                 var ret = new ViewPort((Types.ViewPort*)((IntPtr)nativeWrapper + 36));
                 return ret;
             }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetViewPort(IExtent extent, double padding, [MarshalAs(UnmanagedType.U1)] bool zoom)
+        {
+            var native = new Types.Extent { Bottom = extent.Bottom, Left = extent.Left, Top = extent.Top, Right = extent.Right };
+            var ret = BravaZa_Renderer_SetViewPort(nativeWrapper, &native, padding, zoom);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool SetViewPort(IExtent extent, [MarshalAs(UnmanagedType.U1)] bool zoom)
+        {
+            return SetViewPort(extent, 0.0, zoom);
+        }
+
+        public unsafe IVertex3D PointToVertex(Point point)
+        {
+            var vertex = (Types.Vertex3D*)@new(20u);
+            *vertex = nativeWrapper->PointToVertex(point.X, point.Y);
+            GC.KeepAlive(this);
+            return new Models.Vertex3D(vertex);
         }
 
         public unsafe IRendererContext BeginContext(uint canvas)

@@ -41,7 +41,7 @@ public class GdiplusRendererContext : IRendererContext
             if (ctx is not null)
             {
                 cia(ctx);
-                delete(ctx, 8u);
+                delete(ctx, (uint)sizeof(GraphicsContext));
             }
 
             // Clearing the pointer lets a later End or Dispose skip the release instead of freeing
@@ -65,6 +65,49 @@ public class GdiplusRendererContext : IRendererContext
         GC.KeepAlive(this);
     }
 
+    public unsafe void ClearCanvas()
+    {
+        var gr = *(Gdiplus.Graphics**)context;
+        var st = GdipGraphicsClear(gr->nativeGraphics, 0u);
+        if (st != Gdiplus.Status.Ok)
+            gr->lastResult = st;
+        GC.KeepAlive(this);
+    }
+
+    public unsafe void RotateTransform(IVertex2D @ref, double angle)
+    {
+        var st = RendererContextRotate(renderer, context, (Types.Vertex2D*)@ref.VertexHandle.ToPointer(), angle);
+        if (st != Gdiplus.Status.Ok)
+            context->Graphics->lastResult = st;
+        GC.KeepAlive(this);
+    }
+
+    public unsafe void Draw(INativeList<IGeometry> list, Types.GeometryDrawParameter drawParameter)
+    {
+        foreach (var geometry in list)
+            RendererContextDraw(renderer, context, geometry, drawParameter);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe void Draw(IGeometry geometry, Types.GeometryDrawParameter drawParameter)
+    {
+        RendererContextDraw(renderer, context, geometry, drawParameter);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe void Draw(IHelperObject @object)
+    {
+        RendererContextDraw(renderer, context, @object);
+        GC.KeepAlive(this);
+    }
+
+    public unsafe IExtent MeasureHelperText(IHelperText @object)
+    {
+        var extent = RendererMeasureText(renderer, context, @object);
+        GC.KeepAlive(this);
+        return new Extent(&extent);
+    }
+
     #region IDisposable Pattern
 
     /// <summary>
@@ -79,7 +122,7 @@ public class GdiplusRendererContext : IRendererContext
             if (ctx is not null)
             {
                 cia(ctx);
-                delete(ctx, 8u);
+                delete(ctx, (uint)sizeof(GraphicsContext));
             }
 
             context = null;

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
@@ -47,7 +48,7 @@ namespace BravaZa.GeoCAD.Models
                 var dummy = GeometryFactory;
                 // The native slot holds a geometry pointer; the factory turns it into the managed
                 // type T.
-                var result = dummy.Invoke(*nativeWrapper->GetGeometry((uint)index));
+                var result = dummy.Invoke((Object*)*nativeWrapper->GetGeometry((uint)index));
                 GC.KeepAlive(this);
                 return result;
             }
@@ -81,6 +82,14 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
+        /// The command's own geometry list (held in the native command at offset 76).
+        /// </summary>
+        public unsafe Geometries(ICommand command, IObjectFactory<T> factory)
+            : this((IntPtr)((byte*)command.Handle.ToPointer() + 76), factory)
+        {
+        }
+
+        /// <summary>
         /// Shares the same native list under the general IGeometry type; both wrappers see the same
         /// contents.
         /// </summary>
@@ -105,7 +114,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 var dummy = GeometryFactory;
                 // Removes the last native element and wraps it with the factory.
-                result = dummy.Invoke(nativeWrapper->PopBack());
+                result = dummy.Invoke((Object*)nativeWrapper->PopBack());
                 GC.KeepAlive(this);
             }
 
@@ -114,12 +123,10 @@ namespace BravaZa.GeoCAD.Models
 
         public void CopyTo(T[] array, int arrayIndex)
         {
-            // Starts reading at arrayIndex and writes to array[i] at the same index, so item i
-            // always goes to slot i.
-            for (int i = arrayIndex; i < Count; i++)
+            for (int i = 0; i < Count; i++)
             {
                 var item = this[i];
-                array[i] = item;
+                array[arrayIndex + i] = item;
             }
         }
 
@@ -205,6 +212,40 @@ namespace BravaZa.GeoCAD.Models
             return GetEnumeratorT();
         }
 
+        private IEnumerator<T> GetEnumeratorT() => new Internals.Enumerator<T>(this);
+
+        IEnumerator<T> IEnumerable<T>.GetEnumerator() => GetEnumeratorT();
+
+        /// <summary>
+        /// Bounding extent of all items.
+        /// </summary>
+        public unsafe IExtent Extent()
+        {
+            Types.Extent e = Module1.EmptyExtent();
+            for (int i = 0; i < Count; i++)
+            {
+                Types.Extent item = Module1.GeometryExtent(*nativeWrapper->GetGeometry((uint)i));
+                Module1.ExtentAdd(&e, item.Left, item.Bottom);
+                Module1.ExtentAdd(&e, item.Right, item.Top);
+            }
+            GC.KeepAlive(this);
+            return new Models.Extent(&e);
+        }
+
+        /// <summary>
+        /// Empties the list; with disposeItems the removed geometries are also freed.
+        /// </summary>
+        public unsafe void RemoveAll(bool disposeItems)
+        {
+            while (Count > 0)
+            {
+                var item = nativeWrapper->PopBack();
+                if (disposeItems)
+                    Module1.GeometryDelete(item);
+            }
+            GC.KeepAlive(this);
+        }
+
         /// <summary>
         /// Forwards the count as unsigned, so a negative count becomes a very large value.
         /// </summary>
@@ -226,11 +267,12 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        /// <summary>
-        /// Empty body: the collection passed in is ignored and nothing is inserted.
-        /// </summary>
         public virtual void InsertRange(int index, IEnumerable<T> collection)
         {
+            foreach (var item in collection)
+            {
+                Insert(index++, item);
+            }
         }
 
         public virtual void AddRange(IEnumerable<T> collection)

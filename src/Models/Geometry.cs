@@ -67,9 +67,7 @@ public abstract unsafe partial class Geometry : IGeometry
 
     public int GetHashCode(IGeometry obj)
     {
-        // The hash keeps only the low 32 bits of the pointer, so different objects can share a
-        // hash.
-        return obj.Handle.ToInt32();
+        return obj.Handle.GetHashCode();
     }
 
     public IntPtr Handle
@@ -171,6 +169,10 @@ public abstract unsafe partial class Geometry : IGeometry
         {
             return new Layer(nativeWrapper->TheLayer);
         }
+        set
+        {
+            global::Module1.GeometrySetLayer(nativeWrapper, (BravaZa.GeoCAD.Layer*)value.Handle.ToPointer());
+        }
     }
 
     public string LayerName
@@ -178,7 +180,7 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             // The layer name is read from 12 bytes past the start of the native layer object.
-            IntPtr ptr = (IntPtr)(void*)global::Module1.gsl(nativeWrapper->TheLayer + 12);
+            IntPtr ptr = (IntPtr)(void*)global::Module1.gsl((BravaZa.String*)((byte*)nativeWrapper->TheLayer + 12));
             string result = Marshal.PtrToStringAnsi(ptr);
             GC.KeepAlive(this);
             return result;
@@ -189,6 +191,7 @@ public abstract unsafe partial class Geometry : IGeometry
 
     public virtual unsafe ICommand Command
     {
+        get => CommandOf(nativeWrapper->Command);
         set
         {
             BravaZa.GeoCAD.Geometry* ptr = nativeWrapper;
@@ -203,7 +206,7 @@ public abstract unsafe partial class Geometry : IGeometry
                 handle = (BravaZa.GeoCAD.Types.Command*)handle2.ToPointer();
             }
             // A null command passes a null pointer to the native setter.
-            global::Module1.grf(ptr, (AbstractCommand*)handle);
+            global::Module1.grf(ptr, handle);
             GC.KeepAlive(this);
         }
     }
@@ -226,7 +229,7 @@ public abstract unsafe partial class Geometry : IGeometry
         afn* fileReferences = &nativeWrapper->FileReferences;
         // The file list holds 24-byte native string entries, so the count is the byte span divided
         // by 24; a span of 72 bytes means 3 files.
-        int num = (fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24;
+        int num = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
         GC.KeepAlive(this);
         return num;
     }
@@ -264,7 +267,7 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             afn* fileReferences = &nativeWrapper->FileReferences;
-            int num = (fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24;
+            int num = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
             // The text is built for display in Turkish.
             string result = $"{(uint)num} Adet Dosya";
             GC.KeepAlive(this);

@@ -2,13 +2,29 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BravaZa.GeoCAD.Interfaces;
-using BravaZa.GeoCAD.Modules;
+using Object = SpatialLite.Object;
 using System.Runtime.InteropServices;
 
 namespace BravaZa.GeoCAD.Models
 {
     public partial class GeometryCollection : Geometry, IGeometryCollection
     {
+        private unsafe new BravaZa.GeoCAD.GeometryCollection* nativeWrapper => (BravaZa.GeoCAD.GeometryCollection*)base.nativeWrapper;
+
+        internal unsafe GeometryCollection(BravaZa.GeoCAD.GeometryCollection* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+        {
+        }
+
+        private unsafe IEnumerator<IGeometry> GetEnumeratorT()
+        {
+            var items = new List<IGeometry>();
+            for (int i = 0; i < Count; i++)
+                items.Add(ObjectFactory.Default.Invoke((Object*)*nativeWrapper->geometries.GetGeometry((uint)i)));
+            return items.GetEnumerator();
+        }
+
+        IEnumerator<IGeometry> IEnumerable<IGeometry>.GetEnumerator() => GetEnumeratorT();
+
         #region Properties
         public sealed override string DisplayType
         {
@@ -28,9 +44,9 @@ namespace BravaZa.GeoCAD.Models
                 return null;
             }
             var _f = ObjectFactory.Default;
-            // The front element is read as an int and passed to ObjectFactory.Default to build the
+            // The front element is read as a pointer and passed to ObjectFactory.Default to build the
             // wrapper.
-            var _i = *(int*)nativeWrapper->geometries.Front().ToPointer();
+            var _i = *(Object**)nativeWrapper->geometries.Front().ToPointer();
             var _result = _f.Invoke(_i);
             GC.KeepAlive(this);
             return _result;
@@ -43,7 +59,7 @@ namespace BravaZa.GeoCAD.Models
                 return null;
             }
             var _f = ObjectFactory.Default;
-            var _i = *(int*)nativeWrapper->geometries.Back().ToPointer();
+            var _i = *(Object**)nativeWrapper->geometries.Back().ToPointer();
             var _result = _f.Invoke(_i);
             GC.KeepAlive(this);
             return _result;
@@ -80,11 +96,11 @@ namespace BravaZa.GeoCAD.Models
             nativeWrapper->Clear();
             GC.KeepAlive(this);
         }
-        /// <summary>
-        /// Copies nothing; the target array is left as it was.
-        /// </summary>
         public virtual void CopyTo(IGeometry[] array, int arrayIndex)
         {
+            int i = arrayIndex;
+            foreach (var item in (IEnumerable<IGeometry>)this)
+                array[i++] = item;
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BravaZa.GeoCAD.Interfaces;
 using static Module1;
 
@@ -221,7 +222,7 @@ public class HistoryManager : IHistoryManager
         // Listeners run before the native record is made, so a handler that throws stops the
         // append. This path always calls the virtual raiser, so an override runs even with no
         // subscribers.
-        raise_OnAppendGeometry(list);
+        raise_OnAppendGeometry(list.Cast<IGeometry>().ToList());
         hcp(nativeWrapper, (GeoCAD.Geometries*)list.Handle.ToPointer());
         // Every history change refreshes the active control's text, so ActiveControl must be set
         // whenever history is changed.
@@ -231,14 +232,8 @@ public class HistoryManager : IHistoryManager
 
     public unsafe void Append(IGeometry geometry)
     {
-        // The single-item overload skips the virtual raiser. It builds a one-item list only when
-        // someone is subscribed.
-        if (onAppendGeometry is not null)
-        {
-            var list = new List<IGeometry>();
-            list.Add(geometry);
-            onAppendGeometry(list);
-        }
+        // Like the list overload, the single item goes through the virtual raiser.
+        raise_OnAppendGeometry(new List<IGeometry> { geometry });
 
         hcp(nativeWrapper, (GeoCAD.Geometry*)geometry.Handle.ToPointer());
         Project.ActiveControl.UpdateText();
@@ -300,7 +295,7 @@ public class HistoryManager : IHistoryManager
     {
         // Delete listeners run before the native removal, while the geometries are still in the
         // history.
-        raise_OnDeleteGeometry(list);
+        raise_OnDeleteGeometry(list.Cast<IGeometry>().ToList());
         hcu(nativeWrapper, (GeoCAD.Geometries*)list.Handle.ToPointer());
         Project.ActiveControl.UpdateText();
         GC.KeepAlive(this);
@@ -308,17 +303,55 @@ public class HistoryManager : IHistoryManager
 
     public unsafe void Remove(IGeometry geometry)
     {
-        // As with Append, a one-item list is built only when there are subscribers, and any
-        // override of the raiser is bypassed.
-        if (onDeleteGeometry is not null)
-        {
-            var list = new List<IGeometry>();
-            list.Add(geometry);
-            onDeleteGeometry(list);
-        }
+        raise_OnDeleteGeometry(new List<IGeometry> { geometry });
 
         hcu(nativeWrapper, (GeoCAD.Geometry*)geometry.Handle.ToPointer());
         Project.ActiveControl.UpdateText();
         GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// A running command that offers its own undo takes it first; otherwise the last recorded step
+    /// is undone in the project. Nothing is undone while the history is suspended.
+    /// </summary>
+    public unsafe bool Undo()
+    {
+        if (suspendCounter != 0) return false;
+        if (Project.CommandManager.Count != 0 && Project.CommandManager.Last.UndoAvaible())
+        {
+            Project.CommandManager.Last.Undo();
+            return true;
+        }
+        var affected = GeoCAD.Project.CreateGeomList();
+        int type = nativeWrapper->Undo(affected);
+        GC.KeepAlive(this);
+        if (type < 0) return false;
+        raise_OnUndo(new Geometries<IGeometry>(affected, ObjectFactory.Default), (HistoryType)type);
+        Project.ActiveControl.UpdateText();
+        return true;
+    }
+
+    public unsafe bool Redo()
+    {
+        if (suspendCounter != 0) return false;
+        if (Project.CommandManager.Count != 0 && Project.CommandManager.Last.RedoAvaible())
+        {
+            Project.CommandManager.Last.Redo();
+            return true;
+        }
+        var affected = GeoCAD.Project.CreateGeomList();
+        int type = nativeWrapper->Redo(affected);
+        GC.KeepAlive(this);
+        if (type < 0) return false;
+        raise_OnRedo(new Geometries<IGeometry>(affected, ObjectFactory.Default), (HistoryType)type);
+        Project.ActiveControl.UpdateText();
+        return true;
+    }
+
+    /// <summary>Records the state of the geometries, then runs the change on them.</summary>
+    public void ApplyUpdate(INativeList<IGeometry> geometries, Action apply)
+    {
+        Update(geometries);
+        apply();
     }
 }

@@ -67,9 +67,10 @@ namespace BravaZa.GeoCAD.Models
             // This path is relative to the current working directory, not to the executable, so a
             // different start-up directory sees a different recent-projects file. A missing file
             // just leaves the list empty.
-            if (File.Exists(@".\Data\RecentProjects.dat"))
+            string recentProjects = Path.Combine("Data", "RecentProjects.dat");
+            if (File.Exists(recentProjects))
             {
-                string[] lines = File.ReadAllLines(@".\Data\RecentProjects.dat");
+                string[] lines = File.ReadAllLines(recentProjects);
                 RecentProjects.AddRange(lines);
             }
 
@@ -113,7 +114,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr value = new IntPtr(*(int *)NativeModule.ModuleHandle);
+                IntPtr value = *(IntPtr*)NativeModule.ModuleHandle;
                 return value;
             }
         }
@@ -122,16 +123,15 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                // Loaded lazily on first access. If the file is missing the field stays null, so
-                // every later access looks for the file again and returns null until it exists.
+                // Loaded lazily on first access. A missing file gives an empty list, which
+                // LayerFromCode answers with the active layer.
                 if (defaultLayers == null)
                 {
                     // This path is resolved next to the executing assembly, unlike the
                     // recent-projects file, which is resolved against the working directory.
                     string loc = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     loc = Path.Combine(loc, "Data", "DefaultLayers.xml");
-                    if (File.Exists(loc))
-                        defaultLayers = DefaultLayers.FromFile(loc);
+                    defaultLayers = DefaultLayers.FromFile(loc);
                 }
 
                 return defaultLayers;
@@ -195,6 +195,7 @@ namespace BravaZa.GeoCAD.Models
 
         public static void CreateRing(Action<ILinearRing> action)
         {
+            new Commands.Helper.CreateRing(ActiveProject, action);
         }
 
         public static unsafe bool UsePen
@@ -353,18 +354,15 @@ namespace BravaZa.GeoCAD.Models
             {
                 IProject oldProject = _ActiveProject;
                 _ActiveProject = value;
-                // Assigning null only clears the managed field. The native slot keeps its previous
-                // pointer and ActiveProjectChanged is not raised.
-                if (value != null)
-                {
-                    IntPtr h = value.Handle;
-                    void* p = h.ToPointer();
-                    *(int*)NativeModule.ActiveProjectSlot = (int)p;
-                    // Handlers receive the previous project, which may be null, and the new one.
-                    // The event fires even when the same project is assigned again.
-                    if (null != activeProjectChanged)
-                        activeProjectChanged(oldProject, value);
-                }
+                // The native slot follows the managed field, null included, so it never keeps a
+                // closed project.
+                void* p = value != null ? value.Handle.ToPointer() : null;
+                *(void**)NativeModule.ActiveProjectSlot = p;
+                // Handlers receive the previous project, which may be null, and the new one, which
+                // is null when the active project was closed. The event fires even when the same
+                // project is assigned again.
+                if (null != activeProjectChanged)
+                    activeProjectChanged(oldProject, value);
             }
         }
 
@@ -391,6 +389,8 @@ namespace BravaZa.GeoCAD.Models
             if (p != null)
             {
                 projectList.Add(p);
+                if (null != onCreateProject)
+                    onCreateProject(p);
             }
             return p;
         }

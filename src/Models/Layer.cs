@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
@@ -77,20 +78,19 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         /// <param name="layer">The parent layer to assign. If null, the layer will have no parent.</param>
         public void SetParent(ILayer layer) {
-            // Both branches write the pointer straight into the native Parent field. The Parent
-            // property setter goes through geoLayer_SetParent instead, so the two ways of setting
-            // a parent do not run the same native code.
+            // Both branches go through geoLayer_SetParent, as the Parent property setter does, so
+            // the engine keeps the child counts.
             if (layer != null) 
             {
                 // If it's already a Layer (models layer), cast directly; otherwise wrap via handle
                 if (layer is Models.Layer modelsLayer)
-                    nativeWrapper->Parent = modelsLayer.nativeWrapper;
+                    HostApplication.geoLayer_SetParent(nativeWrapper, modelsLayer.nativeWrapper);
                 else
-                    nativeWrapper->Parent = ((BravaZa.GeoCAD.Layer*)layer.Handle.ToPointer());
+                    HostApplication.geoLayer_SetParent(nativeWrapper, (BravaZa.GeoCAD.Layer*)layer.Handle.ToPointer());
             }
             else {
                 // A null argument detaches the layer, and IsChild then reports false.
-                nativeWrapper->Parent = null;
+                HostApplication.geoLayer_SetParent(nativeWrapper, null);
             }
         }
 
@@ -337,7 +337,7 @@ namespace BravaZa.GeoCAD.Models
 
                 // The ring state is copied together with the vertices, so each native ring keeps
                 // the state of its managed source.
-                nativeRing->State = ring.State;
+                nativeRing->State = (int)ring.State;
                 for (int k = 0; k < ring.Count; k++)
                 {
                     // VertexHandle has to point at a native PolyVertex. geoPolyVertex_Assign
@@ -464,7 +464,7 @@ namespace BravaZa.GeoCAD.Models
         /// <summary>
         /// Gets the name of this layer.
         /// </summary>
-        public string Name { get { var ret = Marshal.PtrToStringAnsi((IntPtr)HostApplication.GeometryGetName((BravaZa.String*)&nativeWrapper->Name)); GC.KeepAlive(this); return ret; } }
+        public string Name { get { var ret = Marshal.PtrToStringAnsi((IntPtr)HostApplication.GeometryGetName((BravaZa.String*)&nativeWrapper->Name)); GC.KeepAlive(this); return ret; } set { Module1.StringAssign(&nativeWrapper->Name, value); GC.KeepAlive(this); } }
 
         /// <summary>
         /// Gets or sets an alternative name or identifier for this layer.
@@ -569,7 +569,7 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         /// <param name="vertex">The vertex to test for containment in polygon areas.</param>
         /// <returns>The polygon containing the vertex, or null if no polygon contains the vertex.</returns>
-        public virtual IPolygon3D PointInPolygon(IVertex2D vertex) { var ret = ObjectFactory.Default.Polygon3D((Object*)HostApplication.geoLayer_FindPolygonByPoint(this.nativeWrapper, (BravaZa.GeoCAD.Types.Vertex2D*)vertex.VertexHandle)); GC.KeepAlive(this); return ret; }
+        public virtual IPolygon3D PointInPolygon(IVertex2D vertex) { var p = HostApplication.geoLayer_FindPolygonByPoint(this.nativeWrapper, (BravaZa.GeoCAD.Types.Vertex2D*)vertex.VertexHandle); var ret = p != null ? ObjectFactory.Default.Polygon3D((Object*)p) : null; GC.KeepAlive(this); return ret; }
 
         /// <summary>
         /// Determines whether two Layer objects are equal by comparing their native handles.
@@ -580,8 +580,8 @@ namespace BravaZa.GeoCAD.Models
         public virtual bool Equals(ILayer x, ILayer y)
         {
             // Layers count as equal when they share a native handle, whatever the wrapper
-            // instance. Two null layers are equal.
-            return x == null ? y == null : (x.Handle == y.Handle);
+            // instance. Two null layers are equal, a null and a layer are not.
+            return x == null ? y == null : (y != null && x.Handle == y.Handle);
         }
 
         /// <summary>
@@ -625,14 +625,13 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         public virtual int GetHashCode(ILayer obj)
         {
-            return obj.Handle.ToInt32();
+            return obj.Handle.GetHashCode();
         }
 
         /// <summary>
-        /// The pointer value is cut to 32 bits. Equal handles still give equal hashes, which is all
-        /// that Equals needs.
+        /// Equal handles give equal hashes, which is all that Equals needs.
         /// </summary>
-        public override int GetHashCode() => (int)nativeWrapper;
+        public override int GetHashCode() => ((IntPtr)nativeWrapper).GetHashCode();
 
         /// <summary>
         /// Gets or sets the active line type for displaying linear geometries in this layer.
@@ -668,14 +667,14 @@ namespace BravaZa.GeoCAD.Models
                 // A null value clears the style: both Reference and Index become 0.
                 if(value == null)
                 {
-                    nativeWrapper->SymbolStyle.Reference = 0;
+                    nativeWrapper->SymbolStyle.File = 0;
                     nativeWrapper->SymbolStyle.Index = 0;
                 }
                 else
                 {
                     // File is cut to sbyte and Index to short. Values outside those ranges wrap
                     // silently.
-                    nativeWrapper->SymbolStyle.Reference = (sbyte)value.File;
+                    nativeWrapper->SymbolStyle.File = (sbyte)value.File;
                     nativeWrapper->SymbolStyle.Index = (short)value.Index;
                 }
             }
@@ -686,7 +685,7 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         /// <param name="type">The type of geometric objects to count.</param>
         /// <returns>The number of objects of the specified type in this layer.</returns>
-        public virtual int GetObjectCount(BravaZa.GeoCAD.Types.ObjectType type) { var ret = HostApplication.geoLayer_GetObjectCount(nativeWrapper, (ObjectType.Type)type); GC.KeepAlive(this); return ret; }
+        public virtual int GetObjectCount(BravaZa.GeoCAD.Types.ObjectType type) { var ret = HostApplication.geoLayer_GetObjectCount(nativeWrapper, type); GC.KeepAlive(this); return ret; }
 
         /// <summary>
         /// Gets or sets the layer flags that control special layer behaviors.
@@ -836,6 +835,64 @@ namespace BravaZa.GeoCAD.Models
             // 0xFF0000FF gives opaque blue. Because 0 is the marker, fully transparent black
             // cannot be stored as an explicit colour.
             get { uint c; if ((c = nativeWrapper->Color) == 0) { var ret = HostApplication.GetPaletteColor(HostApplication.geoShowConfig_GetColor(&nativeWrapper->Show)); GC.KeepAlive(this); return ret; } else { var ret = System.Drawing.Color.FromArgb((int)c); GC.KeepAlive(this); return ret; } }
+            set { nativeWrapper->Color = (uint)value.ToArgb(); GC.KeepAlive(this); }
+        }
+
+        /// <summary>
+        /// Moves the geometry into this layer's list of its kind (out of the layer that held it).
+        /// </summary>
+        public void Add(IGeometry geometry) { HostApplication.geoLayer_Add(nativeWrapper, (BravaZa.GeoCAD.Geometry*)geometry.Handle); GC.KeepAlive(this); }
+
+        /// <summary>
+        /// The union of the extents of the layer's geometries.
+        /// </summary>
+        public IExtent Extent()
+        {
+            IExtent result = null;
+            for (var type = BravaZa.GeoCAD.Types.ObjectType.Point; type < BravaZa.GeoCAD.Types.ObjectType.View; type++)
+                foreach (var geometry in this[type])
+                {
+                    var e = geometry.Extent;
+                    result = result == null ? e : new Extent(Math.Min(result.Bottom, e.Bottom), Math.Min(result.Left, e.Left), Math.Max(result.Top, e.Top), Math.Max(result.Right, e.Right));
+                }
+            return result ?? new Extent(0, 0, 0, 0);
+        }
+
+        public IGeometry FindGeometryById(uint id) { var g = HostApplication.geoLayer_FindGeometryById(nativeWrapper, id); var ret = g != null ? ObjectFactory.Default.Invoke((Object*)g) : null; GC.KeepAlive(this); return ret; }
+
+        /// <summary>
+        /// Uses the hatch pattern guid of the hatch file for the layer's areas; false when the file does not exist.
+        /// </summary>
+        public bool LoadAreaHatch(string fileName, string guid, double scale, double angle, double ppm)
+        {
+            if (!System.IO.File.Exists(fileName)) return false;
+            Module1.StringAssign(&nativeWrapper->HatchFile, fileName);
+            Module1.StringAssign(&nativeWrapper->HatchId, guid);
+            nativeWrapper->FillScale = scale;
+            nativeWrapper->FillAngle = angle;
+            nativeWrapper->HatchPpm = ppm;
+            nativeWrapper->Show.FillStyle = BrushStyle.Texture;
+            GC.KeepAlive(this);
+            return true;
+        }
+
+        public void ClearAreaHatch()
+        {
+            Module1.DestroyString(&nativeWrapper->HatchFile);
+            Module1.DestroyString(&nativeWrapper->HatchId);
+            if (nativeWrapper->Show.FillStyle == BrushStyle.Texture) nativeWrapper->Show.FillStyle = BrushStyle.Solid;
+            GC.KeepAlive(this);
+        }
+
+        public string AreaHatchId { get { var ret = Module1.gym(&nativeWrapper->HatchId) ? null : Module1.StringValue(&nativeWrapper->HatchId); GC.KeepAlive(this); return ret; } }
+
+        /// <summary>
+        /// Rounds the coordinates of every geometry of the layer to precision decimals.
+        /// </summary>
+        public void RoundGeometryYX(int precision, bool update)
+        {
+            for (var type = BravaZa.GeoCAD.Types.ObjectType.Point; type < BravaZa.GeoCAD.Types.ObjectType.View; type++)
+                foreach (var geometry in this[type]) geometry.RoundYX(precision, update);
         }
     }
 }

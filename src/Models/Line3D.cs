@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
-using BravaZa.GeoCAD.Common;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
+using static Module1;
 
 namespace BravaZa.GeoCAD.Models
 {
     public unsafe partial class Line3D : LinearGeometry, ILine3D
     {
+        private new BravaZa.GeoCAD.Line3D* nativeWrapper => (BravaZa.GeoCAD.Line3D*)base.nativeWrapper;
+
+        internal Line3D(BravaZa.GeoCAD.Line3D* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+        {
+        }
+
         int ILineSegment.Index => -1;
 
         public IGeometry Parent => null;
@@ -22,7 +28,7 @@ namespace BravaZa.GeoCAD.Models
             return true;
         }
 
-        public sealed override String DisplayType
+        public sealed override string DisplayType
         {
             get { return "Hat"; }
         }
@@ -35,6 +41,7 @@ namespace BravaZa.GeoCAD.Models
         public double Perimeter
         {
             get { return geo_Line3D_Perimeter(nativeWrapper); }
+            set { SegmentSetLength(&nativeWrapper->mPoint1, &nativeWrapper->mPoint2, value); }
         }
 
         public double AngularDistance
@@ -50,13 +57,13 @@ namespace BravaZa.GeoCAD.Models
 
         public IVertex3D First
         {
-            get { return new Vertex3D(geo_Line3D_Get_First(nativeWrapper)); }
+            get { return new Internals.Vertex3D(geo_Line3D_Get_First(nativeWrapper)); }
             set { geo_Line3D_Set_First(nativeWrapper, value.VertexHandle.ToPointer()); }
         }
 
         public IVertex3D Last
         {
-            get { return new Vertex3D(geo_Line3D_Get_Last(nativeWrapper)); }
+            get { return new Internals.Vertex3D(geo_Line3D_Get_Last(nativeWrapper)); }
             set { geo_Line3D_Set_Last(nativeWrapper, value.VertexHandle.ToPointer()); }
         }
 
@@ -70,8 +77,8 @@ namespace BravaZa.GeoCAD.Models
             get 
             {
                 var v = new Vertex2D();
-                v.y = (nativeWrapper->mPoint1.y + nativeWrapper->mPoint2.y) / 2;
-                v.x = (nativeWrapper->mPoint1.x + nativeWrapper->mPoint2.x) / 2;
+                v.Y = (nativeWrapper->mPoint1.y + nativeWrapper->mPoint2.y) / 2;
+                v.X = (nativeWrapper->mPoint1.x + nativeWrapper->mPoint2.x) / 2;
                 return v;
             } 
         }
@@ -84,6 +91,13 @@ namespace BravaZa.GeoCAD.Models
         public double VerticalSlope
         {
             get { return geo_Line3D_VerticalSlope(nativeWrapper); }
+        }
+
+        public void Reverse()
+        {
+            var first = nativeWrapper->mPoint1;
+            nativeWrapper->mPoint1 = nativeWrapper->mPoint2;
+            nativeWrapper->mPoint2 = first;
         }
 
         public sealed override void Transform(ITransform transform)

@@ -7,6 +7,10 @@ namespace BravaZa.GeoCAD.Models;
 
 public abstract unsafe partial class LinearGeometry : Geometry
 {
+    internal LinearGeometry(BravaZa.GeoCAD.Geometry* wrapper) : base(wrapper)
+    {
+    }
+
     public sealed override ILineType LineType
     {
         get

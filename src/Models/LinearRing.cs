@@ -240,6 +240,67 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
         return GetEnumeratorT();
     }
 
+    private IEnumerator<IPolyVertex> GetEnumeratorT() => new Internals.Enumerator<IPolyVertex>(this);
+
+    IEnumerator<IPolyVertex> IEnumerable<IPolyVertex>.GetEnumerator() => GetEnumeratorT();
+
+    public IExtent Extent
+    {
+        get
+        {
+            Types.Extent e = global::Module1.EmptyExtent();
+            for (int i = 0; i < Count; i++)
+                global::Module1.ExtentAdd(&e, global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)i)->Y, global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)i)->X);
+            GC.KeepAlive(this);
+            return new Models.Extent(&e);
+        }
+    }
+
+    public bool IsPointIn(double y, double x)
+    {
+        Types.Vertex2D v = new Types.Vertex2D { Y = y, X = x };
+        return IsPointIn(new Internals.Vertex2D(&v));
+    }
+
+    public bool IsPointOn(double y, double x, double tolerance, bool onlyVertex)
+    {
+        Types.Vertex2D v = new Types.Vertex2D { Y = y, X = x };
+        return IsPointOn(new Internals.Vertex2D(&v), tolerance, onlyVertex);
+    }
+
+    public void Add(IVertex3D other)
+    {
+        Types.PolyVertex v = new Types.PolyVertex { Y = other.Y, X = other.X, Z = other.Z };
+        global::Module1.hmj((PolyVertexArray*)nativeWrapper, &v);
+        GC.KeepAlive(this);
+    }
+
+    public void Add(IVertex2D other)
+    {
+        Types.PolyVertex v = new Types.PolyVertex { Y = other.Y, X = other.X };
+        global::Module1.hmj((PolyVertexArray*)nativeWrapper, &v);
+        GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// The rings that the clip operation of this ring with the other gives, each a new ring that the caller owns.
+    /// </summary>
+    public ILinearRing[] Clip(ILinearRing ring, ClipOp op, double tolerance)
+    {
+        var paths = global::Module1.Clip(global::Module1.RingPaths(nativeWrapper), global::Module1.RingPaths((Types.LinearRing*)ring.ArrayHandle), (int)op, tolerance);
+        var result = new List<ILinearRing>();
+        foreach (var path in paths)
+        {
+            if (path.Count < 3)
+                continue;
+            var r = new LinearRing(0, RingState.Positive);
+            global::Module1.RingFromPath(r.nativeWrapper, path, Count > 0 ? global::Module1.hme((PolyVertexArray*)nativeWrapper, 0)->Z : 0f);
+            result.Add(r);
+        }
+        GC.KeepAlive(this);
+        return result.ToArray();
+    }
+
     public int Count
     {
         get
@@ -256,7 +317,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         void* pointer = item.VertexHandle.ToPointer();
         Types.LinearRing* ptr = nativeWrapper;
-        global::Module1.hmj((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        global::Module1.hmj((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
     }
 
@@ -271,7 +332,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         void* pointer = item.VertexHandle.ToPointer();
         Types.LinearRing* ptr = nativeWrapper;
-        bool result = global::Module1.hmq((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        bool result = global::Module1.hmq((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
         return result;
     }
@@ -316,7 +377,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
         {
             void* pointer = value.VertexHandle.ToPointer();
             Types.LinearRing* ptr = nativeWrapper;
-            global::Module1.hmf((PolyVertexArray*)ptr, (uint)index, (PolyVertex*)pointer);
+            global::Module1.hmf((PolyVertexArray*)ptr, (uint)index, (Types.PolyVertex*)pointer);
             GC.KeepAlive(this);
         }
     }
@@ -325,7 +386,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         void* pointer = item.VertexHandle.ToPointer();
         Types.LinearRing* ptr = nativeWrapper;
-        int result = global::Module1.hmr((PolyVertexArray*)ptr, (PolyVertex*)pointer);
+        int result = global::Module1.hmr((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
         return result;
     }
@@ -334,7 +395,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         void* pointer = item.VertexHandle.ToPointer();
         Types.LinearRing* ptr = nativeWrapper;
-        global::Module1.hmk((PolyVertexArray*)ptr, (uint)index, (PolyVertex*)pointer);
+        global::Module1.hmk((PolyVertexArray*)ptr, (uint)index, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
     }
 
@@ -390,7 +451,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public unsafe void Reverse()
     {
         // Reverses the vertex order in place between the array start and its end pointer.
-        PolyVertex* array = global::Module1.hmg((PolyVertexArray*)nativeWrapper);
+        Types.PolyVertex* array = global::Module1.hmg((PolyVertexArray*)nativeWrapper);
         global::Module1.ebz(global::Module1.grq((PolyVertexArray*)nativeWrapper), array);
         GC.KeepAlive(this);
     }

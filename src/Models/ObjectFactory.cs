@@ -1,6 +1,8 @@
 using BravaZa.GeoCAD.Interfaces;
 using System;
 using System.Runtime.CompilerServices;
+using BravaZa.GeoCAD.Types;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
@@ -204,6 +206,40 @@ namespace BravaZa.GeoCAD.Models
 		unsafe ILayer IObjectFactory<ILayer>.Invoke(Object* A_0)
 		{
 			return this.Layer(A_0);
+		}
+
+		/// <summary>
+		/// Builds the wrapper of the kind the native object's type tag names; null for a kind without one (ellipse, view).
+		/// </summary>
+		public unsafe IGeometry Invoke(Object* A_0)
+		{
+			if (A_0 == null)
+				return null;
+			switch (A_0->Type)
+			{
+				case ObjectType.Point: return Point3D(A_0);
+				case ObjectType.Symbol: return Symbol3D(A_0);
+				case ObjectType.Line: return Line3D(A_0);
+				case ObjectType.Polyline: return Polyline3D(A_0);
+				case ObjectType.Polygon: return Polygon3D(A_0);
+				case ObjectType.Curve: return Curve3D(A_0);
+				case ObjectType.Text: return Text3D(A_0);
+				case ObjectType.Arc: return Arc3D(A_0);
+				case ObjectType.Circle: return Circle3D(A_0);
+				case ObjectType.Triangle: return Triangle3D(A_0);
+				case ObjectType.MapSheet: return MapSheet(A_0);
+				case ObjectType.Spiral: return Spiral(A_0);
+				case ObjectType.Collection: return GeometryCollection(A_0);
+				case ObjectType.Raster: return Raster(A_0);
+				case ObjectType.SmartObject: return SmartObject(A_0);
+				case ObjectType.Block: return BlockGeometry(A_0);
+				default: return null;
+			}
+		}
+
+		unsafe IGeometry IObjectFactory<IGeometry>.Invoke(Object* A_0)
+		{
+			return this.Invoke(A_0);
 		}
 
 		/// <summary>

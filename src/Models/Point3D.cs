@@ -7,6 +7,10 @@ namespace BravaZa.GeoCAD.Models;
 
 public unsafe partial class Point3D : SingleVertexGeometry, IPoint3D
 {
+    internal Point3D(BravaZa.GeoCAD.Point3D* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+    {
+    }
+
     public unsafe string No
     {
         get
@@ -21,6 +25,11 @@ public unsafe partial class Point3D : SingleVertexGeometry, IPoint3D
             string result = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(ptr);
             GC.KeepAlive(this);
             return result;
+        }
+        set
+        {
+            global::Module1.StringAssign((BravaZa.String*)((byte*)nativeWrapper + 92), value);
+            GC.KeepAlive(this);
         }
     }
 
@@ -44,6 +53,11 @@ public unsafe partial class Point3D : SingleVertexGeometry, IPoint3D
             string result = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(ptr);
             GC.KeepAlive(this);
             return result;
+        }
+        set
+        {
+            global::Module1.StringAssign((BravaZa.String*)((byte*)nativeWrapper + 96), value);
+            GC.KeepAlive(this);
         }
     }
 

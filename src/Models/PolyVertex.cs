@@ -4,6 +4,15 @@ namespace BravaZa.GeoCAD.Models
 {
 	public unsafe class PolyVertex : Vertex3D, IPolyVertex
 	{
+		public PolyVertex() : base((Types.Vertex3D*) Module1.@new(24u))
+		{
+		}
+
+		public PolyVertex(IVertex3D other) : this()
+		{
+			Assign(other);
+		}
+
 		/// <summary>
 		/// The low 14 bits hold the style; the upper bits of Flags belong to other data.
 		/// </summary>

@@ -13,6 +13,27 @@ namespace BravaZa.GeoCAD.Models
         /// Stored for subclasses or other partial parts; nothing in this file reads it.
         /// </summary>
         private readonly bool preserveEmptyText;
+
+        internal unsafe Polygon3D(GeoCAD.Polygon3D* wrapper) : base((GeoCAD.Geometry*) wrapper)
+        {
+        }
+
+        public unsafe string Text
+        {
+            get => Marshal.PtrToStringAnsi((IntPtr) global::Module1.gsl(&((GeoCAD.Polygon3D*) nativeWrapper)->Text));
+            set => global::Module1.StringAssign(&((GeoCAD.Polygon3D*) nativeWrapper)->Text, value);
+        }
+
+        public unsafe string Data => Marshal.PtrToStringAnsi((IntPtr) global::Module1.gsl(&((GeoCAD.Polygon3D*) nativeWrapper)->Data));
+
+        /// <summary>
+        /// Inside an outer ring and outside the holes.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsCoordIn(IVertex2D vertex) =>
+            global::Module1.PolygonContains((GeoCAD.Polygon3D*) nativeWrapper, (Types.Vertex2D*) vertex.VertexHandle.ToPointer());
+
+        private IEnumerator<ILinearRing> GetEnumeratorT() => new Internals.Enumerator<ILinearRing>(this);
         public sealed override string DisplayType => "Alan";
 
         public sealed override string DisplayText
@@ -121,8 +142,9 @@ namespace BravaZa.GeoCAD.Models
                 (Types.LinearRing*) item.ArrayHandle.ToPointer());
         }
 
-        public virtual void Clear()
+        public virtual unsafe void Clear()
         {
+            NativeMethods.LinearRingArray_Clear((LinearRingArray*) ((IntPtr) nativeWrapper + 72));
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -135,6 +157,8 @@ namespace BravaZa.GeoCAD.Models
 
         public virtual void CopyTo(ILinearRing[] array, int arrayIndex)
         {
+            for (int i = 0; i < Count; i++)
+                array[arrayIndex + i] = this[i];
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -167,8 +191,10 @@ namespace BravaZa.GeoCAD.Models
             return -1;
         }
 
-        public virtual void Insert(int index, ILinearRing item)
+        public virtual unsafe void Insert(int index, ILinearRing item)
         {
+            NativeMethods.LinearRingArray_Insert((LinearRingArray*) ((IntPtr) nativeWrapper + 72), (uint) index,
+                (Types.LinearRing*) item.ArrayHandle.ToPointer());
         }
 
         public virtual unsafe void RemoveAt(int index)
@@ -183,7 +209,8 @@ namespace BravaZa.GeoCAD.Models
             // Each read creates a new wrapper that refers to the native ring and does not copy it.
             get => new LinearRing((GeoCAD.Polygon3D*) nativeWrapper, index, NativeMethods.Polygon_get_Ring(
                 (GeoCAD.Polygon3D*) nativeWrapper, (uint) index));
-            set { }
+            set => NativeMethods.LinearRingArray_Set((LinearRingArray*) ((IntPtr) nativeWrapper + 72), (uint) index,
+                (Types.LinearRing*) value.ArrayHandle.ToPointer());
         }
 
         public sealed override unsafe IGeometry Clone()

@@ -5,17 +5,25 @@ using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Types;
 using System.Runtime.InteropServices;
 using BravaZa.GeoCAD.Internals;
+using static Module1;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
     public unsafe partial class Polyline3D : LinearGeometry, IPolyline3D
     {
-        public sealed override String DisplayType
+        private new BravaZa.GeoCAD.Polyline3D* nativeWrapper => (BravaZa.GeoCAD.Polyline3D*)base.nativeWrapper;
+
+        internal Polyline3D(BravaZa.GeoCAD.Polyline3D* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+        {
+        }
+
+        public sealed override string DisplayType
         {
             get { return "Çokludoğru"; }
         }
 
-        public sealed override String DisplayText
+        public sealed override string DisplayText
         {
             get { return Text; }
             set { Text = value; }
@@ -60,7 +68,7 @@ namespace BravaZa.GeoCAD.Models
             return new Internals.PolyVertex(geo_Polyline3D_Get_Array_Index(&nativeWrapper->mArray, 0u));
         }
 
-        public String Text
+        public string Text
         {
             get
             {
@@ -68,6 +76,7 @@ namespace BravaZa.GeoCAD.Models
                 var text = Marshal.PtrToStringAnsi(ptr);
                 return text;
             }
+            set { StringAssign(&nativeWrapper->mLabel, value); }
         }
 
         public StrokeDirection StrokeDirection
@@ -99,9 +108,9 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public override String ToString()
+        public override string ToString()
         {
-            return String.Format("Çokludoğru [{0}]", Count);
+            return string.Format("Çokludoğru [{0}]", Count);
         }
 
         public virtual void Resize(int size)
@@ -120,6 +129,10 @@ namespace BravaZa.GeoCAD.Models
             return GetEnumeratorT();
         }
 
+        private IEnumerator<IPolyVertex> GetEnumeratorT() => new Internals.Enumerator<IPolyVertex>(this);
+
+        IEnumerator<IPolyVertex> IEnumerable<IPolyVertex>.GetEnumerator() => GetEnumeratorT();
+
         public int Count => (int)geo_Polyline3D_Get_Count(&nativeWrapper->mArray);
 
         public bool IsReadOnly => false;
@@ -127,6 +140,18 @@ namespace BravaZa.GeoCAD.Models
         public virtual void Add(IPolyVertex item)
         {
             geo_Polyline3D_Add(&nativeWrapper->mArray, item.VertexHandle.ToPointer());
+        }
+
+        public void Add(IVertex3D other)
+        {
+            var v = new Types.PolyVertex { Y = other.Y, X = other.X, Z = other.Z };
+            geo_Polyline3D_Add(&nativeWrapper->mArray, &v);
+        }
+
+        public void Add(IVertex2D other)
+        {
+            var v = new Types.PolyVertex { Y = other.Y, X = other.X };
+            geo_Polyline3D_Add(&nativeWrapper->mArray, &v);
         }
 
         public virtual void Clear()
@@ -142,15 +167,17 @@ namespace BravaZa.GeoCAD.Models
 
         public virtual void CopyTo(IPolyVertex[] array, int arrayIndex)
         {
+            for (int i = 0; i < Count; i++)
+                array[arrayIndex + i] = this[i];
         }
 
-        /// <summary>
-        /// Always returns false and removes nothing; use IndexOf and RemoveAt to remove a vertex.
-        /// </summary>
         [return: MarshalAs(UnmanagedType.I1)]
         public virtual bool Remove(IPolyVertex item)
         {
-            return false;
+            int index = IndexOf(item);
+            if (index >= 0)
+                RemoveAt(index);
+            return index >= 0;
         }
 
         public IPolyVertex this[int index] 
@@ -192,7 +219,7 @@ namespace BravaZa.GeoCAD.Models
 
         public ILineSegment GetSegment(int index)
         {
-            return new LineSegment(nativeWrapper, index);
+            return new Types.LineSegment((BravaZa.GeoCAD.Geometry*)nativeWrapper, index);
         }
 
         public virtual IVertex2D Centroid
@@ -235,7 +262,7 @@ namespace BravaZa.GeoCAD.Models
         public IPolygon3D CreatePolygon(double offset)
         {
             var ptr = geo_Polyline3D_CreatePolygon(nativeWrapper, offset);
-            return ptr == null ? null : ObjectFactory.Default.Polygon3D(ptr);
+            return ptr == null ? null : ObjectFactory.Default.Polygon3D((Object*)ptr);
         }
     }
 }

@@ -114,6 +114,7 @@ namespace BravaZa.GeoCAD.Models
                     do
                     {
                         Project value = new Project(*current, false);
+                        value._parentProject = this;
                         _referenceProjects.Add(value);
                         current++;
                     }
@@ -290,7 +291,11 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public virtual unsafe IVertex2D BlockRef => new Internals.Vertex2D(&(*nativeWrapper).blockRef);
+        public virtual unsafe IVertex2D BlockRef
+        {
+            get => new Internals.Vertex2D(&(*nativeWrapper).blockRef);
+            set => (*nativeWrapper).blockRef = *(Types.Vertex2D*)value.VertexHandle.ToPointer();
+        }
 
         public unsafe int LineTypeCount => (int)(*nativeWrapper).lineTypes.Size();
 
@@ -357,9 +362,17 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public unsafe string LastPointNo => Marshal.PtrToStringAnsi(new IntPtr(nativeWrapper->LastPointNo()));
+        public unsafe string LastPointNo
+        {
+            get => Marshal.PtrToStringAnsi(new IntPtr(nativeWrapper->LastPointNo()));
+            set => nativeWrapper->LastPointNo(Marshal.StringToHGlobalAnsi(value).ToPointer());
+        }
 
-        public unsafe string LastPolygonText => Marshal.PtrToStringAnsi(new IntPtr(nativeWrapper->LastPolygonText()));
+        public unsafe string LastPolygonText
+        {
+            get => Marshal.PtrToStringAnsi(new IntPtr(nativeWrapper->LastPolygonText()));
+            set => nativeWrapper->LastPolygonText(Marshal.StringToHGlobalAnsi(value).ToPointer());
+        }
 
         public virtual LayerSortOrder LayerSortOrder
         {
@@ -468,7 +481,7 @@ namespace BravaZa.GeoCAD.Models
             }
             set
             {
-                nativeWrapper->SetWebMapType((OnlineMap.MapTypes)value);
+                nativeWrapper->SetWebMapType(value);
             }
         }
 
@@ -520,6 +533,7 @@ namespace BravaZa.GeoCAD.Models
 
         public unsafe IRaster ActiveRaster
         {
+            get => nativeWrapper->activeRaster != null ? new Raster(nativeWrapper->activeRaster) : null;
             set
             {
                 nativeWrapper->activeRaster = ((value != null) ? ((BravaZa.GeoCAD.Raster*)value.Handle.ToPointer()) : null);
@@ -538,7 +552,7 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public virtual IGDIRenderer ActiveRenderer
+        public virtual unsafe IGDIRenderer ActiveRenderer
         {
             get
             {
@@ -547,6 +561,8 @@ namespace BravaZa.GeoCAD.Models
             set
             {
                 _activeRenderer = value;
+                // The engine measures snap tolerances and draws through the active renderer.
+                nativeWrapper->Renderer = value != null ? (BravaZa.GeoCAD.GdiplusRenderer*)value.Handle.ToPointer() : null;
             }
         }
 
@@ -554,10 +570,8 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                // The getter dereferences the renderer without a null check, while the setter
-                // writes to showConfigs when there is no renderer, so reading needs a renderer but
-                // writing does not.
-                return nativeWrapper->Renderer->configs._Myfirst->Default;
+                // Like the setter: the renderer's colour, or the project's own without a renderer.
+                return nativeWrapper->Renderer != null ? nativeWrapper->Renderer->configs._Myfirst->Default : nativeWrapper->showConfigs._Myfirst->Default;
             }
             set
             {
@@ -598,9 +612,23 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public unsafe IDatum Datum => new Datum(&(*nativeWrapper).datum);
+        public unsafe IDatum Datum
+        {
+            get => new Datum(&(*nativeWrapper).datum);
+            set
+            {
+                // A new datum replaces an assigned CRS: the project's CRS follows the datum again.
+                (*nativeWrapper).datum = *(BravaZa.GeoCAD.Datum*)value.Handle.ToPointer();
+                CrsResolution.Delete(nativeWrapper->crs);
+                nativeWrapper->crs = null;
+            }
+        }
 
-        public IVertex2D DeltaForGoogleMaps => _deltaForGoogleMaps;
+        public IVertex2D DeltaForGoogleMaps
+        {
+            get => _deltaForGoogleMaps;
+            set => _deltaForGoogleMaps.set(value);
+        }
 
         public unsafe IVertex3D MousePosition
         {
@@ -651,12 +679,13 @@ namespace BravaZa.GeoCAD.Models
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool PointInPolygon(INativeList<IPolygon3D> list, IVertex2D vertex, Types.FindOption findOption)
         {
-            return nativeWrapper->PointInPolygon((BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), (Types.Vertex2D*)vertex.VertexHandle.ToPointer(), (FindOption)findOption);
+            return nativeWrapper->PointInPolygon((BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), (Types.Vertex2D*)vertex.VertexHandle.ToPointer(), findOption);
         }
 
         public unsafe IPolygon3D PointInPolygon(IVertex2D vertex)
         {
-            return new Polygon3D(nativeWrapper->PointInPolygon((Types.Vertex2D*)vertex.VertexHandle.ToPointer(), default(FindOption)));
+            BravaZa.GeoCAD.Polygon3D* wrapper = nativeWrapper->PointInPolygon((Types.Vertex2D*)vertex.VertexHandle.ToPointer(), default(Types.FindOption));
+            return (wrapper != null) ? new Polygon3D(wrapper) : null;
         }
 
         public unsafe IPolygon3D FindPolygonFromLines(IVertex2D vertex)
@@ -678,23 +707,24 @@ namespace BravaZa.GeoCAD.Models
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool PointOnPolygon(INativeList<IPolygon3D> list, IVertex2D vertex, double tolerance, Types.FindOption findOption)
         {
-            return nativeWrapper->PointOnPolygon((BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), (Types.Vertex2D*)vertex.VertexHandle.ToPointer(), tolerance, (FindOption)findOption);
+            return nativeWrapper->PointOnPolygon((BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), (Types.Vertex2D*)vertex.VertexHandle.ToPointer(), tolerance, findOption);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual unsafe bool GetGeometriesByCoordOn(INativeList<IGeometry> list, IVertex2D vertex, [MarshalAs(UnmanagedType.U1)] bool firstBreak, double tolerance, ICommand command)
         {
-            return nativeWrapper->GetGeometriesByCoordOn((Types.Vertex2D*)vertex.VertexHandle.ToPointer(), (BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), firstBreak, tolerance, (AbstractCommand*)((command != null) ? command.Handle.ToPointer() : null));
+            return nativeWrapper->GetGeometriesByCoordOn((Types.Vertex2D*)vertex.VertexHandle.ToPointer(), (BravaZa.GeoCAD.Geometries*)list.Handle.ToPointer(), firstBreak, tolerance, (Types.Command*)((command != null) ? command.Handle.ToPointer() : null));
         }
 
         public void SelectPolygonWithClick(Action<INativeList<IPolygon3D>> selected, Action cancelled, [MarshalAs(UnmanagedType.U1)] bool firstBreak)
         {
-            CommandManager.Add(new Commands.SelectPolygonCommand(this, selected, cancelled, firstBreak));
+            // The command adds itself to the stack (AddToCommandList).
+            new Commands.SelectPolygonCommand(this, selected, cancelled, firstBreak);
         }
 
         public unsafe int GetObjectCount(Types.ObjectType type)
         {
-            return nativeWrapper->GetObjectCount((ObjectType.Type)type);
+            return nativeWrapper->GetObjectCount(type);
         }
 
         public unsafe int GetTotalObjectCount()
@@ -869,7 +899,15 @@ namespace BravaZa.GeoCAD.Models
             }
         }
 
-        public unsafe ISnapSetting Snap => new SnapSetting(&(*nativeWrapper).snapSetting, this);
+        public unsafe ISnapSetting Snap
+        {
+            get => new SnapSetting(&(*nativeWrapper).snapSetting, this);
+            set
+            {
+                (*nativeWrapper).snapSetting.Flags = value.Save();
+                SnapChanged();
+            }
+        }
 
         public IEnumerator GetEnumerator()
         {
@@ -1098,11 +1136,10 @@ namespace BravaZa.GeoCAD.Models
 
         public unsafe IProject Clone()
         {
-            // Allocates a raw 1780-byte block for the native clone, a size that must match the
-            // native project struct. The block is freed here only when the clone call throws
-            // before the flag is set; on success the native project built in it is handed to the
-            // new wrapper.
-            BravaZa.GeoCAD.Project* ptr = (BravaZa.GeoCAD.Project*)Marshal.AllocHGlobal(1780).ToPointer();
+            // Allocates the native project block from the engine's allocator, which frees every
+            // project. The block is freed here only when the clone call throws before the flag is
+            // set; on success the native project built in it is handed to the new wrapper.
+            BravaZa.GeoCAD.Project* ptr = (BravaZa.GeoCAD.Project*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.Project));
             bool flag = false;
             BravaZa.GeoCAD.Project* wrapper;
             try
@@ -1124,7 +1161,7 @@ namespace BravaZa.GeoCAD.Models
                 // once the native copy exists, ownership passes to the returned Project.
                 if (!flag)
                 {
-                    Marshal.FreeHGlobal((IntPtr)ptr);
+                    Module1.delete(ptr, (uint)sizeof(BravaZa.GeoCAD.Project));
                 }
             }
             // Passing true walks the native reference list of the clone and wraps each reference
@@ -1147,9 +1184,8 @@ namespace BravaZa.GeoCAD.Models
         {
             var layers = &(*nativeWrapper).layers;
             bool hasLayers = layers->_Myfirst != layers->_Mylast;
-            // Redraws when auto-snap found a snap point, or whenever any layer exists, so a
-            // project that has layers redraws on every move.
-            if ((Snap.Auto && nativeWrapper->Snap(&nativeWrapper->Renderer->extent, SnapTolerance())) || hasLayers)
+            // Redraws only when auto-snap found a snap point among the project's layers.
+            if (hasLayers && Snap.Auto && nativeWrapper->Snap(&nativeWrapper->Renderer->extent, SnapTolerance()))
             {
                 ActiveControl.UpdateDraw();
             }
@@ -1208,7 +1244,7 @@ namespace BravaZa.GeoCAD.Models
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool QueryBelongToProject(IGeometry geometry)
         {
-            return nativeWrapper->QueryBelongToProject((global::Object*)geometry.Handle.ToPointer());
+            return nativeWrapper->QueryBelongToProject((SpatialLite.Object*)geometry.Handle.ToPointer());
         }
 
         public unsafe string[] FontFamilies
@@ -1225,7 +1261,7 @@ namespace BravaZa.GeoCAD.Models
                 {
                     do
                     {
-                        string result = Marshal.PtrToStringAnsi(new IntPtr((fontFamilies->_Myfirst + num2)->CStr()));
+                        string result = Marshal.PtrToStringAnsi(new IntPtr((fontFamilies->_Myfirst + num2)->GetChars()));
                         array[num2] = result;
                         num2++;
                     }

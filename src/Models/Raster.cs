@@ -86,10 +86,8 @@ namespace BravaZa.GeoCAD.Models
             unsafe
             {
                 var rings = &((GeoCAD.Raster*)nativeWrapper)->Rings;
-                // The ring vector's end minus begin gives a byte span; shifting by 2 divides by 4,
-                // which assumes 4-byte elements, for example a span of 12 bytes giving 3 rings.
-                // The casts truncate pointers to int.
-                result = ((int)rings->Last - (int)rings->First) >> 2;
+                // The ring vector's end minus begin, counted in ring pointers.
+                result = (int)(rings->Last - rings->First);
 
                 GC.KeepAlive(this);
             }

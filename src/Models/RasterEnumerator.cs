@@ -21,9 +21,12 @@ namespace BravaZa.GeoCAD.Models {
 		/// </summary>
 		public bool MoveNext() {
 			int index = this.index;
-			return (uint)index < (uint)list.Count ?
-				(current = list[index], this.index = index + 1, true) :
-				MoveNextRare();
+			if ((uint)index < (uint)list.Count) {
+				current = list[index];
+				this.index = index + 1;
+				return true;
+			}
+			return MoveNextRare();
 		}
 
 		bool MoveNextRare() {

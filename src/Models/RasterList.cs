@@ -20,9 +20,8 @@ namespace BravaZa.GeoCAD.Models
             get
             {
                 var vector = (std.aeq*)nativeWrapper;
-                // The word at offset 4 minus the word at offset 0 is a byte span, and shifting
-                // right by 2 counts 4-byte entries, so 0x1010 - 0x1000 = 16 bytes gives 4.
-                var num = *(int*)((byte*)vector + 4) - *(int*)vector >> 2;
+                // The last pointer minus the first counts the raster pointers.
+                var num = (int)(vector->_Mylast - vector->_Myfirst);
                 // Keeps this object reachable until the native read above has finished.
                 GC.KeepAlive(this);
                 return num;
@@ -33,22 +32,56 @@ namespace BravaZa.GeoCAD.Models
 
         public virtual unsafe void Clear()
         {
-            // Copying the word at offset 0 into offset 4 empties the span, so Count becomes 0; no
+            // Copying the first pointer into the last empties the span, so Count becomes 0; no
             // memory is freed here.
             var vector = (std.aeq*)nativeWrapper;
-            *(int*)((byte*)vector + 4) = *(int*)vector;
+            vector->_Mylast = vector->_Myfirst;
             GC.KeepAlive(this);
         }
 
         public void CopyTo(IRaster[] array, int arrayIndex)
         {
-            for (int index = arrayIndex; index < Count; ++index)
+            for (int index = 0; index < Count; ++index)
             {
                 IRaster raster = this[index];
-                array[index] = raster;
+                array[arrayIndex + index] = raster;
             }
         }
 
         public IEnumerator GetEnumerator() => GetEnumeratorT();
+
+        public IEnumerator<IRaster> GetEnumeratorT() => new RasterEnumerator(this);
+
+        IEnumerator<IRaster> IEnumerable<IRaster>.GetEnumerator() => GetEnumeratorT();
+
+        private unsafe GeoCAD.RawVector* Vector => (GeoCAD.RawVector*)nativeWrapper;
+
+        public unsafe IRaster this[int index]
+        {
+            get
+            {
+                if ((uint)index >= (uint)Count)
+                    throw new ArgumentOutOfRangeException(nameof(index));
+                return new Raster(((GeoCAD.Raster**)nativeWrapper->_Myfirst)[index]);
+            }
+            set
+            {
+                if ((uint)index >= (uint)Count)
+                    throw new ArgumentOutOfRangeException(nameof(index));
+                nativeWrapper->_Myfirst[index] = value.Handle.ToPointer();
+            }
+        }
+
+        public unsafe int IndexOf(IRaster item) => item == null ? -1 : Vector->IndexOfPointer(item.Handle.ToPointer());
+
+        public bool Contains(IRaster item) => IndexOf(item) >= 0;
+
+        public void Add(IRaster item) => Insert(Count, item);
+
+        public unsafe void Insert(int index, IRaster item) => *(void**)Vector->Insert(index, sizeof(void*)) = item.Handle.ToPointer();
+
+        public unsafe void RemoveAt(int index) => Vector->Erase(index, 1, sizeof(void*));
+
+        public unsafe bool Remove(IRaster item) => item != null && Vector->RemovePointer(item.Handle.ToPointer());
     }
 }

@@ -29,6 +29,41 @@ namespace BravaZa.GeoCAD.Models
 
                 }
             }
+            set
+            {
+                IntPtr ptr = Marshal.StringToHGlobalAnsi(value);
+                try
+                {
+                    unsafe
+                    {
+                        nativeWrapper->SetName((sbyte*)ptr);
+                    }
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(ptr);
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Bounds of the vertices; Left and Right are Y values, Bottom and Top X values.
+        /// </summary>
+        public IExtent Extent
+        {
+            get
+            {
+                double bottom = double.MaxValue, left = double.MaxValue, top = double.MinValue, right = double.MinValue;
+                foreach (var v in Vertices)
+                {
+                    bottom = Math.Min(bottom, v.X);
+                    top = Math.Max(top, v.X);
+                    left = Math.Min(left, v.Y);
+                    right = Math.Max(right, v.Y);
+                }
+                return new Models.Extent(bottom, left, top, right);
+            }
         }
 
         public bool Visible

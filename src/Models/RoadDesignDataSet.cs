@@ -29,14 +29,14 @@ namespace BravaZa.GeoCAD.Models {
             wrapper) { ownsNative = false;nativeWrapper = wrapper; }
         void Delete() { Destroy(); }
         /// <summary>
-        /// Frees the 32-byte native object only when owned; the pointer is cleared in both cases.
+        /// Frees the native object only when owned; the pointer is cleared in both cases.
         /// </summary>
         void Destroy() {
             if (ownsNative) {
                 var item = nativeWrapper;
                 if (item != null) {
                     item->Destruct();
-                    Module1.delete((void*)item, 32u);
+                    Module1.delete((void*)item, (uint)sizeof(NtvRoadDesignDataSet));
                 }
             }
             nativeWrapper = null;
@@ -51,10 +51,10 @@ namespace BravaZa.GeoCAD.Models {
         public int AlignmentCount {
             get {var item = nativeWrapper;if (item == null) throw new
                 ObjectDisposedException(nameof(RoadDesignDataSet));
-                // Reads the begin/end pair at offset 16 as 32-bit values; the difference shifted
-                // right by 2 counts 4-byte entries, so a 40-byte span gives 10.
-                var bounds = (int*)((byte*)item + 16);
-                int count = (bounds[1] - bounds[0]) >> 2;
+                // Reads the begin/end pointer pair at offset 16; the difference counts pointer
+                // entries, so an 80-byte span gives 10.
+                var bounds = (nint*)((byte*)item + 16);
+                int count = (int)((bounds[1] - bounds[0]) / sizeof(void*));
                 GC.KeepAlive(this);
                 return count;
             }

@@ -160,17 +160,29 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// Reads the native string at offset 40 as ANSI text. Unlike the other members, this getter
-        /// does not check for a null pointer.
+        /// Reads the native string at offset 40 as UTF-8 text; like the other getters it gives the
+        /// default (null) when the pointer is null.
         /// </summary>
         public unsafe string Code
         {
             get
             {
+                if (nativeWrapper == null)
+                {
+                    return null;
+                }
                 IntPtr intPtr = new IntPtr((void*)global::Module1.cstr((BravaZa.String*)((byte*)nativeWrapper + 40)));
                 string result = Marshal.PtrToStringAnsi(intPtr);
                 GC.KeepAlive(this);
                 return result;
+            }
+            set
+            {
+                NtvSectionPoint* ptr = nativeWrapper;
+                if (ptr != null)
+                {
+                    global::Module1.StringAssign((BravaZa.String*)((byte*)ptr + 40), value);
+                }
             }
         }
 

@@ -9,6 +9,13 @@ namespace BravaZa.GeoCAD.Models;
 
 public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVertexGeometry
 {
+    internal SingleVertexGeometry(BravaZa.GeoCAD.Geometry* wrapper) : base(wrapper)
+    {
+    }
+
+    /// <summary>The vertex every single-vertex record holds at +72.</summary>
+    private Types.Vertex3D* Vertex => (Types.Vertex3D*)((byte*)nativeWrapper + 72);
+
     unsafe IntPtr IVertex2D.VertexHandle
     {
         get
@@ -25,11 +32,11 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     {
         get
         {
-            return nativeWrapper->Y;
+            return Vertex->Y;
         }
         set
         {
-            nativeWrapper->Y = value;
+            Vertex->Y = value;
         }
     }
 
@@ -37,11 +44,11 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     {
         get
         {
-            return nativeWrapper->X;
+            return Vertex->X;
         }
         set
         {
-            nativeWrapper->X = value;
+            Vertex->X = value;
         }
     }
 
@@ -49,11 +56,11 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     {
         get
         {
-            return nativeWrapper->Z;
+            return Vertex->Z;
         }
         set
         {
-            nativeWrapper->Z = value;
+            Vertex->Z = value;
         }
     }
 
@@ -79,6 +86,22 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
         return result;
     }
 
+    public bool IsSame(IVertex2D other, double tolerance)
+    {
+        bool result = global::Module1.Vertex2DIsSame((Types.Vertex2D*)Vertex, (Types.Vertex2D*)other.VertexHandle, tolerance);
+        GC.KeepAlive(this);
+        return result;
+    }
+
+    public bool IsSame(IVertex2D other) => IsSame(other, 0.0);
+
+    public IVertex2D Delta(IVertex2D other)
+    {
+        Types.Vertex2D* ptr = global::Module1.Vertex2DDelta((Types.Vertex2D*)Vertex, (Types.Vertex2D*)global::Module1.@new(16u), (Types.Vertex2D*)other.VertexHandle);
+        GC.KeepAlive(this);
+        return new Vertex2D(ptr);
+    }
+
     public virtual int Hash
     {
         get
@@ -102,7 +125,7 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
 
     /// <summary>
     /// Builds a new native 3D vertex as the cross product. The native constructor takes its
-    /// arguments in (x, y, z) order, and the three components are worked out before the call.
+    /// arguments in (y, x, z) order, and the three components are worked out before the call.
     /// </summary>
     public unsafe IVertex3D Cross(IVertex3D other)
     {
@@ -117,7 +140,7 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
                 float z = (float)(X * other.Y - Y * other.X);
                 double num = Z * other.X - other.Z * X;
                 double num2 = other.Z * Y - other.Y * Z;
-                ptr2 = global::Module1.gsc(ptr, num2, num, z);
+                ptr2 = global::Module1.gsc(ptr, num, num2, z);
                 constructed = true;
             }
             else

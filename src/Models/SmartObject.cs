@@ -1,7 +1,5 @@
 using System;
-using BravaZa.GeoCAD.Modules;
 using BravaZa.GeoCAD.Interfaces;
-using BravaZa.GeoCAD.Exceptions;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Types;
 
@@ -9,13 +7,24 @@ namespace BravaZa.GeoCAD.Models
 {
     public partial class SmartObject : SingleVertexGeometry, ISmartObject
     {
+        private unsafe new BravaZa.GeoCAD.SmartObject* nativeWrapper => (BravaZa.GeoCAD.SmartObject*)base.nativeWrapper;
+
+        internal unsafe SmartObject(BravaZa.GeoCAD.SmartObject* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+        {
+        }
+
+        /// <summary>
+        /// The feature at the index.
+        /// </summary>
+        public object this[int index] => GetFeature(index);
+
         #region Properties
         /// <summary>
         /// Casts the native value to the managed enum without checking range.
         /// </summary>
         public unsafe Types.SmartObject SmartType
         {
-            get { return (Types.SmartObject)nativeWrapper->SmartType; }
+            get { return (Types.SmartObject)nativeWrapper->Kind; }
         }
         public sealed override string DisplayType
         {
@@ -36,9 +45,8 @@ namespace BravaZa.GeoCAD.Models
             get
             {
                 // The feature count is the byte span of the native array shifted right by 4, so
-                // each feature takes 16 bytes: a 48-byte span gives 3. The pointers are cut to int
-                // before subtracting.
-                var _result = ((int)(&nativeWrapper->Features)->_Finish - (int)(&nativeWrapper->Features)->_Start) >> 4;
+                // each feature takes 16 bytes: a 48-byte span gives 3.
+                var _result = (int)((byte*)(&nativeWrapper->Features)->_Finish - (byte*)(&nativeWrapper->Features)->_Start) >> 4;
                 GC.KeepAlive(this);
                 return _result;
             }
@@ -56,10 +64,10 @@ namespace BravaZa.GeoCAD.Models
         #endregion
 
         #region Methods
-        public unsafe SmartObjectFeature GetFeature(int index)
+        public unsafe Interfaces.SmartObjectFeature GetFeature(int index)
         {
             // The index is not bounds-checked against Count; keep it in the range 0 to Count - 1.
-            var _result = new SmartObjectFeature(nativeWrapper->Features._Start + index);
+            var _result = new Interfaces.SmartObjectFeature(nativeWrapper->Features._Start + index);
             GC.KeepAlive(this);
             return _result;
         }

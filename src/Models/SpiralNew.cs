@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Collections;
 using System.Collections.Generic;
 using BravaZa.GeoCAD.Internals;
-using BravaZa.GeoCAD.Exceptions;
 
 namespace BravaZa.GeoCAD.Models
 {
@@ -113,17 +112,15 @@ namespace BravaZa.GeoCAD.Models
         }
         public virtual unsafe IVertex3D First()
         {
-            // First reads the element at Size - 1 and Last reads index 0, so the container is
-            // treated as stored back to front. An empty container returns null; Size - 1 on a Size
-            // of zero gives -1 and takes the null branch.
-            var _result = (nativeWrapper->vert_container.Size - 1) is var __expr && (__expr < 0) ? null : new Internals.Vertex3D(&(nativeWrapper->vert_container[__expr]));
+            // Returns null when the container is empty; otherwise it wraps the element at index 0.
+            var _result = nativeWrapper->vert_container.Size is var __expr && (__expr <= 0) ? null : new Internals.Vertex3D(nativeWrapper->vert_container.At(0));
             GC.KeepAlive(this);
             return _result;
         }
         public virtual unsafe IVertex3D Last()
         {
-            // Returns null when the container is empty; otherwise it wraps the element at index 0.
-            var _result = nativeWrapper->vert_container.Size is var __expr && (__expr <= 0) ? null : new Internals.Vertex3D(&(nativeWrapper->vert_container[0]));
+            // An empty container returns null; Size - 1 on a Size of zero gives -1 and takes the null branch.
+            var _result = (nativeWrapper->vert_container.Size - 1) is var __expr && (__expr < 0) ? null : new Internals.Vertex3D(nativeWrapper->vert_container.At(__expr));
             GC.KeepAlive(this);
             return _result;
         }
@@ -208,7 +205,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 // The wrapper points into the native container, so it can go stale after Add,
                 // RemoveAt, Clear or Reverse change the storage.
-                var _result = new Internals.Vertex3D(&(nativeWrapper->vert_container[index]));
+                var _result = new Internals.Vertex3D(nativeWrapper->vert_container.At(index));
                 GC.KeepAlive(this);
                 return _result;
             }
@@ -228,7 +225,7 @@ namespace BravaZa.GeoCAD.Models
             // The end iterator is taken before begin; both must come from the same unchanged
             // container.
             var _end = nativeWrapper->vert_container.end();
-            std.reverse(nativeWrapper->vert_container.begin(), _end);
+            std.algorithm.reverse(nativeWrapper->vert_container.begin(), _end);
             GC.KeepAlive(this);
         }
         /// <summary>
@@ -242,13 +239,36 @@ namespace BravaZa.GeoCAD.Models
                 var _endIx = nativeWrapper->vert_container.Size - 1;
                 for (var ix = 0; ix < _endIx; ix++)
                 {
-                    list.Add((ILineSegment)new Types.LineSegment(nativeWrapper, ix));
+                    list.Add((ILineSegment)new Types.LineSegment((BravaZa.GeoCAD.Geometry*)nativeWrapper, ix));
                 }
             }
             var _result = nativeWrapper->vert_container.Size > 1;
             GC.KeepAlive(this);
             return _result;
         }
+        #endregion
+
+        #region Native part
+        internal unsafe Spiral(BravaZa.GeoCAD.Spiral* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper) { }
+        internal new unsafe BravaZa.GeoCAD.Spiral* nativeWrapper => (BravaZa.GeoCAD.Spiral*)base.nativeWrapper;
+        unsafe IVertex2D ISpiral.CoordForCalculate { get => CoordForCalculate; set => nativeWrapper->CoordForCalculate = *(Types.Vertex2D*)value.VertexHandle.ToPointer(); }
+        unsafe IVertex2D ISpiral.CoordForArcCenter { get => CoordForArcCenter; set => nativeWrapper->CoordForArcCenter = *(Types.Vertex2D*)value.VertexHandle.ToPointer(); }
+        /// <summary>The point the given distance along the spiral from its start, as a new vertex.</summary>
+        public unsafe IVertex3D CoordByDistance(double distance)
+        {
+            var _result = new Models.Vertex3D(Module1.SpiralCoordByDistance(nativeWrapper, distance));
+            GC.KeepAlive(this);
+            return _result;
+        }
+        /// <summary>Centre of the circle that the spiral joins at its end, as a new vertex.</summary>
+        public unsafe IVertex3D GetArcCentroid()
+        {
+            var _result = new Models.Vertex3D(Module1.SpiralArcCentre(nativeWrapper));
+            GC.KeepAlive(this);
+            return _result;
+        }
+        IEnumerator<IVertex3D> GetEnumeratorT() => new Enumerator<IVertex3D>(this);
+        IEnumerator<IVertex3D> IEnumerable<IVertex3D>.GetEnumerator() => GetEnumeratorT();
         #endregion
     }
 }

@@ -77,10 +77,11 @@ namespace BravaZa.GeoCAD.Models
             }
         }
         /// <summary>
-        /// Accepts a polygon but stores nothing.
+        /// Stores the polygon's pointer (null clears it); the polygon must outlive these parameters.
         /// </summary>
         public void ClipPolygon( IPolygon3D item)
         {
+            this.nativeWrapper->clipPolygon = item == null ? null : (BravaZa.GeoCAD.Polygon3D*)item.Handle.ToPointer();
         }
     }
 }

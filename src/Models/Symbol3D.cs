@@ -1,12 +1,18 @@
 using BravaZa.GeoCAD.Interfaces;
 using System;
-using System.Windows.Media.Media3D;
+using static Module1;
 
 namespace BravaZa.GeoCAD.Models
 {
     public unsafe partial class Symbol3D : SingleVertexGeometry, ISymbol3D
     {
-        public sealed override String DisplayType
+        private new BravaZa.GeoCAD.Symbol3D* nativeWrapper => (BravaZa.GeoCAD.Symbol3D*)base.nativeWrapper;
+
+        internal Symbol3D(BravaZa.GeoCAD.Symbol3D* wrapper) : base((BravaZa.GeoCAD.Geometry*)wrapper)
+        {
+        }
+
+        public sealed override string DisplayType
         {
             get { return "Sembol"; }
         }
@@ -23,12 +29,12 @@ namespace BravaZa.GeoCAD.Models
             set { geo_Symbol3D_Set_Height(nativeWrapper, value); }
         }
 
-        public unsafe virtual String Style
+        public unsafe virtual string Style
         {
             get
             {
                 var sym = nativeWrapper;
-                return String.Format("{0}:{1}", sym->mScale, sym->mIndex);
+                return string.Format("{0}:{1}", sym->mScale, sym->mIndex);
             }
 
             set

@@ -1,6 +1,7 @@
 namespace BravaZa.GeoCAD.Models
 {
   using Interfaces;
+  using Object = SpatialLite.Object;
 
   public static class TabObjectFactory
   {
@@ -10,7 +11,7 @@ namespace BravaZa.GeoCAD.Models
     public static unsafe IGeometry Create(System.IntPtr handle)
     {
       var mnativeptr = Module1.ToGeometryPointer(handle.ToPointer());
-      return ObjectFactory.Default((Object*)mnativeptr);
+      return ObjectFactory.Default.Invoke((Object*)mnativeptr);
     }
   }
 }

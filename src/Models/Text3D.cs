@@ -2,13 +2,16 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using BravaZa.GeoCAD.Interfaces;
-using BravaZa.GeoCAD.Renderers;
 using BravaZa.GeoCAD.Types;
 
 namespace BravaZa.GeoCAD.Models
 {
 	public partial class Text3D : SingleVertexGeometry, IText3D
 	{
+		internal unsafe Text3D(BravaZa.GeoCAD.Text3D* wrapper) : base((BravaZa.GeoCAD.Geometry*) wrapper)
+		{
+		}
+
 		/// <summary>
 		/// Type name shown to the user for a text label; the string is returned as written and not
 		/// translated here.
@@ -45,13 +48,13 @@ namespace BravaZa.GeoCAD.Models
 			}
 			set
 			{
-				// The buffer from StringToHGlobalAnsi is unmanaged memory that the garbage
-				// collector never releases; only native code can own it after this call.
+				// The native text takes a copy, so the temporary buffer is freed here.
 				var textPointer =  (Marshal.StringToHGlobalAnsi(value)).ToPointer();
 				
 				Module1.set_Text(
 				    (BravaZa.GeoCAD.Text3D*) nativeWrapper,
 				    textPointer);
+				Marshal.FreeHGlobal((IntPtr) textPointer);
 			}
 		}
 		

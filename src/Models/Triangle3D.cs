@@ -4,11 +4,39 @@ using System.Runtime.InteropServices;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Internals;
 using BravaZa.GeoCAD.Types;
+using Object = SpatialLite.Object;
 
 namespace BravaZa.GeoCAD.Models
 {
 	public partial class Triangle3D : Geometry, ITriangle3D
 	{
+		internal unsafe Triangle3D(BravaZa.GeoCAD.Triangle3D* wrapper) : base((BravaZa.GeoCAD.Geometry*) wrapper)
+		{
+		}
+
+		private IEnumerator<IVertex3D> GetEnumeratorT() => new Internals.Enumerator<IVertex3D>(this);
+
+		IEnumerator<IVertex3D> IEnumerable<IVertex3D>.GetEnumerator() => GetEnumeratorT();
+
+		/// <summary>
+		/// Z of the triangle's plane at the vertex, when the vertex lies in the triangle (within the tolerance).
+		/// </summary>
+		[return: MarshalAsAttribute(UnmanagedType.U1)]
+		public unsafe bool TryZInterpolation(IVertex2D vertex, ref double outZ, double tolerance)
+		{
+			var t = (BravaZa.GeoCAD.Triangle3D*) nativeWrapper;
+			if (!Module1.IsCoordIn_handle2(t, (BravaZa.GeoCAD.Types.Vertex2D*) vertex.VertexHandle.ToPointer(), tolerance))
+				return false;
+			double ay = t->Second.Y - t->First.Y, ax = t->Second.X - t->First.X, az = t->Second.Z - t->First.Z;
+			double by = t->Third.Y - t->First.Y, bx = t->Third.X - t->First.X, bz = t->Third.Z - t->First.Z;
+			double d = ay * bx - ax * by;
+			if (d == 0)
+				return false;
+			double py = vertex.Y - t->First.Y, px = vertex.X - t->First.X;
+			double u = (py * bx - px * by) / d, v = (ay * px - ax * py) / d;
+			outZ = t->First.Z + u * az + v * bz;
+			return true;
+		}
 		public override sealed string DisplayType
         {
             get { return "Üçgen"; }
@@ -98,12 +126,11 @@ namespace BravaZa.GeoCAD.Models
 		}
 		
 		/// <summary>
-		/// Count is 4 even though only three vertex offsets are defined; the indexer does not check
-		/// range, so index 3 reads past the third vertex.
+		/// The indexer does not check range.
 		/// </summary>
 		public int Count
 		{
-			get { return 4; }
+			get { return 3; }
 		}
 		
 		/// <summary>
@@ -136,6 +163,8 @@ namespace BravaZa.GeoCAD.Models
 		    IVertex3D[] array,
 		    int arrayIndex)
 		{
+			for (int i = 0; i < Count; i++)
+				array[arrayIndex + i] = this[i];
 		}
 		
 		[return: MarshalAsAttribute(UnmanagedType.U1)]
@@ -168,7 +197,7 @@ namespace BravaZa.GeoCAD.Models
 			{
 				// Address is 72 + index × 20, for example index 2 gives offset 112, the Third
 				// vertex.
-				BravaZa.GeoCAD.Types.Vertex3D* ret = (BravaZa.GeoCAD.Types.Vertex3D*) (((int) index * (int) 20) + (IntPtr) this.nativeWrapper + (int) 72);
+				BravaZa.GeoCAD.Types.Vertex3D* ret = (BravaZa.GeoCAD.Types.Vertex3D*) ((IntPtr) this.nativeWrapper + (int) 72 + (int) index * (int) 20);
 				var _retVal = new BravaZa.GeoCAD.Internals.Vertex3D(ret);
 				return _retVal;
 			}
@@ -177,7 +206,7 @@ namespace BravaZa.GeoCAD.Models
 				var vertexPointer =  (value.VertexHandle).ToPointer();
 				
 				Module1.Vertex3D_assign_op(
-				    (BravaZa.GeoCAD.Types.Vertex3D*) (((int) index * (int) 20) + (IntPtr) this.nativeWrapper + (int) 72),
+				    (BravaZa.GeoCAD.Types.Vertex3D*) ((IntPtr) this.nativeWrapper + (int) 72 + (int) index * (int) 20),
 				    (BravaZa.GeoCAD.Types.Vertex3D*) vertexPointer);
 			}
 		}
@@ -271,9 +300,9 @@ namespace BravaZa.GeoCAD.Models
         {
 			BravaZa.GeoCAD.Triangle3D* triangle = (BravaZa.GeoCAD.Triangle3D*) nativeWrapper;
 		    // The polygon is created with one ring of four points so that it closes on itself,
-		    // repeating the first vertex at the end. The int at offset 16 is handed over
+		    // repeating the first vertex at the end. The layer pointer at offset 16 is handed over
 		    // unchanged.
-		    var p = Module1.Polygon3D_new(*(int*) ((IntPtr) triangle + (int) 16), (uint) 4u, false);
+		    var p = Module1.Polygon3D_new(*(BravaZa.GeoCAD.Layer**) ((IntPtr) triangle + (int) 16), (uint) 4u, false);
 			var ring = Module1.GetRing(p, (uint) 0u);
 			// Only X and Y are copied through the 2D assignment, so heights are not carried into
 			// the ring.

@@ -86,27 +86,26 @@ namespace BravaZa.GeoCAD.Models
 
         /// <summary>
         /// The getter always returns null, so the layer can be set but not read back. A null value
-        /// throws when Handle is read.
+        /// stores a null layer pointer.
         /// </summary>
         public unsafe ILayer BzkLayer
         {
             get { return null; }
-            set { nativeWrapper->_bzkLayer = (GeoCAD.Layer*)value.Handle.ToPointer(); }
+            set { nativeWrapper->_bzkLayer = (GeoCAD.Layer*)(value == null ? null : value.Handle.ToPointer()); }
         }
 
         public unsafe ILayer DuzLayer
         {
             get { return null; }
-            set { nativeWrapper->_duzLayer = (GeoCAD.Layer*)value.Handle.ToPointer(); }
+            set { nativeWrapper->_duzLayer = (GeoCAD.Layer*)(value == null ? null : value.Handle.ToPointer()); }
         }
         #endregion
 
         #region Methods
         public unsafe IPolygon3D[] GetAllOuters()
         {
-            // Each entry takes 4 bytes, so the count is the byte span shifted right by 2: a
-            // 12-byte span gives 3 outers.
-            var _result = new IPolygon3D[((int)nativeWrapper->_allOuters._Finish-(int)nativeWrapper->_allOuters._Start)>>2];
+            // Each entry is one polygon pointer, so the count is the pointer span.
+            var _result = new IPolygon3D[nativeWrapper->_allOuters._Finish-nativeWrapper->_allOuters._Start];
             var i = 0;
             while(i < _result.Length) {
                 var _item = GetOuter(i);
@@ -118,7 +117,7 @@ namespace BravaZa.GeoCAD.Models
         }
         public unsafe IPolygon3D[] GetAllHoles()
         {
-            var _result = new IPolygon3D[((int)nativeWrapper->_allHoles._Finish-(int)nativeWrapper->_allHoles._Start)>>2];
+            var _result = new IPolygon3D[nativeWrapper->_allHoles._Finish-nativeWrapper->_allHoles._Start];
             var i = 0;
             while(i < _result.Length) {
                 var _item = GetHole(i);
@@ -130,15 +129,31 @@ namespace BravaZa.GeoCAD.Models
         }
         public unsafe ILine3D[] GetAllBreakLine()
         {
-            // The length is taken from the holes array, so the break-line count equals the hole
-            // count.
-            var _result = new ILine3D[((int)nativeWrapper->_allHoles._Finish-(int)nativeWrapper->_allHoles._Start)>>2];
+            var _result = new ILine3D[nativeWrapper->_allBreakLines._Finish-nativeWrapper->_allBreakLines._Start];
             var i = 0;
             while(i < _result.Length) {
                 var _item = GetBreakLine(i);
                 _result[i] = _item;
                 i++;
             }
+            GC.KeepAlive(this);
+            return _result;
+        }
+        public unsafe IPolygon3D GetOuter(int index)
+        {
+            var _result = new Polygon3D((GeoCAD.Polygon3D*)Module1.VecAt(&nativeWrapper->_allOuters, index));
+            GC.KeepAlive(this);
+            return _result;
+        }
+        public unsafe IPolygon3D GetHole(int index)
+        {
+            var _result = new Polygon3D((GeoCAD.Polygon3D*)Module1.VecAt(&nativeWrapper->_allHoles, index));
+            GC.KeepAlive(this);
+            return _result;
+        }
+        public unsafe ILine3D GetBreakLine(int index)
+        {
+            var _result = new Line3D((GeoCAD.Line3D*)Module1.VecAt(&nativeWrapper->_allBreakLines, index));
             GC.KeepAlive(this);
             return _result;
         }

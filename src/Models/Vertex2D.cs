@@ -45,6 +45,12 @@ namespace BravaZa.GeoCAD.Models
 			}
 		}
 
+		public Vertex2D(double y, double x) : this()
+		{
+			Y = y;
+			X = x;
+		}
+
 		/// <summary>
 		/// Wraps memory it did not allocate, yet Dispose will still delete it as a 16-byte block.
 		/// </summary>

@@ -5,6 +5,25 @@ namespace BravaZa.GeoCAD.Models
 {
 	public unsafe partial class Vertex3D : Vertex2D, IVertex3D
 	{
+		public Vertex3D() : this(Module1.ConstructVertex3D((Types.Vertex3D*) Module1.@new(20u), 0, 0, 0f))
+		{
+		}
+
+		public Vertex3D(double y, double x, float z) : this(Module1.ConstructVertex3D((Types.Vertex3D*) Module1.@new(20u), y, x, z))
+		{
+		}
+
+		public Vertex3D(IVertex3D other) : this(other.Y, other.X, other.Z)
+		{
+		}
+
+		/// <summary>
+		/// Takes ownership of the native vertex.
+		/// </summary>
+		internal Vertex3D(Types.Vertex3D* wrapper) : base((Types.Vertex2D*) wrapper)
+		{
+		}
+
 		/// <summary>
 		/// Copies X and Y only; Z keeps its current value.
 		/// </summary>

@@ -26,10 +26,7 @@ namespace BravaZa.GeoCAD.Models
 		}
 
 		public IntPtr ArrayHandle => new IntPtr(nativeWrapper);
-		/// <summary>
-		/// Always null.
-		/// </summary>
-		public IVertex2D Centroid => null;
+		public IVertex2D Centroid => new Vertex2D(Module1.hlc(nativeWrapper, (Types.Vertex2D*) Module1.@new(16u)));
 
 		public double Perimeter => Module1.Vertex3DArrayPerimeter(nativeWrapper);
 
@@ -66,11 +63,10 @@ namespace BravaZa.GeoCAD.Models
 			return Module1.Vertex3DArrayContains(nativeWrapper, (Types.Vertex3D*) item.VertexHandle);
 		}
 
-		/// <summary>
-		/// Does nothing; the destination array is left unchanged.
-		/// </summary>
 		public void CopyTo(IVertex3D[] array, int arrayIndex)
 		{
+			for (int i = 0; i < Count; i++)
+				array[arrayIndex + i] = this[i];
 		}
 
 		public bool Remove(IVertex3D item)
@@ -106,5 +102,9 @@ namespace BravaZa.GeoCAD.Models
 		{
 			return GetEnumeratorT();
 		}
+
+		private System.Collections.Generic.IEnumerator<IVertex3D> GetEnumeratorT() => new Internals.Enumerator<IVertex3D>(this);
+
+		System.Collections.Generic.IEnumerator<IVertex3D> System.Collections.Generic.IEnumerable<IVertex3D>.GetEnumerator() => GetEnumeratorT();
 	}
 }

@@ -67,6 +67,12 @@ public partial class ActionAttribute : BasicActionAttribute
 
 	public BarButtonStyle ButtonStyle { get; }
 
+	public override void Apply(IBarItem item, ResourceManager resourceManager)
+	{
+		item.Caption = Caption;
+		item.RibbonStyle = RibbonStyle;
+	}
+
 	public RibbonItemStyles RibbonStyle { get; }
 
 	/// <summary>

@@ -1,8 +1,5 @@
-using DevExpress.Images;
-using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.Gallery;
 using BravaZa.GeoCAD.Interfaces;
 
 namespace BravaZa.GeoCAD.Plugin

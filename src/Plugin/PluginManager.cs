@@ -10,7 +10,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Ribbon;
 using BravaZa.GeoCAD.Interfaces;
-using Module1 = global::Module1;
 
 namespace BravaZa.GeoCAD.Plugin;
 
@@ -401,13 +400,12 @@ public sealed class PluginManager
 
 	public DockPanel CreateDock(int top, int left)
 	{
-		// The first two arguments go into Point as X then Y, in that order.
-		return _dockManager.AddPanel(new Point(top, left));
+		return _dockManager.AddPanel(new Point(left, top));
 	}
 
 	public DockPanel CreateDock(int top, int left, int width, int height)
 	{
-		DockPanel dockPanel = _dockManager.AddPanel(new Point(top, left));
+		DockPanel dockPanel = _dockManager.AddPanel(new Point(left, top));
 		dockPanel.Width = width;
 		dockPanel.Height = height;
 		return dockPanel;

@@ -6,6 +6,7 @@ namespace BravaZa.GeoCAD.Types;
 /// </summary>
 public enum BrushStyle
 {
+    None = -3,
     Texture = -2,
     Solid = -1,
     Horizontal = 0,

@@ -7,8 +7,8 @@ using BravaZa.GeoCAD.Interfaces;
 namespace BravaZa.GeoCAD.Types;
 
 /// <summary>
-/// Managed view of one native segment record; offsets 4, 8, 12 and 16 hold the ring index, first
-/// vertex index and the two endpoint vertex references read below.
+/// Managed view of one native segment record; offsets 4 and 8 hold the ring index and first
+/// vertex index, and First and Last point at the two endpoint vertices.
 /// </summary>
 public class LineSegment : ILineSegment
 {
@@ -16,9 +16,9 @@ public class LineSegment : ILineSegment
 
     internal unsafe LineSegment(Polygon3D* geometry, int ringIndex, int vertexIndex)
     {
-        // The 20 bytes allocated here must match the size passed to delete in the catch block and
+        // The size allocated here must match the size passed to delete in the catch block and
         // in ReleaseNative.
-        BravaZa.GeoCAD.LineSegment* nativeWrapper = (BravaZa.GeoCAD.LineSegment*)Module1.@new(20u);
+        BravaZa.GeoCAD.LineSegment* nativeWrapper = (BravaZa.GeoCAD.LineSegment*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.LineSegment));
         BravaZa.GeoCAD.LineSegment* nativeWrapper2;
         try
         {
@@ -28,7 +28,7 @@ public class LineSegment : ILineSegment
         {
             // If native construction throws, the raw block is freed here so it does not leak; the
             // exception is then rethrown unchanged.
-            Module1.delete(nativeWrapper, 20u);
+            Module1.delete(nativeWrapper, (uint)sizeof(BravaZa.GeoCAD.LineSegment));
             throw;
         }
         this.nativeWrapper = nativeWrapper2;
@@ -38,7 +38,7 @@ public class LineSegment : ILineSegment
 
     internal unsafe LineSegment(Geometry* geometry, int index)
     {
-        BravaZa.GeoCAD.LineSegment* nativeWrapper = (BravaZa.GeoCAD.LineSegment*)Module1.@new(20u);
+        BravaZa.GeoCAD.LineSegment* nativeWrapper = (BravaZa.GeoCAD.LineSegment*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.LineSegment));
         BravaZa.GeoCAD.LineSegment* nativeWrapper2;
         try
         {
@@ -46,7 +46,7 @@ public class LineSegment : ILineSegment
         }
         catch
         {
-            Module1.delete(nativeWrapper, 20u);
+            Module1.delete(nativeWrapper, (uint)sizeof(BravaZa.GeoCAD.LineSegment));
             throw;
         }
         this.nativeWrapper = nativeWrapper2;
@@ -60,7 +60,7 @@ public class LineSegment : ILineSegment
     [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.NoOptimization)]
     private unsafe void ReleaseNative()
     {
-        Module1.delete(nativeWrapper, 20u);
+        Module1.delete(nativeWrapper, (uint)sizeof(BravaZa.GeoCAD.LineSegment));
         // Clearing the pointer after delete means a later call reads through null rather than
         // through freed memory.
         nativeWrapper = null;
@@ -102,13 +102,13 @@ public class LineSegment : ILineSegment
         {
             // Each read wraps the stored vertex reference in a new Vertex3D, so two reads give
             // distinct managed objects.
-            return new BravaZa.GeoCAD.Internals.Vertex3D(*(int*)((byte*)nativeWrapper + 12u));
+            return new BravaZa.GeoCAD.Internals.Vertex3D(nativeWrapper->First);
         }
         set
         {
             // The setter passes the vertex handle of the given value to native code, so value must
             // not be null and must carry a valid VertexHandle.
-            Module1.imq(*(int*)((byte*)nativeWrapper + 12u), (Vertex3D*)value.VertexHandle.ToPointer());
+            Module1.imq(nativeWrapper->First, (Vertex3D*)value.VertexHandle.ToPointer());
             GC.KeepAlive(this);
         }
     }
@@ -117,11 +117,11 @@ public class LineSegment : ILineSegment
     {
         get
         {
-            return new BravaZa.GeoCAD.Internals.Vertex3D(*(int*)((byte*)nativeWrapper + 16u));
+            return new BravaZa.GeoCAD.Internals.Vertex3D(nativeWrapper->Last);
         }
         set
         {
-            Module1.imq(*(int*)((byte*)nativeWrapper + 16u), (Vertex3D*)value.VertexHandle.ToPointer());
+            Module1.imq(nativeWrapper->Last, (Vertex3D*)value.VertexHandle.ToPointer());
             GC.KeepAlive(this);
         }
     }
@@ -143,6 +143,11 @@ public class LineSegment : ILineSegment
             double result = Module1.gts(nativeWrapper);
             GC.KeepAlive(this);
             return result;
+        }
+        set
+        {
+            Module1.SegmentSetLength(nativeWrapper->First, nativeWrapper->Last, value);
+            GC.KeepAlive(this);
         }
     }
 
@@ -174,6 +179,19 @@ public class LineSegment : ILineSegment
             GC.KeepAlive(this);
             return result;
         }
+    }
+
+    public unsafe IVertex2D Middle =>
+        new Models.Vertex2D((nativeWrapper->First->Y + nativeWrapper->Last->Y) / 2, (nativeWrapper->First->X + nativeWrapper->Last->X) / 2);
+
+    /// <summary>
+    /// 0 or 1 for a hit on the first or last vertex, the edge code (bits 32-35 set) for a hit between them, -1 for none.
+    /// </summary>
+    public unsafe long IsPointOnCoord(IVertex2D vertex, double tolerance)
+    {
+        long result = Module1.SegmentPointOn(nativeWrapper->First, nativeWrapper->Last, vertex.Y, vertex.X, tolerance);
+        GC.KeepAlive(this);
+        return result;
     }
 
     public void Reverse()

@@ -15,21 +15,16 @@ using BravaZa.GeoCAD.Models;
 
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.LookAndFeel;
-using DevExpress.Skins;
 
 using DevExpress.Utils.Menu;
 using DevExpress.XtraBars.Docking;
 
-using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.TabForm;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraRichEdit;
 using System.Diagnostics;
 
 namespace BravaZa.GeoCAD.Utils
@@ -50,6 +45,8 @@ namespace BravaZa.GeoCAD.Utils
             // Licences are loaded only after InitializeComponent, because loading fills the grids
             // and labels that it creates.
             LoadLicenses();
+            LoadModules();
+            viewLicenses.FocusedRowChanged += viewLicenses_FocusedRowChanged;
 
             FileVersionInfo fvi;
             // The version and trademark come from the file of the host main form's assembly, so
@@ -80,9 +77,9 @@ namespace BravaZa.GeoCAD.Utils
             var path = Path.Combine((string)node.Tag, "NelerYeni.txt");
 
             // A missing notes file clears the memo instead of leaving the previous module's notes.
-            // Encoding.Default reads the text with the system ANSI code page.
+            // The notes are written in the Turkish ANSI code page (1254); a BOM still wins.
             if (File.Exists(path))
-                meWhatsNew.Text = File.ReadAllText(path, Encoding.Default);
+                meWhatsNew.Text = File.ReadAllText(path, Encoding.GetEncoding(1254));
             else
                 meWhatsNew.Text = "";
         }

@@ -382,8 +382,7 @@ namespace BravaZa.GeoCAD.Utils
 		private void btExport_Click(object sender, System.EventArgs e)
 		{
 			
-			// DeltaY is read before DeltaX, but ExportToKML takes Dx before Dy; keep the argument
-			// order when editing.
+			// ExportToKML takes the Y shift before the X shift.
 			double Dy = Convert.ToDouble(seDeltaY.Value);
 			double Dx = Convert.ToDouble(seDeltaX.Value);
 
@@ -416,7 +415,7 @@ namespace BravaZa.GeoCAD.Utils
 
 			// The Z source and height style are passed as read from the radios; with height from
 			// objects chosen, the fixed height is still passed but comes from seZValue regardless.
-			project.ExportToKML(_fileName,aZG>0,(byte)aZSS,aCk>0,aMode>0,vvv,aGro,Dx,Dy,false);
+			project.ExportToKML(_fileName,aZG>0,(byte)aZSS,aCk>0,aMode>0,vvv,aGro,Dy,Dx,false);
 
 			// The dialog closes without setting DialogResult, so callers cannot tell export from
 			// cancel by the result.

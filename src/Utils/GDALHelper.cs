@@ -33,10 +33,10 @@ namespace BravaZa.GeoCAD.Utils
             processStartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
             var ext = raster.Extent;
-            // The pixel width is negated and the height is not. For example, extent width 100
-            // across 50 pixels passes -2.
-            processStartInfo.Arguments =
-                $"{"gtif"} \"{raster.ImagePath}\" \"{target}\" {ext.Left} {ext.Top} {-(ext.Width / raster.ImageWidth)} {ext.Height / raster.ImageHeight}";
+            // North-up geotransform: positive pixel width, negative pixel height, in invariant
+            // culture. For example, extent width 100 across 50 pixels passes 2.
+            processStartInfo.Arguments = System.FormattableString.Invariant(
+                $"{"gtif"} \"{raster.ImagePath}\" \"{target}\" {ext.Left} {ext.Top} {ext.Width / raster.ImageWidth} {-(ext.Height / raster.ImageHeight)}");
 
             var process = Process.Start(processStartInfo);
             // Blocks with no timeout until the tool exits.

@@ -2,7 +2,6 @@ using DevExpress.XtraEditors;
 using BravaZa.GeoCAD.Models;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.LookAndFeel;
 
 namespace BravaZa.GeoCAD.Utils
 {    

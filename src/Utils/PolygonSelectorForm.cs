@@ -1,4 +1,3 @@
-using DevExpress.Data.Filtering;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -226,7 +225,7 @@ namespace BravaZa.GeoCAD.Utils
 
                 // Check if the cursor is currently over a .NET control. If it is, we shouldn't
                 // do anything because Windows already sent the message to the control.
-                int param = m.LParam.ToInt32();
+                int param = (int)m.LParam.ToInt64();
                 // The wheel message carries screen coordinates packed into LParam, low word X and
                 // high word Y, each signed 16 bits, so a cursor on a monitor left of or above the
                 // primary one gives negative values.
@@ -756,7 +755,7 @@ namespace BravaZa.GeoCAD.Utils
             ObjectFactory.Default);
             foreach (var polygon in _polygonList)
                 s.Add(polygon);
-            HostApplication.CopyContainer.Project = new Project(s);
+            HostApplication.CopyContainer.Project = new Models.Project(s);
             // Reads the first vertex of the first ring of the first polygon, so this throws when
             // the list or that polygon is empty.
             HostApplication.CopyContainer.Reference = _polygonList[0][0][0];

@@ -161,3 +161,122 @@ int WritePrivateProfileStringW(const wchar *section, const wchar *key, const wch
 	free(copy); free(path); free(sec); free(k); free(v); free(text);
 	return 1;
 }
+
+/* user32: the window calls of src/ on X11, through libX11 loaded at run time (Mono's window handles are X windows).
+   ReleaseCapture drops a pointer grab, SendMessage runs the title-bar drag of WM_NCLBUTTONDOWN/HTCAPTION and delivers
+   WM_MOUSEWHEEL as wheel buttons, WindowFromPoint finds the deepest window under a screen point. */
+#include <dlfcn.h>
+#include <unistd.h>
+
+typedef unsigned long XWin;
+typedef struct { int x, y; } POINT;
+typedef struct {
+	int type; unsigned long serial; int send_event; void *display; XWin window, root, subwindow; unsigned long time;
+	int x, y, x_root, y_root; unsigned int state, button; int same_screen;
+} XButton;
+typedef union { XButton button; long pad[24]; } XEventAny;
+
+static struct {
+	void *lib, *display;
+	void *(*OpenDisplay)(const char *);
+	int (*QueryTree)(void *, XWin, XWin *, XWin *, XWin **, unsigned *);
+	int (*QueryPointer)(void *, XWin, XWin *, XWin *, int *, int *, int *, int *, unsigned *);
+	int (*GetGeometry)(void *, XWin, XWin *, int *, int *, unsigned *, unsigned *, unsigned *, unsigned *);
+	int (*TranslateCoordinates)(void *, XWin, XWin, int, int, int *, int *, XWin *);
+	int (*MoveWindow)(void *, XWin, int, int);
+	int (*UngrabPointer)(void *, unsigned long);
+	int (*SendEvent)(void *, XWin, int, long, XEventAny *);
+	int (*Flush)(void *);
+	int (*Free)(void *);
+	XWin (*DefaultRootWindow)(void *);
+} X;
+
+static int x11(void)
+{
+	if (X.display) return 1;
+	if (!X.lib && !(X.lib = dlopen("libX11.so.6", RTLD_NOW))) return 0;
+#define SYM(n) *(void **)&X.n = dlsym(X.lib, "X" #n)
+	SYM(OpenDisplay); SYM(QueryTree); SYM(QueryPointer); SYM(GetGeometry); SYM(TranslateCoordinates);
+	SYM(MoveWindow); SYM(UngrabPointer); SYM(SendEvent); SYM(Flush); SYM(Free); SYM(DefaultRootWindow);
+#undef SYM
+	return X.OpenDisplay && (X.display = X.OpenDisplay(NULL)) != NULL;
+}
+
+int ReleaseCapture(void)
+{
+	if (!x11()) return 0;
+	X.UngrabPointer(X.display, 0);
+	X.Flush(X.display);
+	return 1;
+}
+
+/* The top-level window (a child of the root) that holds w. */
+static XWin toplevel(XWin w)
+{
+	XWin root, parent, *children;
+	unsigned n;
+	while (X.QueryTree(X.display, w, &root, &parent, &children, &n)) {
+		if (children) X.Free(children);
+		if (!parent || parent == root) break;
+		w = parent;
+	}
+	return w;
+}
+
+/* Moves the window with the pointer until the left button is released, as Windows does for a caption grab. */
+static void drag(XWin w)
+{
+	XWin root, child, top = toplevel(w);
+	int px, py, x0, y0, wx, wy, gx, gy;
+	unsigned mask, gw, gh, border, depth;
+	if (!X.GetGeometry(X.display, top, &root, &gx, &gy, &gw, &gh, &border, &depth)) return;
+	if (!X.QueryPointer(X.display, root, &root, &child, &x0, &y0, &wx, &wy, &mask)) return;
+	while (mask & (1u << 8)) {
+		usleep(10000);
+		if (!X.QueryPointer(X.display, root, &root, &child, &px, &py, &wx, &wy, &mask)) break;
+		X.MoveWindow(X.display, top, gx + px - x0, gy + py - y0);
+		X.Flush(X.display);
+	}
+}
+
+/* WM_MOUSEWHEEL: one wheel button press and release per notch (button 4 up, 5 down) at the screen point of lp. */
+static void wheel(XWin w, intptr_t wp, intptr_t lp)
+{
+	int delta = (short)(wp >> 16), sx = (short)lp, sy = (short)(lp >> 16), x, y, i;
+	XWin child;
+	XEventAny e;
+	X.TranslateCoordinates(X.display, X.DefaultRootWindow(X.display), w, sx, sy, &x, &y, &child);
+	for (i = 0; i < (delta < 0 ? -delta : delta) / 120 || i == 0; i++) {
+		memset(&e, 0, sizeof e);
+		e.button.type = 4; /* ButtonPress */
+		e.button.window = w;
+		e.button.root = X.DefaultRootWindow(X.display);
+		e.button.x = x; e.button.y = y; e.button.x_root = sx; e.button.y_root = sy;
+		e.button.button = delta > 0 ? 4 : 5;
+		e.button.same_screen = 1;
+		X.SendEvent(X.display, w, 1, 1L << 2, &e);
+		e.button.type = 5; /* ButtonRelease */
+		X.SendEvent(X.display, w, 1, 1L << 3, &e);
+	}
+	X.Flush(X.display);
+}
+
+intptr_t SendMessage(void *hwnd, int msg, intptr_t wp, intptr_t lp)
+{
+	if (!hwnd || !x11()) return 0;
+	if (msg == 0xA1 && wp == 2) drag((XWin)hwnd);        /* WM_NCLBUTTONDOWN, HTCAPTION */
+	else if (msg == 0x20A) wheel((XWin)hwnd, wp, lp);     /* WM_MOUSEWHEEL */
+	return 0;
+}
+
+intptr_t SendMessageW(void *hwnd, int msg, intptr_t wp, intptr_t lp) { return SendMessage(hwnd, msg, wp, lp); }
+
+void *WindowFromPoint(POINT pt)
+{
+	XWin root, w, child;
+	int x, y;
+	if (!x11()) return NULL;
+	root = w = X.DefaultRootWindow(X.display);
+	while (X.TranslateCoordinates(X.display, root, w, pt.x, pt.y, &x, &y, &child) && child) w = child;
+	return w == root ? NULL : (void *)w;
+}

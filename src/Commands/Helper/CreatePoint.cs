@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
-using BravaZa.GeoCAD.Native;
 using BravaZa.GeoCAD.Types;
 
 namespace BravaZa.GeoCAD.Commands.Helper

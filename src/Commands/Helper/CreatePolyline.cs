@@ -1,6 +1,7 @@
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
 using BravaZa.GeoCAD.Types;
+using Vertex3D = BravaZa.GeoCAD.Models.Vertex3D;
 using System;
 using System.Drawing.Drawing2D;
 using System.Threading;
@@ -269,6 +270,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
                 UpdateMessage("Çoklu doğrunun ilk noktasını gösteriniz...");
                 ClearCanvas(DefaultCanvas);
                 Project.ActiveControl.UpdateDraw();
+                CommandEvents.Add(commandEvent);
                 return;
             }
 

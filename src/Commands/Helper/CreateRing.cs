@@ -4,14 +4,11 @@ using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using BravaZa.GeoCAD.External;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
-using BravaZa.GeoCAD.Native;
-using BravaZa.GeoCAD.Shapedata;
-using BravaZa.GeoCAD.Shapedata.Agi;
-using BravaZa.GeoCAD.Tools;
 using BravaZa.GeoCAD.Types;
+using Vertex3D = BravaZa.GeoCAD.Models.Vertex3D;
+using LinearRing = BravaZa.GeoCAD.Models.LinearRing;
 
 namespace BravaZa.GeoCAD.Commands.Helper
 {

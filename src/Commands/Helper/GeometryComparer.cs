@@ -12,9 +12,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
     {
         /// <summary>
         /// Two lines match when visibility agrees and their end points match within Tolerance in
-        /// either direction, so a line and its reverse count as duplicates. The &amp;&amp; groups
-        /// bind tighter than ||, so Visible is checked only for the same-direction pair. A reversed
-        /// pair matches whatever its visibility.
+        /// either direction, so a line and its reverse count as duplicates.
         /// </summary>
         unsafe public bool Equals(ILine3D x, ILine3D y)
         {
@@ -23,10 +21,10 @@ namespace BravaZa.GeoCAD.Commands.Helper
             var xgeo = (Line3D*)((ILine3D)x).Handle.ToPointer();
             Line3D* ygeo = (Line3D*)((ILine3D)y).Handle.ToPointer();
             if (xgeo->Visible == ygeo->Visible &&
-                xgeo->P1.TestEquals_3D(&ygeo->P1, Tolerance) &&
+                (xgeo->P1.TestEquals_3D(&ygeo->P1, Tolerance) &&
                 xgeo->P2.TestEquals_3D(&ygeo->P2, Tolerance) || /*Opposite direction*/
                 xgeo->P1.TestEquals_3D(&ygeo->P2, Tolerance) &&
-                xgeo->P2.TestEquals_3D(&ygeo->P1, Tolerance))    /*Opposite direction*/
+                xgeo->P2.TestEquals_3D(&ygeo->P1, Tolerance)))    /*Opposite direction*/
             {
                 // Keeps this comparer reachable until the comparison ends, because Tolerance was
                 // read through it while raw pointers were in use.

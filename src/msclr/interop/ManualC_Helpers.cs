@@ -33,14 +33,16 @@ namespace msclr.interop
         private unsafe void __finally_dtor()
         {
             Module1.grn(_ptr);
+            _ptr = null;
             GC.KeepAlive(this);
         }
         [HandleProcessCorruptedStateExceptions]
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0)
         {
-            // Both dispose paths free _ptr, so calling Dispose twice frees it twice.
+            // Both dispose paths free _ptr and clear it, so a second Dispose frees nothing.
             if(A_0) {
                 Module1.grn(_ptr);
+                _ptr = null;
                 GC.KeepAlive(this);
             } else {
                 __finally_dtor();
@@ -71,10 +73,10 @@ namespace msclr.interop
         }
         private void __finally_dtor()
         {
-            // Skips freeing when nothing was allocated, but _ip is not cleared afterwards, so a
-            // second Dispose frees it again.
+            // Skips freeing when nothing was allocated; _ip is cleared, so a second Dispose does nothing.
             if(_ip != IntPtr.Zero) {
                 Marshal.FreeHGlobal(_ip);
+                _ip = IntPtr.Zero;
             }
         }
         [HandleProcessCorruptedStateExceptions]
@@ -102,8 +104,7 @@ namespace msclr.interop
         public marshal_context() {}
         private void __dtor()
         {
-            // Entries that are not IDisposable are skipped. The list is kept after disposal, so
-            // disposing twice runs each node's Dispose again.
+            // Entries that are not IDisposable are skipped. The list is emptied after disposal.
             foreach(var _item in _clean_up_list)
             {
                 var _d = _item as IDisposable;
@@ -111,6 +112,7 @@ namespace msclr.interop
                     _d.Dispose();
                 }
             }
+            _clean_up_list.Clear();
         }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]Boolean A_0)
         {
