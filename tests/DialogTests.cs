@@ -127,15 +127,21 @@ namespace GeoCAD.Tests
 			project.Datum.Projection = ProjectionType.TM3;
 			project.Datum.DOM = 30;
 			var layer = project.ActiveLayer;
-			foreach (var (no, y, x) in new[] { ("1", 499900.0, 4400000.0), ("2", 509900.0, 4410000.0) })
+			foreach (var (no, y, x, z) in new[] { ("1", 499900.0, 4400000.0, 0f), ("2", 509900.0, 4410000.0, 5f) })
 			{
 				var point = layer.CreatePoint(true);
 				point.No = no;
 				point.Y = y;
 				point.X = x;
+				point.Z = z;
 			}
 			string file = Path.Combine(Path.GetTempPath(), "geocad-" + Guid.NewGuid().ToString("N") + ".kml");
-			Ui.WhenShown<ExportToKML>(f => { Ui.Find<SpinEdit>(f, "seDeltaY").Value = 100; Ui.Find<SimpleButton>(f, "btExport").PerformClick(); });
+			Ui.WhenShown<ExportToKML>(f =>
+			{
+				Ui.Find<SpinEdit>(f, "seDeltaY").Value = 100;
+				Ui.Find<CheckEdit>(f, "ceZeroZCheck").Checked = true;
+				Ui.Find<SimpleButton>(f, "btExport").PerformClick();
+			});
 			using (var form = new ExportToKML(project, file)) form.ShowDialog();
 
 			XNamespace kml = "http://www.opengis.net/kml/2.2";
@@ -144,7 +150,8 @@ namespace GeoCAD.Tests
 			var coordinates = doc.Descendants(kml + "coordinates")
 				.Select(c => c.Value.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray()).ToList();
 			Assert.Equal(2, coordinates.Count);
-			Assert.Equal(30.0, coordinates[0][0], 9);
+			Assert.Equal(new[] { "clampToGround", "relativeToGround" }, doc.Descendants(kml + "altitudeMode").Select(a => a.Value));
+			Assert.Equal((30.0, 5.0), (Math.Round(coordinates[0][0], 9), coordinates[1][2]));
 			var expected = V(510000, 4410000);
 			GTransform.UTMToGeographic(expected, project.Datum);
 			Assert.Equal(expected.Y, coordinates[1][0], 8);
@@ -197,6 +204,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(IntersectResult.Parallel, IntersectionFinder.Find(V(0, 0), V(1, 0), V(0, 1), V(1, 1), out _));
 			Assert.Equal(IntersectResult.Collinear, IntersectionFinder.Find(V(0, 0), V(1, 0), V(2, 0), V(3, 0), out _));
 
+			Assert.Equal((100.0, 250.0), (Math.Round(GMath.Angle(V(0, 0), V(1, 0)), 9), Math.Round(GMath.Angle(V(0, 0), V(-1, -1)), 9)));
 			Assert.Equal((3.0, -4.0), (GMath.DikAyak(V(0, 0), V(10, 0), V(3, 4)), GMath.DikBoy(V(0, 0), V(10, 0), V(3, 4))));
 			Assert.True(GMath.PointOnLine(V(0, 0), V(10, 0), V(5, 0.001), 0.01));
 			Assert.False(GMath.PointOnLine(V(0, 0), V(10, 0), V(11, 0), 0.01));
@@ -240,7 +248,8 @@ namespace GeoCAD.Tests
 			Assert.Equal(2, polies.Count);
 
 			Assert.Equal(25.0, PolygonHelper.SeperatePolyByPolygon(Square(layer, 5, 5, 10), square).Area, 6);
-			Assert.Equal(4, PolygonHelper.SeperatePolygonByPolyLineIteration(Square(layer, 5, 5, 10), square).Count);
+			Assert.Equal(new[] { 25.0, 75.0 }, PolygonHelper.SeperatePolygonByPolyLineIteration(Square(layer, 5, 5, 10), square)
+				.Cast<IPolygon3D>().Select(h => Math.Round(h.Area, 6)).OrderBy(x => x));
 			Assert.Equal(200.0, PolygonHelper.UnionPolygons(square, Square(layer, 10, 0, 10)).Area, 6);
 			Assert.Null(PolygonHelper.UnionPolygons(square, Square(layer, 50, 50, 1)));
 		}

@@ -66,7 +66,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(2, p.GetTotalObjectCount());
 			Assert.True(h.Undo());
 			Assert.Equal((0.0, 0.0), (square[0][0].Y, square[0][0].X));
-			Assert.Equal(new[] { HistoryType.Block, HistoryType.TransformMove }, undone);
+			Assert.Equal(new List<HistoryType> { HistoryType.Append, HistoryType.Block, HistoryType.TransformMove }, undone);
 			Assert.True(h.Redo());
 			Assert.Equal(200, square[0][0].X);
 			Assert.False(h.Redo() && h.Redo());

@@ -4,9 +4,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using BravaZa.GeoCAD.Commands;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
+using DevExpress.XtraBars;
 using Xunit;
+using CommandCursor = BravaZa.GeoCAD.CommandCursor;
+using CommandFlags = BravaZa.GeoCAD.CommandFlags;
 using FindOption = BravaZa.GeoCAD.Types.FindOption;
 using GTransform = BravaZa.GeoCAD.GTransform;
 using NativeMethods = BravaZa.GeoCAD.NativeMethods;
@@ -102,7 +106,7 @@ namespace GeoCAD.Tests
 			try
 			{
 				IProject a = Open(false), b = Open(false);
-				Assert.Equal(new[] { a, b }, created);
+				Assert.True(created.SequenceEqual(new[] { a, b }));
 				HostApplication.ActiveProject = a;
 				HostApplication.ActiveProject = b;
 				Assert.Equal((a, b), changes.Last());
@@ -111,7 +115,7 @@ namespace GeoCAD.Tests
 				b.Dispose();
 				Assert.Null(HostApplication.ActiveProject);
 				Assert.Equal((b, (IProject)null), changes.Last());
-				Assert.DoesNotContain(b, HostApplication.Projects);
+				Assert.False(HostApplication.Projects.Contains(b));
 				Point(a.ActiveLayer, 1, 2);
 				var clone = a.Clone();
 				Assert.Equal(1, clone.GetTotalObjectCount());
@@ -124,6 +128,53 @@ namespace GeoCAD.Tests
 				HostApplication.OnCreateProject -= onCreate;
 				HostApplication.ActiveProjectChanged -= onChange;
 			}
+		}
+
+		public sealed class ProbeCommand : AbstractCommand
+		{
+			public static int Created;
+			public readonly List<string> Events = new List<string>();
+
+			public ProbeCommand(IProject project, BarButtonItem button) : base(project, button)
+			{
+				Created++;
+				Cursor = CommandCursor.Draw | CommandCursor.Snap;
+			}
+
+			public override CommandFlags CommandFlag => CommandFlags.AddToCommandList | CommandFlags.SetToLastCommand;
+			public override void MouseDown(MouseEventArgs e) => Events.Add("down");
+			public override void MouseMove(MouseEventArgs e) => Events.Add("move");
+			public override void KeyDown(KeyEventArgs e) => Events.Add("key");
+		}
+
+		[Fact]
+		public void InputReachesTheLatestCommandAndALeftClickRestartsTheLastOne()
+		{
+			var p = Open();
+			var command = new ProbeCommand(p, null);
+			Assert.Same(HostApplication.Cursors.DrawWithSnap[0], p.Cursor);
+			p.Snap.VertexPoint = true;
+			Assert.Same(HostApplication.Cursors.DrawWithSnap[1], p.ActiveControl.Cursor);
+			var click = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+			p.MouseMove(click);
+			p.MouseDown(click);
+			p.KeyDown(new KeyEventArgs(Keys.A));
+			Assert.Equal(new[] { "move", "down", "key" }, command.Events);
+			var global = p.CommandManager.Last;
+			p.CommandManager.Remove(global);
+			HostApplication.CommandManager.Add(global);
+			p.MouseDown(click);
+			HostApplication.CommandManager.Remove(global);
+			Assert.Equal(new[] { "move", "down", "key", "down" }, command.Events);
+			p.Remove(command);
+			Assert.Same(Cursors.Default, p.Cursor);
+			int created = ProbeCommand.Created;
+			p.MouseDown(new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+			Assert.Equal(created, ProbeCommand.Created);
+			p.MouseDown(click);
+			Assert.Equal(created + 1, ProbeCommand.Created);
+			Assert.IsType<ProbeCommand>(p.CommandManager.Last);
+			p.Dispose();
 		}
 
 		[Fact]
@@ -191,6 +242,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(20, layer.Extent().Top);
 			Assert.Equal(square.Handle, layer.PointInPolygon(new Vertex2D(5, 5)).Handle);
 			Assert.Null(layer.PointInPolygon(new Vertex2D(50, 50)));
+			Assert.Null(p.PointInPolygon(new Vertex2D(50, 50)));
 			var other = p.CreateLayer("other");
 			other.Add(point);
 			other.Add(loose);
@@ -221,7 +273,7 @@ namespace GeoCAD.Tests
 			layer.Name = "renamed";
 			Assert.Equal("renamed", p.FindLayer("renamed").Name);
 			var child = p.CreateLayer("child");
-			child.SetParent(layer);
+			((Layer)child).SetParent(layer);
 			Assert.Equal(1, layer.ChildLayerCount);
 			child.Parent = null;
 			Assert.Equal(0, layer.ChildLayerCount);
@@ -343,6 +395,11 @@ namespace GeoCAD.Tests
 			Assert.Same(p, r.ParentProject);
 			r.AddReference(s);
 			Assert.Empty(r.ReferenceProjects);
+			var copy = p.Clone();
+			Assert.Same(copy, copy.ReferenceProjects.Single().ParentProject);
+			copy.ReferenceProjects.Single().AddReference(s);
+			Assert.Empty(copy.ReferenceProjects.Single().ReferenceProjects);
+			copy.Dispose();
 			p.RemoveReference(r);
 			Assert.Null(r.ParentProject);
 			s.Dispose();

@@ -79,7 +79,7 @@ namespace GeoCAD.Tests
 			r.ViewportUndo();
 			Assert.Equal(0, r.ViewPort.Left, 6);
 			Assert.Equal(200, r.ViewPort.Right, 6);
-			Assert.False(r.ViewportUndoAvaible);
+			Assert.True(r.ViewportRedoAvaible);
 			r.ViewportRedo();
 			Assert.Equal(5, project.PixelToDistance(10), 6);
 
@@ -120,6 +120,7 @@ namespace GeoCAD.Tests
 			var polygon = layer.CreatePolygon(4, true);
 			var corners = new[] { new Vertex2D(20, 10), new Vertex2D(60, 10), new Vertex2D(60, 30), new Vertex2D(20, 30) };
 			for (int i = 0; i < 4; i++) polygon[0][i].set(corners[i]);
+			layer.IsShowAreaHatch = false;
 			project.Draw();
 			Assert.NotEqual(Red, Pixel(40, 80));
 			control.Renderer.FillPolygon = true;

@@ -56,6 +56,15 @@ namespace GeoCAD.Tests
 			Assert.NotEqual(s.Handle, clone.Handle);
 			clone.Clear();
 			Assert.Equal(s.Count, segments.Count + 1);
+			s.Transform(new Shift());
+			Near(1010, s.First().Y); Near(1995, s.First().X); Near(1010 + 2.08100934017736, s.Last().Y);
+		}
+
+		/// <summary>The caller's transform (the library makes none): a shift by (10, -5).</summary>
+		sealed class Shift : ITransform
+		{
+			public void Transform<T>(System.Collections.Generic.IEnumerable<T> array) where T : class, IVertex2D { foreach (var v in array) Transform(v); }
+			public void Transform(IVertex2D v) { v.Y += 10; v.X -= 5; }
 		}
 
 		[Fact]

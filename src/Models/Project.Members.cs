@@ -49,8 +49,10 @@ namespace BravaZa.GeoCAD.Models
         {
             var removed = Enumerable.Range(0, Count).Select(i => (IntPtr)(*(*nativeWrapper)[i])).ToList();
             nativeWrapper->RemoveRange(0, removed.Count);
-            if (disposeItems)
-                foreach (var layer in removed) BravaZa.GeoCAD.Layer.Delete((BravaZa.GeoCAD.Layer*)layer);
+            if (!disposeItems) return;
+            // The history may hold geometries of these layers: its steps go with them.
+            nativeWrapper->history->Stack.Clear();
+            foreach (var layer in removed) BravaZa.GeoCAD.Layer.Delete((BravaZa.GeoCAD.Layer*)layer);
         }
 
         /// <summary>The union of the extents of the layers that hold geometry (an empty extent when none does).</summary>

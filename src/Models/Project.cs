@@ -18,11 +18,11 @@ namespace BravaZa.GeoCAD.Models
         private static readonly Type TypeOfGraphics = typeof(Graphics);
 
         /// <summary>
-        /// Reflects the private nativeGraphics handle of System.Drawing.Graphics so Print can hand
-        /// the native GDI+ graphics pointer straight to the native printer; if the framework
-        /// renames that field, the lookup returns null and Print fails.
+        /// Reflects the private native handle of System.Drawing.Graphics so Print can hand the
+        /// native GDI+ graphics pointer straight to the native printer; the field is
+        /// nativeGraphics in the .NET Framework and nativeObject in Mono.
         /// </summary>
-        private static readonly FieldInfo nativeGraphics = ((Type)TypeOfGraphics).GetField(nameof(nativeGraphics), BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly FieldInfo nativeGraphics = ((Type)TypeOfGraphics).GetField(nameof(nativeGraphics), BindingFlags.Instance | BindingFlags.NonPublic) ?? ((Type)TypeOfGraphics).GetField("nativeObject", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal readonly IFilterGeometry filterGeometry;
 

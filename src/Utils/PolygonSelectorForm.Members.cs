@@ -23,7 +23,7 @@ namespace BravaZa.GeoCAD.Utils
             var polygon = FocusedQueryPolygon();
             if (polygon == null)
                 return;
-            var s = new Geometries<IGeometry>(_command, ObjectFactory.Default);
+            var s = _command.Project.CreateList<IGeometry>();
             s.Add(polygon);
             HostApplication.CopyContainer.Project = new Models.Project(s);
             HostApplication.CopyContainer.Reference = polygon[0][0];
@@ -39,7 +39,7 @@ namespace BravaZa.GeoCAD.Utils
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK)
                     return;
-                var s = new Geometries<IGeometry>(_command, ObjectFactory.Default);
+                var s = _command.Project.CreateList<IGeometry>();
                 foreach (var polygon in _polygonList)
                     s.Add(polygon);
                 IProject project = new Models.Project(s);

@@ -196,9 +196,10 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>Reads back the shown text (tags taken out when HTML is allowed).</summary>
         public override string Text
         {
-            get => raw;
+            get => base.Text;
             set
             {
                 raw = value ?? "";
@@ -296,7 +297,8 @@ namespace DevExpress.XtraEditors
                 {
                     Dock = b.IsLeft ? DockStyle.Left : DockStyle.Right,
                     Width = b.Width > 0 ? b.Width : 20,
-                    Text = b.Kind == ButtonPredefines.Combo ? "\u25BE" : b.Kind == ButtonPredefines.Ellipsis ? "\u2026" : b.Caption,
+                    Text = b.Kind == ButtonPredefines.Combo ? "\u25BE" : b.Kind == ButtonPredefines.Ellipsis ? "..." : b.Caption,
+                    Padding = Padding.Empty,
                     Image = b.ImageOptions?.Image,
                     Enabled = b.Enabled,
                     TabStop = false,

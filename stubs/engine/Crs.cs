@@ -122,8 +122,6 @@ namespace BravaZa.GeoCAD
 
 	internal static unsafe class Crs
 	{
-		internal static uint CatalogLoads;
-
 		#region std::string
 		/// <summary>The text of a std::string (UTF-8).</summary>
 		internal static string Text(std.@string* s) => global::Module1.ckn(s);
@@ -341,8 +339,8 @@ internal static unsafe partial class Module1
 	internal static int hhu(BravaZa.GeoCAD.CoordinateReferenceSystem* crs) => crs->Zone;
 	internal static int hhv(BravaZa.GeoCAD.CoordinateReferenceSystem* crs) => crs->South;
 	internal static int hhw(BravaZa.GeoCAD.CoordinateReferenceSystem* crs) => crs->Slice;
-	/// <summary>How often the full CRS catalogue was loaded: this engine has no catalogue database to load.</summary>
-	internal static uint hng() => BravaZa.GeoCAD.Crs.CatalogLoads;
+	/// <summary>How often the full CRS catalogue was loaded: never, this engine has no catalogue database to load.</summary>
+	internal static uint hng() => 0;
 
 	static void DatumCrs(BravaZa.GeoCAD.Datum* datum, out BravaZa.GeoCAD.CrsResolution* zone, out BravaZa.GeoCAD.CrsResolution* geographic)
 	{

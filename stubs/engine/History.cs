@@ -179,8 +179,11 @@ namespace BravaZa.GeoCAD
 				{
 					if (item.State != null) global::Module1.GeometryDelete(item.State);
 					item.State = null;
-					if ((step.Type == HistoryType.Append || step.Type == HistoryType.Delete) && !InLayer(item.Geometry) && freed.Add((IntPtr)item.Geometry))
+					if ((step.Type == HistoryType.Append || step.Type == HistoryType.Delete) && !freed.Contains((IntPtr)item.Geometry) && !InLayer(item.Geometry))
+					{
+						freed.Add((IntPtr)item.Geometry);
 						global::Module1.GeometryDelete(item.Geometry);
+					}
 				}
 			}
 		}

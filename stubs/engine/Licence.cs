@@ -7,6 +7,9 @@ internal partial class Module1
 	/// <summary>The licence list as JSON: there is none (no server).</summary>
 	internal static unsafe sbyte* LicenseListJson() => null;
 
+	/// <summary>A demo key comes from the server: none is granted.</summary>
+	internal static unsafe sbyte* LicenseRequestDemo() => null;
+
 	/// <summary>Releasing a licence needs the server: refused.</summary>
 	internal static unsafe bool LicenseRelease(sbyte* key) => false;
 }

@@ -19,7 +19,10 @@ namespace BravaZa.GeoCAD
 		/// <summary>Snaps the vertex within the renderer's snap tolerance (no renderer: nothing to measure pixels by).</summary>
 		public bool CheckSnap(Vertex3D* vertex) => Renderer != null && CheckSnap(vertex, Renderer->CalcSnapTolerance());
 
-		/// <summary>Auto-snap of the mouse position; the point found is kept for the renderer's marker.</summary>
+		/// <summary>
+		/// Auto-snap of the mouse position; the point found is kept for the renderer's marker. The tolerance bounds
+		/// the search, so the view needs no test of its own.
+		/// </summary>
 		public bool Snap(void* view, double tolerance)
 		{
 			bool found = CheckSnap(&Self->mousePosition, tolerance);

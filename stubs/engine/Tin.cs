@@ -120,8 +120,8 @@ internal static unsafe partial class Module1
 			b.SetSites(mp);
 			b.Constraints = Nf.CreateMultiLineString(constraints.ToArray());
 			var tris = b.GetTriangles(Nf);
-			foreach (var c in tris.Coordinates) if (double.IsNaN(c.Z)) c.Z = SteinerZ(c, constraints, sites);
-			return tris;
+			return Nf.CreateGeometryCollection(Enumerable.Range(0, tris.NumGeometries).Select(i => (Nts.Geometry)Nf.CreatePolygon(tris.GetGeometryN(i).Coordinates
+				.Select(c => (Coordinate)new CoordinateZ(c.X, c.Y, double.IsNaN(c.Z) ? SteinerZ(c, constraints, sites) : c.Z)).ToArray())).ToArray());
 		}
 		var d = new DelaunayTriangulationBuilder { Tolerance = tolerance };
 		d.SetSites(mp);
@@ -280,7 +280,7 @@ internal static unsafe partial class Module1
 		return true;
 	}
 
-	/// <summary>Area and ∫dz over the part of a ring where sign·dz ≥ 0 (dz = a + b·x + c·y), by clipping at dz = 0.</summary>
+	/// <summary>Area and ∫dz over the part of a ring where sign·dz &gt; 0 (dz = a + b·x + c·y), by clipping at dz = 0.</summary>
 	static void HalfIntegral(Coordinate[] ring, double a, double b, double c, int sign, out double area, out double volume)
 	{
 		var o = new List<(double x, double y)>();
@@ -289,8 +289,8 @@ internal static unsafe partial class Module1
 		{
 			Coordinate p = ring[i], q = ring[i + 1];
 			double dp = sign * (a + b * p.X + c * p.Y), dq = sign * (a + b * q.X + c * q.Y);
-			if (dp >= 0) o.Add((p.X, p.Y));
-			if (dp >= 0 != dq >= 0) { double t = dp / (dp - dq); o.Add((p.X + t * (q.X - p.X), p.Y + t * (q.Y - p.Y))); }
+			if (dp > 0) o.Add((p.X, p.Y));
+			if (dp > 0 != dq > 0) { double t = dp / (dp - dq); o.Add((p.X + t * (q.X - p.X), p.Y + t * (q.Y - p.Y))); }
 		}
 		double s = 0, cx = 0, cy = 0;
 		for (int i = 0; i < o.Count; i++)

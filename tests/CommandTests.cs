@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CommandFlags = BravaZa.GeoCAD.CommandFlags;
+using BravaZa.GeoCAD.Commands;
+using BravaZa.GeoCAD.Commands.Helper;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Models;
+using Xunit;
+
+namespace GeoCAD.Tests
+{
+	/// <summary>A plug-in command: its flags are fixed when it is made; it counts what the stack does to it.</summary>
+	public sealed class TestCommand : AbstractCommand
+	{
+		[ThreadStatic] static CommandFlags next;
+		CommandFlags? flags;
+		public int Suspends, Resumes, Executes, Downs;
+		public Func<IGeometry, bool> Veto = g => true;
+
+		public TestCommand(IProject project, CommandFlags flags) : base(Next(project, flags), (ICommand)null) { }
+		static IProject Next(IProject project, CommandFlags f) { next = f; return project; }
+
+		public override CommandFlags CommandFlag => flags ??= next;
+		public override void Suspend() => Suspends++;
+		public override void Resume() => Resumes++;
+		public override void Execute() => Executes++;
+		public override void MouseDown(MouseEventArgs e) => Downs++;
+		public override bool QuerySelectGeometry(IGeometry geometry) => Veto(geometry);
+	}
+
+	/// <summary>A project on a 200 x 100 pixel drawing control, one map unit a pixel, with point snapping on.</summary>
+	public abstract class CommandFixture : IDisposable
+	{
+		protected readonly IProject project = Host.NewProject();
+		protected readonly TestDrawControl control;
+		protected readonly ILayer layer;
+
+		protected CommandFixture()
+		{
+			SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+			control = new TestDrawControl(project, 200, 100);
+			control.Renderer.SetViewPort(new Extent(0, 0, 100, 200), true);
+			layer = project.ActiveLayer;
+			project.Snap.Point = true;
+		}
+
+		public virtual void Dispose()
+		{
+			while (project.CommandManager.Count > 0) project.CommandManager.Last.Dispose();
+			control.Dispose();
+			HostApplication.CloseProject(project);
+		}
+
+		protected IPoint3D Point(double y, double x)
+		{
+			var p = layer.CreatePoint(true);
+			p.Y = y;
+			p.X = x;
+			return p;
+		}
+
+		protected IPolygon3D Polygon(params double[] yx)
+		{
+			var polygon = layer.CreatePolygon(yx.Length / 2, true);
+			for (int i = 0; i < yx.Length / 2; i++) polygon[0][i].set(new Vertex2D(yx[2 * i], yx[2 * i + 1]));
+			polygon.Update();
+			return polygon;
+		}
+
+		/// <summary>The host's routing of a move to (y, x) and a press and release of a button there.</summary>
+		protected void Click(double y, double x, MouseButtons button = MouseButtons.Left)
+		{
+			project.MousePosition = new Vertex3D(y, x, 0);
+			project.MouseMove(new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0));
+			var e = new MouseEventArgs(button, 1, 0, 0, 0);
+			project.MouseDown(e);
+			project.MouseUp(e);
+		}
+
+		protected static void Pump(Func<bool> done)
+		{
+			for (int i = 0; i < 400 && !done(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(5);
+			}
+		}
+	}
+
+	public class CommandTests : CommandFixture
+	{
+		[Fact]
+		public void CommandsStackSuspendResumeAndLeaveTheStackWhenDisposed()
+		{
+			var a = new TestCommand(project, CommandFlags.Default);
+			var b = new TestCommand(project, CommandFlags.Default);
+			Assert.Equal(1, a.Suspends);
+			var selector = new TestCommand(project, CommandFlags.AddToCommandList | CommandFlags.SelectCommand);
+			Assert.Equal(0, b.Suspends);
+			Assert.Same(selector, project.CommandManager.Last);
+			selector.Dispose();
+			Assert.Equal(0, b.Resumes);
+
+			b.Message = "b";
+			Assert.Equal("b", ((TestMainForm)HostApplication.MainForm).Messages.Last());
+			b.KeyDown(new KeyEventArgs(Keys.Escape));
+			Assert.Equal(1, a.Resumes);
+			Assert.Same(a, project.CommandManager.Last);
+			Assert.Equal(typeof(TestCommand), project.LastCommand);
+			a.Dispose();
+			a.Dispose();
+			Assert.Equal(0, project.CommandManager.Count);
+		}
+
+		[Fact]
+		public void EventsGoToTheNewestCommandThatCatchesThemAndEscapeOnlyEndsThoseThatAsk()
+		{
+			var below = new TestCommand(project, CommandFlags.AddToCommandList);
+			var passive = new TestCommand(project, CommandFlags.AddToCommandList | CommandFlags.DontCatchMouseEvents);
+			Click(10, 10);
+			Assert.Equal(1, below.Downs);
+			Assert.Equal(0, passive.Downs);
+			passive.KeyDown(new KeyEventArgs(Keys.Escape));
+			Assert.Same(passive, project.CommandManager.Last);
+
+			var inserted = new TestCommand(project, CommandFlags.None);
+			project.CommandManager.Insert(0, inserted);
+			Assert.Same(inserted, project.CommandManager[0]);
+			Assert.Equal(0, passive.Suspends);
+			project.CommandManager.Insert(project.CommandManager.Count, new TestCommand(project, CommandFlags.None));
+			Assert.Equal(1, passive.Suspends);
+		}
+
+		[Fact]
+		public void SelectedGeometriesCanvasesAndPreselection()
+		{
+			var command = new TestCommand(project, CommandFlags.AddToCommandList);
+			var list = new TestCommand(project, CommandFlags.None).Geometries;
+			list.Add(Point(10, 10));
+			command.PreSelect(list, SelectType.Append);
+			command.PreSelect(list, SelectType.Append);
+			Assert.Equal(1, command.Geometries.Count);
+			command.PreSelect(list, SelectType.Remove);
+			Assert.Equal(0, command.Geometries.Count);
+
+			uint c1 = command.CreateCanvas(false), c2 = command.CreateCanvas(true);
+			Assert.NotEqual(c1, c2);
+			command.DeleteCanvas(c1);
+		}
+
+		[Fact]
+		public void HelperShapesKeepTheirValuesAndAreDrawnAsArticles()
+		{
+			var command = new TestCommand(project, CommandFlags.AddToCommandList);
+			var line = new HelperLine(command) { StrokeColor = 12 };
+			line.First = new Vertex3D(20, 50, 0);
+			line.Last = new Vertex3D(180, 50, 16);
+			Assert.Same(command, line.Command);
+			Assert.Equal(100, line.Angle, 9);
+			Assert.Equal(160, line.Perimeter, 9);
+			Assert.Equal(0.1, line.HorizontalSlope, 9);
+			Assert.Equal(100, line.Middle.Y, 9);
+			Assert.Equal(0xF00000000L, line.IsPointOnCoord(new Vertex2D(60, 51), 2));
+			line.Reverse();
+			Assert.Equal(180, line.First.Y);
+
+			var rect = new HelperRect(command) { First = new Vertex2D(60, 40), Last = new Vertex2D(20, 10) };
+			IExtent extent = rect;
+			Assert.Equal(new[] { 10.0, 20, 40, 60 }, new[] { extent.Bottom, extent.Left, extent.Top, extent.Right });
+			Assert.Equal(40, rect.Width);
+			Assert.True(rect.VertexIn(new Vertex2D(30, 20)));
+
+			var arc = new HelperArc(command) { Radius = 10, SweepAngle = 100 };
+			Assert.Equal(10 * Math.Sqrt(0.5), arc.ArcCenter().Y, 9);
+			arc.X = 1;
+			Assert.Equal(1, arc.Cross(new Vertex3D(1, 0, 0)).Z);
+
+			var text = new HelperText(command) { Text = "ölçü" };
+			Assert.Equal("ölçü", text.Text);
+			var poly = new HelperPoly(command);
+			poly.Add(text);
+			Assert.Equal(0, poly[0].Z);
+
+			var canvas = command.CreateCanvas(false);
+			using (var ctx = command.BeginContext(canvas))
+			{
+				ctx.ClearCanvas();
+				ctx.DrawArticle();
+				ctx.End(true);
+			}
+			using (var image = control.Snapshot())
+				Assert.NotEqual(image.GetPixel(100, 80).ToArgb(), image.GetPixel(100, 50).ToArgb());
+			command.Dispose();
+			Assert.Equal(IntPtr.Zero, line.Handle);
+		}
+
+		[Fact]
+		public void CreatePolylineHandsBackTheClickedVertices()
+		{
+			var points = new[] { Point(10, 10), Point(60, 20), Point(90, 70) };
+			IPolyline3D result = null;
+			var called = false;
+			new CreatePolyline(project, p => { result = p; called = true; });
+			foreach (var p in points) Click(p.Y + 0.5, p.X);
+			Click(150, 50, MouseButtons.Right);
+			Pump(() => called);
+			Assert.Equal(3, result.Count);
+			for (int i = 0; i < 3; i++) Assert.True(result[i].IsSame(points[i]));
+			Assert.Equal(0, project.CommandManager.Count);
+		}
+
+		[Fact]
+		public void PolylineClicksUndoAndRedoDownToTheFirstPoint()
+		{
+			var a = Point(10, 10);
+			var b = Point(60, 20);
+			IPolyline3D result = null;
+			var command = new CreatePolyline(project, p => result = p);
+			Assert.False(command.UndoAvaible());
+			Click(a.Y, a.X);
+			Click(b.Y, b.X);
+			command.Undo();
+			command.Undo();
+			Assert.False(command.UndoAvaible());
+			Assert.True(command.RedoAvaible());
+			command.Redo();
+			command.Redo();
+			Click(150, 50, MouseButtons.Right);
+			Pump(() => result != null);
+			Assert.Equal(2, result.Count);
+			Assert.True(result[1].IsSame(b));
+		}
+
+		[Fact]
+		public void HostRingInputClosesTheRingAndUnsnappedOrCancelledInputGivesNothing()
+		{
+			var points = new[] { Point(10, 10), Point(60, 10), Point(60, 60) };
+			ILinearRing ring = null;
+			HostApplication.CreateRing(r => ring = r);
+			var command = (AbstractCommand)project.CommandManager.Last;
+			Click(points[0].Y, points[0].X);
+			Assert.True(command.UndoAvaible());
+			foreach (var p in points.Skip(1)) Click(p.Y, p.X);
+			Click(150, 90);
+			Click(150, 90, MouseButtons.Right);
+			Pump(() => ring != null);
+			Assert.Equal(4, ring.Count);
+			Assert.True(ring[0].IsSame(ring[3]));
+			Assert.True(ring[2].IsSame(points[2]));
+
+			IVertex2D picked = new Vertex2D(1, 1);
+			new CreatePoint(project, v => picked = v, 0);
+			Click(150, 90);
+			Assert.NotNull(project.CommandManager.Last);
+			Click(150, 90, MouseButtons.Right);
+			Assert.Null(picked);
+			Assert.Equal(0, project.CommandManager.Count);
+		}
+
+		[Fact]
+		public void PolygonPickHandsBackThePolygonClickedOnceOnTheStack()
+		{
+			Polygon(10, 10, 50, 10, 50, 50, 10, 50);
+			var second = Polygon(100, 10, 150, 10, 150, 50, 100, 50);
+			INativeList<IPolygon3D> picked = null;
+			var cancelled = false;
+			project.SelectPolygonWithClick(list => picked = list, () => cancelled = true, true);
+			Assert.Equal(1, project.CommandManager.Count);
+			Click(120, 30);
+			Assert.Equal(1, picked.Count);
+			Assert.Equal(second.Handle, picked[0].Handle);
+			Assert.Equal(0, project.CommandManager.Count);
+
+			project.SelectPolygonWithClick(list => picked = null, () => cancelled = true, true);
+			Click(120, 30, MouseButtons.Right);
+			Assert.True(cancelled);
+			Assert.Equal(0, project.CommandManager.Count);
+		}
+
+		[Fact]
+		public void ReportHelperAnswersLeftClickTrueAndEscapeFalse()
+		{
+			var list = new TestCommand(project, CommandFlags.None).Geometries;
+			list.Add(Point(10, 10));
+			var answers = new List<(bool, int)>();
+			new ReportHelper(project, list, (ok, l) => answers.Add((ok, l.Count)));
+			Click(50, 50);
+			new ReportHelper(project, list, (ok, l) => answers.Add((ok, l.Count)));
+			project.KeyUp(new KeyEventArgs(Keys.Escape));
+			Assert.Equal(new[] { (true, 1), (false, 1) }, answers);
+			Assert.Equal(0, project.CommandManager.Count);
+		}
+	}
+}

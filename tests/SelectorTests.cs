@@ -1,0 +1,261 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using CommandFlags = BravaZa.GeoCAD.CommandFlags;
+using BravaZa.GeoCAD.CommandForms;
+using BravaZa.GeoCAD.Commands.Helper;
+using BravaZa.GeoCAD.Interfaces;
+using BravaZa.GeoCAD.Models;
+using DevExpress.XtraEditors;
+using Xunit;
+using Selector = BravaZa.GeoCAD.Commands.GeometrySelector;
+using SelectorDialog = BravaZa.GeoCAD.CommandForms.GeometrySelector;
+
+namespace GeoCAD.Tests
+{
+	public class SelectorTests : CommandFixture
+	{
+		static readonly string[] TypeBoxes = { "cePoint3D", "ceSymbol3D", "ceLine3D", "cePolyline3D", "cePolygon3D", "ceText3D", "ceCurve3D",
+			"ceArc3D", "ceCircle3D", "ceTriangle3D", "ceMapSheet", "ceSpiral", "ceRaster", "ceBlockGeometry", "ceSmartObject" };
+
+		readonly TestCommand owner;
+
+		public SelectorTests()
+		{
+			owner = new TestCommand(project, CommandFlags.AddToCommandList);
+			File.Delete(HostApplication.MainForm.ConfigurationFile.FullName);
+		}
+
+		public override void Dispose()
+		{
+			foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f is GeometrySelectorBar || f is SelectorDialog).ToList()) form.Dispose();
+			base.Dispose();
+		}
+
+		IntPtr[] Handed() => owner.Geometries.Select(g => (IntPtr)g.Handle).ToArray();
+
+		IText3D Text(double y, double x, string text)
+		{
+			var t = layer.CreateText(true);
+			t.Text = text;
+			t.Y = y;
+			t.X = x;
+			return t;
+		}
+
+		static void OnlyText(Form dialog)
+		{
+			foreach (var name in TypeBoxes) Ui.Find<CheckEdit>(dialog, name).Checked = name == "ceText3D";
+		}
+
+		[Fact]
+		public void RectangleAroundTwoOfThreePointsHandsThoseTwoToTheOwner()
+		{
+			var a = Point(10, 10);
+			var b = Point(30, 20);
+			Point(150, 80);
+			var selector = new Selector(owner);
+			selector.DrawRect();
+			Click(5, 5);
+			Click(40, 30);
+			Assert.Equal("2 adet nesne seçildi...", selector.DefaultMessage());
+			Click(100, 50, MouseButtons.Right);
+			Assert.Equal(1, owner.Executes);
+			Assert.Equal(new[] { a.Handle, b.Handle }, Handed());
+			Assert.Same(owner, project.CommandManager.Last);
+		}
+
+		[Fact]
+		public void DialogWithOnlyTextCheckedMakesSelectAllHandBackOnlyTexts()
+		{
+			Point(10, 10);
+			var text = Text(20, 20, "A-1");
+			var selector = new Selector(owner);
+			Ui.WhenShown<SelectorDialog>(dialog =>
+			{
+				OnlyText(dialog);
+				Ui.Find<SimpleButton>(dialog, "simpleButton4").PerformClick();
+			});
+			selector.KeyDown(new KeyEventArgs(Keys.Space));
+			Click(100, 50, MouseButtons.Right);
+			Assert.Equal(new[] { text.Handle }, Handed());
+		}
+
+		[Fact]
+		public void SavedSettingsComeBackInANewDialog()
+		{
+			var selector = new Selector(owner);
+			var dialog = new SelectorDialog(selector);
+			Assert.False(Ui.Find<SimpleButton>(dialog, "simpleButton14").Enabled);
+			dialog.Show();
+			OnlyText(dialog);
+			Ui.Find<CheckEdit>(dialog, "ceIntersect").Checked = true;
+			Ui.Find<TextEdit>(dialog, "teText").Text = "A*";
+			Ui.Find<CheckButton>(dialog, "ceSaveSetting").Checked = true;
+			Ui.Find<SimpleButton>(dialog, "simpleButton9").PerformClick();
+
+			var again = new SelectorDialog(selector);
+			again.Show();
+			var restore = Ui.Find<SimpleButton>(again, "simpleButton14");
+			Assert.True(restore.Enabled);
+			restore.PerformClick();
+			Assert.True(Ui.Find<CheckEdit>(again, "ceText3D").Checked);
+			Assert.False(Ui.Find<CheckEdit>(again, "cePoint3D").Checked);
+			Assert.True(Ui.Find<CheckEdit>(again, "ceIntersect").Checked);
+			Assert.Equal("A*", Ui.Find<TextEdit>(again, "teText").Text);
+			again.Dispose();
+		}
+
+		[Fact]
+		public void BarButtonsStartTheirModesAndTheBarDragsAndCloses()
+		{
+			var a = Point(10, 10);
+			var b = Point(30, 20);
+			var inside = Point(120, 30);
+			Polygon(100, 10, 150, 10, 150, 50, 100, 50);
+			var selector = new Selector(owner);
+			var bar = Application.OpenForms.OfType<GeometrySelectorBar>().Single();
+			Ui.Find<SimpleButton>(bar, "btDrawRect").PerformClick();
+			Click(5, 5);
+			Click(40, 30);
+			Assert.Equal(2, selector.Geometries.Count);
+			bar.Show();
+			Ui.Find<SimpleButton>(bar, "btSelectPolygon").PerformClick();
+			Click(110, 20);
+			Assert.Equal(new[] { a.Handle, b.Handle, inside.Handle }, selector.Geometries.Select(g => g.Handle));
+			bar.Show();
+			Ui.Find<SimpleButton>(bar, "btSelectAll").PerformClick();
+			Assert.Equal(4, selector.Geometries.Count);
+
+			bar.Show();
+			Application.DoEvents();
+			var start = bar.Location;
+			var grip = bar.PointToScreen(new System.Drawing.Point(5, 20));
+			X.Drag(grip.X, grip.Y, grip.X + 40, grip.Y + 25);
+			Pump(() => bar.Location != start);
+			Assert.Equal(new System.Drawing.Point(start.X + 40, start.Y + 25), bar.Location);
+
+			Click(0, 0, MouseButtons.Right);
+			Assert.True(bar.IsDisposed);
+			Assert.Equal(4, owner.Geometries.Count);
+		}
+
+		[Fact]
+		public void OwnerVetoLastSelectionPickLineAndEscapeRules()
+		{
+			var a = Point(10, 10);
+			var b = Point(30, 20);
+			var line = layer.CreateLine(true);
+			line.First = new Vertex3D(60, 10, 0);
+			line.Last = new Vertex3D(60, 90, 0);
+			owner.Veto = g => g.Handle != b.Handle;
+
+			var selector = new Selector(owner);
+			selector.SelectAll();
+			Assert.Equal(new[] { a.Handle, line.Handle }, selector.Geometries.Select(g => g.Handle));
+			selector.KeyUp(new KeyEventArgs(Keys.Escape));
+			Assert.Equal(new[] { a.Handle, line.Handle }, Handed());
+
+			owner.Geometries.Clear();
+			selector = new Selector(owner);
+			selector.DrawLine();
+			Click(40, 50);
+			Click(80, 50);
+			Click(10.5, 10);
+			Assert.Equal(new[] { line.Handle, a.Handle }, selector.Geometries.Select(g => g.Handle));
+			selector.Dispose();
+
+			selector = new Selector(owner);
+			selector.ExecuteLastSelect();
+			Assert.Equal(2, selector.Geometries.Count);
+			selector.CancelOnEscape = true;
+			selector.KeyUp(new KeyEventArgs(Keys.Escape));
+			Assert.False(project.CommandManager.Contains(owner));
+		}
+
+		[Fact]
+		public void DrawnPolygonSelectsInsideAndLockedLayersAreSkipped()
+		{
+			var a = Point(30, 15);
+			var corners = new[] { Point(10, 10), Point(40, 10), Point(40, 40) };
+			var locked = project.CreateLayer("kilitli");
+			var hidden = locked.CreatePoint(true);
+			hidden.Y = 25;
+			hidden.X = 15;
+			locked.Lock = true;
+			var selector = new Selector(owner);
+			selector.DrawPoly();
+			foreach (var p in corners) Click(p.Y, p.X);
+			Click(60, 60, MouseButtons.Right);
+			Pump(() => selector.Geometries.Count != 0);
+			Assert.Equal(new[] { a.Handle }, selector.Geometries.Select(g => g.Handle));
+			Assert.Same(selector, project.CommandManager.Last);
+		}
+
+		[Fact]
+		public unsafe void ComparersMatchByVerticesDirectionVisibilityAndNames()
+		{
+			ILine3D Line(ILayer l, double y1, double x1, double y2, double x2)
+			{
+				var line = l.CreateLine(true);
+				line.First = new Vertex3D(y1, x1, 0);
+				line.Last = new Vertex3D(y2, x2, 0);
+				return line;
+			}
+			var ab = Line(layer, 0, 0, 10, 10);
+			var ba = Line(layer, 10, 10.0005, 0, 0);
+			GeometryComparer.Tolerance = 0.001;
+			Assert.True(new Line3DComparerV().Equals(ab, ba), "c1");
+			Assert.False(new Line3DComparerVD().Equals(ab, ba), "c2");
+			Assert.True(new Line3DComparerVLT().Equals(ab, ba), "c3");
+			var hidden = Line(layer, 10, 10, 0, 0);
+			unsafe { *(int*)((byte*)hidden.Handle + 68) |= 2; }
+			Assert.False(new Line3DComparerVLT().Equals(ab, hidden), "c4");
+			GeometryComparer.Tolerance = 0;
+			Assert.False(new Line3DComparerV().Equals(ab, ba), "c5");
+
+			var p = Point(5, 5);
+			var q = Point(5, 5);
+			p.No = q.No = "12";
+			p.Kod = "A";
+			q.Kod = "B";
+			Assert.True(new Point3DComparerVN().Equals(p, q), "c6");
+			Assert.False(new Point3DComparerNK().Equals(p, q), "c7");
+
+			var square = Polygon(0, 0, 10, 0, 10, 10, 0, 10);
+			Assert.True(new Polygon3DComparerV().Equals(square, Polygon(10, 10, 0, 10, 0, 0, 10, 0)), "c8");
+			Assert.False(new Polygon3DComparerV().Equals(square, Polygon(0, 0, 10, 0, 10, 10, 0, 11)), "c9");
+			Assert.True(new Text3DComparerVT().Equals(Text(1, 1, "x"), Text(1, 1, "x")), "c10");
+			Assert.False(new Text3DComparerT().Equals(Text(1, 1, "x"), Text(1, 1, "y")), "c11");
+		}
+
+		/// <summary>The user's hand on the X display (XTest): press, move and release the left button.</summary>
+		static class X
+		{
+			[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+			[DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+			[DllImport("libXtst.so.6")] static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+			[DllImport("libXtst.so.6")] static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
+
+			public static void Drag(int x0, int y0, int x1, int y1)
+			{
+				var d = XOpenDisplay(IntPtr.Zero);
+				XTestFakeMotionEvent(d, -1, x0, y0, 0);
+				XTestFakeButtonEvent(d, 1, true, 0);
+				XFlush(d);
+				new Thread(() =>
+				{
+					Thread.Sleep(300);
+					XTestFakeMotionEvent(d, -1, x1, y1, 0);
+					XFlush(d);
+					Thread.Sleep(100);
+					XTestFakeButtonEvent(d, 1, false, 0);
+					XFlush(d);
+				}).Start();
+			}
+		}
+	}
+}
