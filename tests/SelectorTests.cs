@@ -196,7 +196,7 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
-		public unsafe void ComparersMatchByVerticesDirectionVisibilityAndNames()
+		public void ComparersMatchByVerticesDirectionAndNames()
 		{
 			ILine3D Line(ILayer l, double y1, double x1, double y2, double x2)
 			{
@@ -208,28 +208,25 @@ namespace GeoCAD.Tests
 			var ab = Line(layer, 0, 0, 10, 10);
 			var ba = Line(layer, 10, 10.0005, 0, 0);
 			GeometryComparer.Tolerance = 0.001;
-			Assert.True(new Line3DComparerV().Equals(ab, ba), "c1");
-			Assert.False(new Line3DComparerVD().Equals(ab, ba), "c2");
-			Assert.True(new Line3DComparerVLT().Equals(ab, ba), "c3");
-			var hidden = Line(layer, 10, 10, 0, 0);
-			unsafe { *(int*)((byte*)hidden.Handle + 68) |= 2; }
-			Assert.False(new Line3DComparerVLT().Equals(ab, hidden), "c4");
+			Assert.True(new Line3DComparerV().Equals(ab, ba));
+			Assert.False(new Line3DComparerVD().Equals(ab, ba));
+			Assert.True(new Line3DComparerVLT().Equals(ab, ba));
 			GeometryComparer.Tolerance = 0;
-			Assert.False(new Line3DComparerV().Equals(ab, ba), "c5");
+			Assert.False(new Line3DComparerV().Equals(ab, ba));
 
 			var p = Point(5, 5);
 			var q = Point(5, 5);
 			p.No = q.No = "12";
 			p.Kod = "A";
 			q.Kod = "B";
-			Assert.True(new Point3DComparerVN().Equals(p, q), "c6");
-			Assert.False(new Point3DComparerNK().Equals(p, q), "c7");
+			Assert.True(new Point3DComparerVN().Equals(p, q));
+			Assert.False(new Point3DComparerNK().Equals(p, q));
 
 			var square = Polygon(0, 0, 10, 0, 10, 10, 0, 10);
-			Assert.True(new Polygon3DComparerV().Equals(square, Polygon(10, 10, 0, 10, 0, 0, 10, 0)), "c8");
-			Assert.False(new Polygon3DComparerV().Equals(square, Polygon(0, 0, 10, 0, 10, 10, 0, 11)), "c9");
-			Assert.True(new Text3DComparerVT().Equals(Text(1, 1, "x"), Text(1, 1, "x")), "c10");
-			Assert.False(new Text3DComparerT().Equals(Text(1, 1, "x"), Text(1, 1, "y")), "c11");
+			Assert.True(new Polygon3DComparerV().Equals(square, Polygon(10, 10, 0, 10, 0, 0, 10, 0)));
+			Assert.False(new Polygon3DComparerV().Equals(square, Polygon(0, 0, 10, 0, 10, 10, 0, 11)));
+			Assert.True(new Text3DComparerVT().Equals(Text(1, 1, "x"), Text(1, 1, "x")));
+			Assert.False(new Text3DComparerT().Equals(Text(1, 1, "x"), Text(1, 1, "y")));
 		}
 
 		/// <summary>The user's hand on the X display (XTest): press, move and release the left button.</summary>

@@ -620,14 +620,18 @@ public abstract partial class AbstractCommand : ICommand
         return true;
     }
 
-    /// <summary>Ends the command once: releases its button, frees the native command with its canvases and helper
-    /// shapes, and removes it from the project, which resumes and redraws the command beneath.</summary>
+    /// <summary>Ends the command once: ends the commands it owns, releases its button, frees the native command with
+    /// its canvases and helper shapes, and removes it from the project, which resumes and redraws the command beneath.</summary>
     protected virtual unsafe void Terminate()
     {
         var command = nativeWrapper;
         if (command == null)
         {
             return;
+        }
+        foreach (var owned in new List<ICommand>(_Project.CommandManager).FindAll(c => c.Owner == this))
+        {
+            owned.Dispose();
         }
         if (_commandButton != null)
         {
