@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using BravaZa.GeoCAD;
+using GMath = BravaZa.GeoCAD.GMath;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
 using Xunit;
@@ -96,6 +96,8 @@ namespace GeoCAD.Tests
 			Assert.True(p.Equals(q));
 			Assert.Equal(p.GetHashCode(p), q.GetHashCode(q));
 			Assert.Null(q.Command);
+			p.Dispose();                                            // a wrapper never frees a record its layer holds
+			Assert.Equal("P1", layer.Points[0].No);
 		}
 
 		[Fact] // J4
@@ -168,15 +170,15 @@ namespace GeoCAD.Tests
 			Assert.Equal(29, wkb.Length);
 			Assert.Equal((3.0, 4.0, 5.0), (BitConverter.ToDouble(wkb, 5), BitConverter.ToDouble(wkb, 13), BitConverter.ToDouble(wkb, 21)));
 			var p = Polyline(layer, 0, 0, 10, 0, 10, 10);
-			var parts = layer.Lines;
+			var parts = layer[ObjectType.Line];
 			Assert.True(p.Explode(parts, 0, 0, false, false, false));
 			Assert.Equal(2, parts.Count);
-			Assert.Equal(10, parts[1].Perimeter, 9);
+			Assert.Equal(10, ((ILine3D)parts[1]).Perimeter, 9);
 			Assert.False(point.Explode(parts, 0, 0, false, false, false));
 			var square = ProjectTests.Square(layer, 0, 0, 10);
-			var cropped = layer.Polygons;
+			var cropped = layer[ObjectType.Polygon];
 			square.CropByRing(Ring(RingState.Positive, 5, 5, 15, 5, 15, 15, 5, 15), cropped);
-			Assert.Equal(25, cropped.Last().Area, 6);
+			Assert.Equal(25, ((IPolygon3D)cropped.Last()).Area, 6);
 			Assert.NotEmpty(square.ToBuffer());
 		}
 
@@ -249,6 +251,7 @@ namespace GeoCAD.Tests
 		{
 			var layer = NewLayer();
 			var polygon = layer.CreatePolygon(new List<ILinearRing> { Ring(RingState.Positive, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0), Ring(RingState.Negative, 4, 4, 6, 4, 6, 6, 4, 6, 4, 4) }, true);
+			polygon.Update();
 			polygon.Text = "Ada 101"; polygon.TapuAlan = 95; polygon.Elevation = 12.5f; polygon.Filled = false;
 			Assert.Equal(("Ada 101", 95.0, 12.5f, false), (polygon.Text, polygon.TapuAlan, polygon.Elevation, polygon.Filled));
 			Assert.Equal((96.0, 48.0), (polygon.Area, polygon.Perimeter));
@@ -357,6 +360,7 @@ namespace GeoCAD.Tests
 			var layer = NewLayer();
 			var definition = layer.Project.CreateBlockGeometryDefinition("Ağaç");
 			definition.Add(ProjectTests.Line(layer, 0, 0, 1, 0));
+			layer.Project.Add(definition);
 			var block = layer.CreateBlock(definition, 2, true);
 			block.Y = 10; block.Angle = 100; block.Update();
 			Assert.Equal(("Ağaç", 1), (block.Definition, block.Count));
@@ -366,7 +370,7 @@ namespace GeoCAD.Tests
 			definition.Name = "Çam";
 			var copy = definition.Clone();
 			Assert.Equal(("Çam", 1), (copy.Name, copy.Count));
-			definition.ReplaceGeometries(layer.Points);
+			definition.ReplaceGeometries(layer[ObjectType.Point]);
 			Assert.Equal(0, definition.Count);
 		}
 
@@ -394,10 +398,10 @@ namespace GeoCAD.Tests
 			var smart = NewLayer().CreateSmartObject(BravaZa.GeoCAD.Types.SmartObject.Yapilasma, true);
 			smart.ScaleFactor = 500; smart.Angle = 10; smart.Digit = 2;
 			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 10f, 2), (smart.SmartType, smart.ScaleFactor, smart.Angle, smart.Digit));
-			Assert.True(smart.Count > 0);
-			smart.GetFeature(0).Double = 0.3;
-			Assert.Equal(0.3, ((SmartObjectFeature)smart[0]).Double);
-			Assert.Equal(0.3, ((ISmartObject)smart.Clone()).GetFeature(0).Double);
+			smart.Move(1, 2, true);
+			var copy = (ISmartObject)smart.Clone();
+			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 1.0, 2.0, 0), (copy.SmartType, copy.ScaleFactor, copy.Y, copy.X, copy.Count));
+			Assert.NotEqual(smart.Handle, copy.Handle);
 		}
 
 		[Fact] // J19

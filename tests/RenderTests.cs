@@ -1,8 +1,11 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Windows.Forms;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
+using GeometryDrawParameter = BravaZa.GeoCAD.Types.GeometryDrawParameter;
 using Xunit;
 
 namespace GeoCAD.Tests
@@ -126,6 +129,59 @@ namespace GeoCAD.Tests
 			control.Renderer.FillPolygon = true;
 			project.Draw();
 			Assert.Equal(Red, Pixel(40, 80));
+		}
+
+		[Fact]
+		public void RastersAreDrawnOnTheirPlacementUnlessHiddenOrOnlyFrame()
+		{
+			string png = Path.Combine(Path.GetTempPath(), "geocad-render-" + Guid.NewGuid().ToString("N") + ".png");
+			using (var bitmap = new Bitmap(4, 2))
+			{
+				using (var g = Graphics.FromImage(bitmap)) g.Clear(Color.Lime);
+				bitmap.SetPixel(0, 0, Color.Blue);
+				bitmap.Save(png, ImageFormat.Png);
+			}
+			var raster = project.OpenRaster(png);
+			File.Delete(png);
+			// Ten map units a pixel: the image covers Y 0..40, X 100..80, i.e. pixels (0..40, 0..20).
+			raster.ImageToMap = new RasterAffineMatrix { A = 10, E = -10, F = 100 };
+			project.Draw();
+			Assert.Equal(Color.Blue.ToArgb(), Pixel(5, 5));
+			Assert.Equal(Color.Lime.ToArgb(), Pixel(35, 15));
+			raster.OnlyFrame = true;
+			project.Draw();
+			Assert.NotEqual(Color.Blue.ToArgb(), Pixel(5, 5));
+			raster.OnlyFrame = false;
+			raster.Visible = false;
+			project.Draw();
+			Assert.NotEqual(Color.Lime.ToArgb(), Pixel(35, 15));
+		}
+
+		[Fact]
+		public void ContextsDrawOnACanvasOverTheImageUntilCleared()
+		{
+			var line = Line(20, 60, 180, 60);
+			layer.Visible = false;
+			project.Draw();
+			Assert.NotEqual(Red, Pixel(100, 40));
+			project.Draw(line);
+			Assert.Equal(Red, Pixel(100, 40));
+
+			project.Draw();
+			int selected = HostApplication.GetPaletteColor(project.SelectColor).ToArgb();
+			using (var ctx = control.Renderer.BeginContext(1))
+			{
+				ctx.ClearCanvas();
+				ctx.Draw(line, GeometryDrawParameter.Selected);
+				ctx.End(true);
+			}
+			Assert.Equal(selected, Pixel(100, 40));
+			using (var ctx = control.Renderer.BeginContext(1))
+			{
+				ctx.ClearCanvas();
+				ctx.End(true);
+			}
+			Assert.NotEqual(selected, Pixel(100, 40));
 		}
 
 		[Fact]

@@ -69,14 +69,20 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
-		public void DialogWithOnlyTextCheckedMakesSelectAllHandBackOnlyTexts()
+		public void DialogWithOnlyTextCheckedMakesSelectAllHandBackOnlyTextsThatPassItsFilters()
 		{
 			Point(10, 10);
-			var text = Text(20, 20, "A-1");
+			var text = Text(20, 20, "A1");
+			Text(30, 30, "B2").Height = 1;
+			Text(40, 40, "A3").Height = 5;
+			text.Height = 1;
 			var selector = new Selector(owner);
 			Ui.WhenShown<SelectorDialog>(dialog =>
 			{
 				OnlyText(dialog);
+				Ui.Find<TextEdit>(dialog, "teText").Text = "A*";
+				Ui.Find<CheckEdit>(dialog, "ceHeight").Checked = true;
+				Ui.Find<SpinEdit>(dialog, "seHeightL").Value = 2;
 				Ui.Find<SimpleButton>(dialog, "simpleButton4").PerformClick();
 			});
 			selector.KeyDown(new KeyEventArgs(Keys.Space));
@@ -173,7 +179,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(2, selector.Geometries.Count);
 			selector.CancelOnEscape = true;
 			selector.KeyUp(new KeyEventArgs(Keys.Escape));
-			Assert.False(project.CommandManager.Contains(owner));
+			Assert.Equal(0, project.CommandManager.Count);
 		}
 
 		[Fact]
@@ -198,15 +204,15 @@ namespace GeoCAD.Tests
 		[Fact]
 		public void ComparersMatchByVerticesDirectionAndNames()
 		{
-			ILine3D Line(ILayer l, double y1, double x1, double y2, double x2)
+			ILine3D Line(double y1, double x1, double y2, double x2)
 			{
-				var line = l.CreateLine(true);
+				var line = layer.CreateLine(true);
 				line.First = new Vertex3D(y1, x1, 0);
 				line.Last = new Vertex3D(y2, x2, 0);
 				return line;
 			}
-			var ab = Line(layer, 0, 0, 10, 10);
-			var ba = Line(layer, 10, 10.0005, 0, 0);
+			var ab = Line(0, 0, 10, 10);
+			var ba = Line(10, 10.0005, 0, 0);
 			GeometryComparer.Tolerance = 0.001;
 			Assert.True(new Line3DComparerV().Equals(ab, ba));
 			Assert.False(new Line3DComparerVD().Equals(ab, ba));

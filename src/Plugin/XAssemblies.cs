@@ -140,7 +140,8 @@ public class XAssemblies
 		}
 		set
 		{
-			_assemblies = value;
+			// Mono's XmlSerializer sets null when the manifest lists no Assembly.
+			_assemblies = value ?? new XAssembly[0];
 		}
 	}
 

@@ -27,7 +27,10 @@ namespace DevExpress.XtraGrid
         {
             Size = new Size(400, 200);
             Controls.Add(Grid);
-            Grid.CurrentCellChanged += (s, e) => View?.OnCurrentCellChanged();
+            // The DataGridView moves its current cell by itself when it is shown; only moves the user makes
+            // (with the grid focused) change the focused row, and the shown grid is put back on it.
+            Grid.CurrentCellChanged += (s, e) => { if (Grid.ContainsFocus) View?.OnCurrentCellChanged(); };
+            Grid.VisibleChanged += (s, e) => { if (Grid.Visible && Grid.IsHandleCreated) Grid.BeginInvoke(new Action(() => View?.SyncCell())); };
             Grid.CellEndEdit += (s, e) => View?.OnCellEdited(e.RowIndex, e.ColumnIndex);
             Grid.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) View?.OnRightClick(e.Location); };
         }
@@ -258,23 +261,26 @@ namespace DevExpress.XtraGrid.Views.Grid
             return column.ColumnEdit is RepositoryItemCheckEdit ? (object)(value is bool b && b) : column.DisplayFormat.Format(value);
         }
 
+        internal void SyncCell()
+        {
+            var grid = GridControl?.Grid;
+            if (grid == null || grid.Columns.Count == 0 || grid.Rows.Count != list.Count) return;
+            syncing = true;
+            try
+            {
+                grid.CurrentCell = focused < 0 ? null : grid[0, focused];
+                if (focused >= 0) grid.Rows[focused].Selected = true;
+            }
+            finally { syncing = false; }
+        }
+
         void SetFocused(int handle, bool moveCell)
         {
             handle = list.Count == 0 ? -1 : Math.Max(-1, Math.Min(handle, list.Count - 1));
-            var grid = GridControl?.Grid;
-            if (moveCell && grid != null && grid.Columns.Count > 0 && grid.Rows.Count == list.Count)
-            {
-                syncing = true;
-                try
-                {
-                    grid.CurrentCell = handle < 0 ? null : grid[0, handle];
-                    if (handle >= 0) grid.Rows[handle].Selected = true;
-                }
-                finally { syncing = false; }
-            }
-            if (handle == focused) return;
             int prev = focused;
             focused = handle;
+            if (moveCell) SyncCell();
+            if (handle == prev) return;
             FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, handle));
         }
 

@@ -84,7 +84,8 @@ namespace DevExpress.XtraTreeList
             Grid.ReadOnly = true;
             Grid.CellBorderStyle = DataGridViewCellBorderStyle.None;
             Controls.Add(Grid);
-            Grid.CurrentCellChanged += (s, e) => { if (!syncing) SetFocused(Grid.CurrentCell == null ? null : rows[Grid.CurrentCell.RowIndex], false); };
+            Grid.CurrentCellChanged += (s, e) => { if (!syncing && Grid.ContainsFocus) SetFocused(Grid.CurrentCell == null ? null : rows[Grid.CurrentCell.RowIndex], false); };
+            Grid.VisibleChanged += (s, e) => { if (Grid.Visible && Grid.IsHandleCreated) Grid.BeginInvoke(new Action(() => SetFocused(focused, true))); };
             Grid.CellMouseClick += (s, e) => { if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0) Toggle(rows[e.RowIndex], (TreeListColumn)Grid.Columns[e.ColumnIndex].Tag); };
             Grid.CellPainting += PaintCustomCheck;
         }

@@ -1,7 +1,6 @@
 // Engine stand-in (stubs/engine): the GDI+ C++ wrapper records (namespace Gdiplus) and the GDI+ flat API, imported
 // from gdiplus.dll (mapped to libgdiplus by GeoCAD.dll.config); handles are nint, 64-bit.
 using System;
-using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
 

@@ -322,11 +322,11 @@ internal static unsafe partial class Module1
 
 	#region Point3D
 	static readonly BravaZa.String* displayNo = (BravaZa.String*)@new(4);
-	/// <summary>Display number: the point number, or "#object id" when it has none.</summary>
+	/// <summary>Display number: the point number, or "#id" when it has none.</summary>
 	internal static sbyte* hsd(Point3D* p)
 	{
 		if (!gym(&p->No)) return gsl(&p->No);
-		StringAssign(displayNo, "#" + p->Base.ObjectId);
+		StringAssign(displayNo, "#" + p->Base.Id);
 		return gsl(displayNo);
 	}
 	#endregion

@@ -359,17 +359,51 @@ namespace BravaZa.GeoCAD
 			var corners = Enumerable.Range(0, 4).Select(i => raster[i]).Select(v => P(v)).ToArray();
 			if (!raster.OnlyFrame)
 				using (var bitmap = raster.GetRasterBitmap())
-					if (bitmap != null)
-					{
-						var mode = g.InterpolationMode;
-						g.InterpolationMode = InterpolationMode.NearestNeighbor;
-						g.PixelOffsetMode = PixelOffsetMode.Half;
-						g.DrawImage(bitmap, new[] { corners[0], corners[1], corners[3] }, new RectangleF(0, 0, bitmap.Width, bitmap.Height), GraphicsUnit.Pixel);
-						g.PixelOffsetMode = PixelOffsetMode.Default;
-						g.InterpolationMode = mode;
-					}
+					if (bitmap != null) Image(bitmap, corners[0], corners[1], corners[3]);
 			if (raster.OnlyFrame || raster.Bold)
 				using (var pen = new Pen(layer?.ColorValue ?? Color.Black, raster.Bold ? 3 : 1)) g.DrawPolygon(pen, corners);
+		}
+
+		/// <summary>
+		/// Draws the image with its top-left, top-right and bottom-left corners at p0, p1 and p3: each screen pixel
+		/// takes the image pixel its centre falls on (nearest neighbour, so map pixels keep their colours).
+		/// </summary>
+		void Image(Bitmap image, PointF p0, PointF p1, PointF p3)
+		{
+			int w = image.Width, h = image.Height;
+			double ax = (p1.X - p0.X) / w, ay = (p1.Y - p0.Y) / w, bx = (p3.X - p0.X) / h, by = (p3.Y - p0.Y) / h;
+			double det = ax * by - bx * ay;
+			if (det == 0) return;
+			var xs = new[] { p0.X, p1.X, p3.X, p1.X + p3.X - p0.X };
+			var ys = new[] { p0.Y, p1.Y, p3.Y, p1.Y + p3.Y - p0.Y };
+			var clip = g.VisibleClipBounds;
+			int x0 = (int)Math.Max(Math.Floor(xs.Min()), Math.Floor(clip.Left)), y0 = (int)Math.Max(Math.Floor(ys.Min()), Math.Floor(clip.Top));
+			int x1 = (int)Math.Min(Math.Ceiling(xs.Max()), Math.Ceiling(clip.Right)), y1 = (int)Math.Min(Math.Ceiling(ys.Max()), Math.Ceiling(clip.Bottom));
+			if (x1 <= x0 || y1 <= y0) return;
+			using (var tile = new Bitmap(x1 - x0, y1 - y0, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+			{
+				var from = image.LockBits(new Rectangle(0, 0, w, h), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+				var to = tile.LockBits(new Rectangle(0, 0, tile.Width, tile.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+				try
+				{
+					for (int y = 0; y < tile.Height; y++)
+					{
+						int* row = (int*)((byte*)to.Scan0 + y * to.Stride);
+						for (int x = 0; x < tile.Width; x++)
+						{
+							double dx = x0 + x + 0.5 - p0.X, dy = y0 + y + 0.5 - p0.Y;
+							int col = (int)Math.Floor((dx * by - dy * bx) / det), line = (int)Math.Floor((ax * dy - ay * dx) / det);
+							row[x] = (uint)col < (uint)w && (uint)line < (uint)h ? ((int*)((byte*)from.Scan0 + line * from.Stride))[col] : 0;
+						}
+					}
+				}
+				finally
+				{
+					image.UnlockBits(from);
+					tile.UnlockBits(to);
+				}
+				g.DrawImageUnscaled(tile, x0, y0);
+			}
 		}
 		#endregion
 

@@ -82,7 +82,7 @@ namespace BravaZa.Shared
 
 		static GeoCAD.Commands.AbstractCommand Managed(SelectionCommand* s) => global::Module1.CommandManaged(&s->Command);
 
-		/// <summary>The filter of the selection (created on first use, freed with the command's handle table).</summary>
+		/// <summary>The filter of the selection (created on first use, freed by Destruct).</summary>
 		internal static SelectionFilter Filter(SelectionCommand* s)
 		{
 			if (s->Filter == 0) s->Filter = GCHandle.ToIntPtr(GCHandle.Alloc(new SelectionFilter()));
@@ -92,7 +92,9 @@ namespace BravaZa.Shared
 		/// <summary>Frees what the selection record holds besides the command part.</summary>
 		internal static void Destruct(SelectionCommand* s)
 		{
-			if (s->Filter != 0) GCHandle.FromIntPtr(s->Filter).Free();
+			if (s->Filter == 0) return;
+			Filter(s).Text?.Dispose();
+			GCHandle.FromIntPtr(s->Filter).Free();
 			s->Filter = 0;
 		}
 
