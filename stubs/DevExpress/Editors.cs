@@ -297,13 +297,15 @@ namespace DevExpress.XtraEditors
                 {
                     Dock = b.IsLeft ? DockStyle.Left : DockStyle.Right,
                     Width = b.Width > 0 ? b.Width : 20,
-                    Text = b.Kind == ButtonPredefines.Combo ? "\u25BE" : b.Kind == ButtonPredefines.Ellipsis ? "..." : b.Caption,
-                    Padding = Padding.Empty,
                     Image = b.ImageOptions?.Image,
                     Enabled = b.Enabled,
                     TabStop = false,
                     Tag = b,
                 };
+                // The glyph is drawn by hand: a button as low as a text box clips its own text away.
+                var glyph = b.Kind == ButtonPredefines.Combo ? "\u25BE" : b.Kind == ButtonPredefines.Ellipsis ? "..." : b.Caption;
+                c.Paint += (s, e) => TextRenderer.DrawText(e.Graphics, glyph, c.Font, c.ClientRectangle, c.Enabled ? c.ForeColor : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
                 if (!string.IsNullOrEmpty(b.ToolTip)) ToolTips.Set(c, b.ToolTip);
                 c.Click += (s, e) => OnButtonClick(b);
                 Controls.Add(c);
