@@ -45,7 +45,14 @@ namespace BravaZa.GeoCAD.UI
 			Invalidate();
 		}
 
-		protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); Project.MouseMove(e); }
+		/// <summary>The library reads the map position of the mouse from the project; the host sets it.</summary>
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			Project.MousePosition = Renderer.PointToVertex(e.Location);
+			Project.MouseMove(e);
+		}
+
 		protected override void OnMouseDown(MouseEventArgs e) { Focus(); base.OnMouseDown(e); Project.MouseDown(e); }
 		protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Project.MouseUp(e); }
 		protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); Project.KeyDown(e); }

@@ -112,6 +112,8 @@ namespace BravaZa.GeoCAD.UI
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
+			HostApplication.State = ApplicationState.Closing;
+			foreach (var project in HostApplication.Projects.ToList()) HostApplication.CloseProject(project);
 			HostApplication.CloseApplication();
 			base.OnFormClosed(e);
 		}

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BravaZa.GeoCAD.Commands;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
+using BravaZa.GeoCAD.UI;
 using DevExpress.XtraBars;
 using Xunit;
 
@@ -55,44 +56,14 @@ namespace GeoCAD.Tests
 		public bool CheckLayerToTeighaExport(IProject project) => false;
 	}
 
-	/// <summary>A drawing control as the host makes it: a renderer for its project, sized with the control.</summary>
-	public sealed class TestDrawControl : Control, IDrawControl
+	/// <summary>The example host's drawing control, counting the redraws the library asks for.</summary>
+	public sealed class TestDrawControl : DrawControl, IDrawControl
 	{
-		public TestDrawControl(IProject project, int width = 200, int height = 100)
-		{
-			Project = project;
-			ClientSize = new Size(width, height);
-			Renderer = new GdiplusRenderer(project, this);
-			project.Add(this);
-			project.ActiveControl = this;
-		}
+		public TestDrawControl(IProject project, int width = 200, int height = 100) : base(project) => ClientSize = new Size(width, height);
 
-		public IGDIRenderer Renderer { get; }
-		public IProject Project { get; }
 		public int UpdateDraws { get; private set; }
-
-		public void Draw() => Renderer.Draw();
-		public void UpdateDraw() { UpdateDraws++; Invalidate(); }
-		public void Activate() => Project.ActiveControl = this;
-		void IDrawControl.Focus() => Focus();
-		public void UpdateText() { }
-		public Bitmap GetThumbnailImage() => Snapshot();
-
-		/// <summary>What the control shows: the renderer's image and canvases, as its Paint draws them.</summary>
-		public Bitmap Snapshot()
-		{
-			var bitmap = new Bitmap(ClientSize.Width, ClientSize.Height);
-			using (var g = Graphics.FromImage(bitmap)) Renderer.Update(g);
-			return bitmap;
-		}
-
-		protected override void OnPaint(PaintEventArgs e) => Renderer.Update(e.Graphics);
-
-		protected override void OnResize(EventArgs e)
-		{
-			base.OnResize(e);
-			Renderer?.Resize(ClientSize.Width, ClientSize.Height);
-		}
+		void IDrawControl.UpdateDraw() { UpdateDraws++; UpdateDraw(); }
+		public Bitmap Snapshot() => GetThumbnailImage();
 	}
 
 	/// <summary>Drives modal dialogs as a user would: acts on the first shown form of a type from inside its modal loop.</summary>
