@@ -863,16 +863,14 @@ internal unsafe partial class Module1
     [System.Security.SecuritySafeCritical]
     internal static ISaveFileAction cql(ov* @this)
     {
-        // The native slot stores a GCHandle as a 32-bit value, so this layout assumes a 32-bit
-        // process.
-        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)@this));
+        GCHandle handle = GCHandle.FromIntPtr(*(IntPtr*)@this);
         return (ISaveFileAction)handle.Target;
     }
 
     internal static ov* cqm(ov* @this, ov* _Right)
     {
         ISaveFileAction value = dhw(_Right);
-        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)@this));
+        GCHandle handle = GCHandle.FromIntPtr(*(IntPtr*)@this);
         // The existing handle is pointed at the new callback rather than reallocated, so the
         // native slot value stays unchanged.
         handle.Target = value;
@@ -883,23 +881,23 @@ internal unsafe partial class Module1
     [System.Security.SecurityCritical]
     internal static void cqn(ov* @this)
     {
-        GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)@this));
+        GCHandle handle = GCHandle.FromIntPtr(*(IntPtr*)@this);
         // After the handle is freed the slot is zeroed, so it cannot be resolved again by mistake.
         handle.Free();
-        *(int*)@this = 0;
+        *(IntPtr*)@this = IntPtr.Zero;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     internal static ov* cqo(ov* @this, ov* _Right)
     {
-        GCHandle source = GCHandle.FromIntPtr(new IntPtr(*(int*)_Right));
-        *(int*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(source.Target)).ToInt32();
+        GCHandle source = GCHandle.FromIntPtr(*(IntPtr*)_Right);
+        *(IntPtr*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(source.Target));
         return @this;
     }
 
     internal static ov* cqo(ov* @this, ISaveFileAction _Val)
     {
-        *(int*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(_Val)).ToInt32();
+        *(IntPtr*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(_Val));
         return @this;
     }
 
@@ -907,7 +905,7 @@ internal unsafe partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static ov* cqo(ov* @this)
     {
-        *(int*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(null)).ToInt32();
+        *(IntPtr*)@this = GCHandle.ToIntPtr(GCHandle.Alloc(null));
         return @this;
     }
 

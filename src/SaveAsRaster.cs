@@ -339,12 +339,20 @@ namespace BravaZa.GeoCAD
         private void btOK_Click(object sender, EventArgs e)
         {
             bool saved = true;
-            switch (RasterFormat)
+            try
             {
-                case 0: _raster.SaveRSTX(Path); break;
-                case 1: _raster.SaveDRE(Path); break;
-                case 2: saved = GDALHelper.ConvertToGTif(_raster, Path); break;
-                default: saved = false; break;
+                switch (RasterFormat)
+                {
+                    case 0: _raster.SaveRSTX(Path); break;
+                    case 1: _raster.SaveDRE(Path); break;
+                    case 2: saved = GDALHelper.ConvertToGTif(_raster, Path); break;
+                    default: saved = false; break;
+                }
+            }
+            catch (NotSupportedException)
+            {
+                // The engine reports a raster format it cannot write this way.
+                saved = false;
             }
             if (!saved)
                 DialogResult = DialogResult.None;

@@ -9,6 +9,7 @@ using BravaZa.GeoCAD.Commands;
 using BravaZa.GeoCAD.Commands.Helper;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
+using GeometryDrawParameter = BravaZa.GeoCAD.Types.GeometryDrawParameter;
 using Xunit;
 
 namespace GeoCAD.Tests
@@ -149,7 +150,15 @@ namespace GeoCAD.Tests
 
 			uint c1 = command.CreateCanvas(false), c2 = command.CreateCanvas(true);
 			Assert.NotEqual(c1, c2);
+			using (var ctx = command.BeginContext(c1))
+			{
+				ctx.Draw(ProjectTests.Line(layer, 20, 60, 180, 60), GeometryDrawParameter.Selected);
+				ctx.End(true);
+			}
+			int selected = HostApplication.GetPaletteColor(project.SelectColor).ToArgb();
+			using (var image = control.Snapshot()) Assert.Equal(selected, image.GetPixel(100, 40).ToArgb());
 			command.DeleteCanvas(c1);
+			using (var image = control.Snapshot()) Assert.NotEqual(selected, image.GetPixel(100, 40).ToArgb());
 		}
 
 		[Fact]
@@ -190,6 +199,9 @@ namespace GeoCAD.Tests
 			{
 				ctx.ClearCanvas();
 				ctx.DrawArticle();
+				var measured = ctx.MeasureHelperText(text);
+				Assert.Equal((0.0, 0.0), (measured.Left, measured.Top));
+				Assert.True(measured.Right > 0 && measured.Bottom < 0);
 				ctx.End(true);
 			}
 			using (var image = control.Snapshot())

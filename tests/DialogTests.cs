@@ -43,6 +43,10 @@ namespace GeoCAD.Tests
 			using (var entry = new EnterLicenseKey()) Assert.Equal(DialogResult.OK, entry.ShowDialog());
 			Assert.Equal("AB-12CD", EnterLicenseKey.LicenseKey);
 			Assert.Null(HostApplication.LicenseKey);
+			// the demo request is refused: the entry stays open and no key comes back
+			Ui.WhenShown<EnterLicenseKey>(f => { Ui.Find<SimpleButton>(f, "btDemo").PerformClick(); Ui.Find<SimpleButton>(f, "btCancel").PerformClick(); });
+			using (var entry = new EnterLicenseKey()) Assert.Equal(DialogResult.Cancel, entry.ShowDialog());
+			Assert.Null(EnterLicenseKey.LicenseKey);
 
 			if (HostApplication.MainForm == null) HostApplication.MainForm = new TestMainForm();
 			string label = null, afterRelease = null;
@@ -152,11 +156,8 @@ namespace GeoCAD.Tests
 			Assert.Equal(2, coordinates.Count);
 			Assert.Equal(new[] { "clampToGround", "relativeToGround" }, doc.Descendants(kml + "altitudeMode").Select(a => a.Value));
 			Assert.Equal((30.0, 5.0), (Math.Round(coordinates[0][0], 9), coordinates[1][2]));
-			var expected = V(510000, 4410000);
-			GTransform.UTMToGeographic(expected, project.Datum);
-			Assert.Equal(expected.Y, coordinates[1][0], 8);
-			Assert.Equal(expected.X, coordinates[1][1], 8);
-			Assert.InRange(expected.X, 39.7, 39.9);
+			// (510000, 4410000) on GRS80, TM 3° with central meridian 30, k 1, as PROJ's tmerc gives it
+			Assert.Equal((30.11680519, 39.82405620), (Math.Round(coordinates[1][0], 8), Math.Round(coordinates[1][1], 8)));
 		}
 
 		[Fact]

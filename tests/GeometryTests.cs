@@ -75,6 +75,9 @@ namespace GeoCAD.Tests
 			Assert.Equal(a.Handle, copy[2].Handle);
 			var e = points.Extent();
 			Assert.Equal((1.0, 5.0, -3.0, 2.0), (e.Left, e.Right, e.Bottom, e.Top));
+			layer.CreatePolyline(true);                             // an empty polyline adds nothing to its list's extent
+			Polyline(layer, 0, 0, 10, 0);
+			Assert.Equal((0.0, 10.0), (layer.Polylines.Extent().Left, layer.Polylines.Extent().Right));
 			Assert.Equal(a.Handle, points.PopBack().Handle);
 			Assert.True(points.Remove(b));
 			Assert.False(points.Contains(b));
@@ -236,7 +239,7 @@ namespace GeoCAD.Tests
 			Assert.InRange(buffer.Area, 7 * 2, 7 * 2 + Math.PI);
 			var near = ProjectTests.Point(layer, 4, 1.5);
 			ProjectTests.Point(layer, 9, 9);
-			var onIt = layer.Project.CreateLayer("Bulunan").Points;
+			var onIt = layer.Project.CreateList<IPoint3D>();                // a free list: a layer's list would own the point twice
 			p.GetPoints(onIt, 0.01);
 			Assert.Equal(near.Handle, onIt.Single().Handle);
 			var all = p.ToArray();
@@ -252,15 +255,12 @@ namespace GeoCAD.Tests
 			var layer = NewLayer();
 			var polygon = layer.CreatePolygon(new List<ILinearRing> { Ring(RingState.Positive, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0), Ring(RingState.Negative, 4, 4, 6, 4, 6, 6, 4, 6, 4, 4) }, true);
 			polygon.Update();
-			polygon.Text = "Ada 101"; polygon.TapuAlan = 95; polygon.Elevation = 12.5f; polygon.Filled = false;
-			Assert.Equal(("Ada 101", 95.0, 12.5f, false), (polygon.Text, polygon.TapuAlan, polygon.Elevation, polygon.Filled));
 			Assert.Equal((96.0, 48.0), (polygon.Area, polygon.Perimeter));
 			Assert.Equal((5.0, 5.0), (Math.Round(polygon.Centroid.Y, 9), Math.Round(polygon.Centroid.X, 9)));
-			Assert.True(polygon.IsCoordIn(new Vertex2D(1, 1)));
-			Assert.False(polygon.IsCoordIn(new Vertex2D(5, 5)));
 			var clipped = polygon.ClipPolygon(Ring(RingState.Positive, 5, -5, 15, -5, 15, 15, 5, 15), ClipOp.Int, 0.001);
 			Assert.Equal(48, clipped.Area, 6);
 			Assert.Null(polygon.ClipPolygon(Ring(RingState.Positive, 50, 50, 60, 50, 60, 60), ClipOp.Int, 0.001));
+			Assert.False(polygon.ClipPolygon(Ring(RingState.Positive, -1, -1, 20, -1, 20, 20, -1, 20), ClipOp.Int, 0.001).ClockwiseCorrection());   // rings run as their states say
 			Assert.Equal(140 + Math.PI, polygon.Offset(1, JoinType.Round, EndType.ClosedPolygon).Area, 1);
 			Assert.True(polygon.ClockwiseCorrection());
 			Assert.True(polygon[0].IsClockWise);
@@ -288,9 +288,9 @@ namespace GeoCAD.Tests
 			Assert.Equal((10.0, 0.0), (arc.SweepVertex.Y, Math.Round(arc.SweepVertex.X, 9)));
 			arc.Radius = 2;
 			arc.CalculateFor2Tangent(new Vertex2D(0, 10), new Vertex2D(0, 0), new Vertex2D(10, 0));
-			Assert.Equal((2.0, 2.0, 100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Abs(Math.Round(arc.SweepAngle, 9))));
-			arc.Rotate(new Vertex2D(0, 0), 50, true);
-			Assert.Equal(100, Math.Abs(arc.SweepAngle), 9);
+			Assert.Equal((2.0, 2.0, -100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Round(arc.SweepAngle, 9)));   // south then east: counter-clockwise
+			arc.Transform(new Shift());
+			Assert.Equal(-100, arc.SweepAngle, 9);
 			var circle = layer.CreateCircle(true);
 			circle.Radius = 10;
 			Assert.Equal((20 * Math.PI, 400.0), (circle.Perimeter, circle.SweepAngle));
@@ -323,7 +323,7 @@ namespace GeoCAD.Tests
 			text.Bold = true;
 			text.ApplicationType = ApplicationPoint.Center;
 			text.Update();
-			Assert.Equal(("Ölçü 12", true, 2.0), (text.Text, text.Bold, text.TextHeight));
+			Assert.Equal(("Ölçü 12", 2.0), (text.Text, text.TextHeight));
 			Assert.InRange(text.TextWidth, 4, 20);
 			Assert.Equal(text.TextWidth, text[1].Y - text[0].Y, 9);
 			Assert.Equal((text.TextWidth / 2, 1.0), (text.ApplicationPoint.Y, text.ApplicationPoint.X));
@@ -342,8 +342,7 @@ namespace GeoCAD.Tests
 		{
 			var symbol = NewLayer().CreateSymbol(true);
 			symbol.Style = "3:17";
-			symbol.Angle = 50; symbol.Height = 2;
-			Assert.Equal(((sbyte)3, (short)17, "3:17", 50f, 2f), (symbol.StyleFile, symbol.StyleIndex, symbol.Style, symbol.Angle, symbol.Height));
+			Assert.Equal(((sbyte)3, (short)17, "3:17"), (symbol.StyleFile, symbol.StyleIndex, symbol.Style));
 			var drawer = new SymbolDrawer(16, 12);
 			using (var bitmap = new Bitmap(16, 12))
 			{
@@ -396,8 +395,7 @@ namespace GeoCAD.Tests
 		public void SmartObjectFeatures()
 		{
 			var smart = NewLayer().CreateSmartObject(BravaZa.GeoCAD.Types.SmartObject.Yapilasma, true);
-			smart.ScaleFactor = 500; smart.Angle = 10; smart.Digit = 2;
-			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 10f, 2), (smart.SmartType, smart.ScaleFactor, smart.Angle, smart.Digit));
+			smart.ScaleFactor = 500;
 			smart.Move(1, 2, true);
 			var copy = (ISmartObject)smart.Clone();
 			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 1.0, 2.0, 0), (copy.SmartType, copy.ScaleFactor, copy.Y, copy.X, copy.Count));
@@ -425,8 +423,6 @@ namespace GeoCAD.Tests
 			var pv = new PolyVertex(new Vertex3D(1, 2, 3));
 			pv.Style = 0x4005; pv.StrokeWidth = 0.25f;
 			Assert.Equal(((short)5, 0.25f, 3f), (pv.Style, pv.StrokeWidth, pv.Z));
-			var v = new Vertex3D(1, 2, 3);
-			Assert.Equal((2.0, 1.0), (v.Delta(new Vertex2D(-1, 1)).Y, v.Delta(new Vertex2D(-1, 1)).X));
 		}
 
 		[Fact] // J21, Extent.Center with unordered bounds

@@ -69,8 +69,22 @@ namespace GeoCAD.Tests
 			Assert.Equal(new List<HistoryType> { HistoryType.Append, HistoryType.Block, HistoryType.TransformMove }, undone);
 			Assert.True(h.Redo());
 			Assert.Equal(200, square[0][0].X);
-			Assert.False(h.Redo() && h.Redo());
+			Assert.True(h.Redo());
+			Assert.False(h.Redo());
+			var command = new UndoingCommand(p);
+			Assert.True(h.Undo());
+			Assert.Equal((1, 0), (command.Undos, p.GetTotalObjectCount()));
 			p.Dispose();
+		}
+
+		/// <summary>A running command with an undo of its own.</summary>
+		sealed class UndoingCommand : BravaZa.GeoCAD.Commands.AbstractCommand
+		{
+			public int Undos;
+			public UndoingCommand(IProject project) : base(project, null) { }
+			public override BravaZa.GeoCAD.CommandFlags CommandFlag => BravaZa.GeoCAD.CommandFlags.AddToCommandList;
+			public override bool UndoAvaible() => true;
+			public override void Undo() => Undos++;
 		}
 
 		[Fact]

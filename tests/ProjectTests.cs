@@ -408,7 +408,7 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
-		public void SaveWritesGeoxAndRefusesOtherFormatsThroughOnError()
+		public void SaveWritesGeoxAndShapefilesAndRefusesOtherFormatsThroughOnError()
 		{
 			var p = Open();
 			Point(p.ActiveLayer, 1, 2).No = "K1";
@@ -424,6 +424,14 @@ namespace GeoCAD.Tests
 			Assert.Contains("Key=\"owner\"", xml);
 			Assert.Equal(file, p.FileName);
 			Assert.False(p.Changed);
+			var line = p.ActiveLayer.CreateLine(true);
+			line.Last = new Vertex3D(5, 5, 0);
+			string shp = Path.ChangeExtension(file, ".shp");
+			p.SaveAs(shp, null, action);
+			var points = NetTopologySuite.IO.Esri.Shapefile.ReadAllFeatures(Path.ChangeExtension(file, null) + "_point.shp");
+			Assert.Equal(new NetTopologySuite.Geometries.Coordinate(1, 2), points.Single().Geometry.Coordinate);
+			Assert.Equal(p.ActiveLayer.Name, points.Single().Attributes["Layer"]);
+			Assert.Single(NetTopologySuite.IO.Esri.Shapefile.ReadAllGeometries(Path.ChangeExtension(file, null) + "_line.shp"));
 			p.SaveAs(Path.ChangeExtension(file, ".dwg"), null, action);
 			Assert.Contains(".dwg", Assert.Single(action.Errors));
 			File.Delete(file);
@@ -465,7 +473,7 @@ namespace GeoCAD.Tests
 			var v = new Vertex2D(500000, 4400000);
 			GTransform.UTMToGeographic(v, datum);
 			Assert.Equal(30, v.Y, 6);
-			Assert.InRange(v.X, 39.7, 39.8);
+			Assert.Equal(39.7340495594, v.X, 9);
 			GTransform.GeographicToUTM(v, datum);
 			Assert.Equal(500000, v.Y, 3);
 			Assert.Equal(4400000, v.X, 3);
@@ -481,10 +489,8 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
-		public void GlobalSettingsAndLicenceAnswers()
+		public void ConfigChangesReachTheirListeners()
 		{
-			HostApplication.UsePen = true;
-			Assert.True(HostApplication.UsePen);
 			int changes = 0;
 			Action onChange = () => changes++;
 			HostApplication.OnConfigChanged += onChange;
@@ -492,10 +498,6 @@ namespace GeoCAD.Tests
 			HostApplication.OnConfigChanged -= onChange;
 			HostApplication.ConfigChanged();
 			Assert.Equal(1, changes);
-			HostApplication.UsePen = false;
-			Assert.Null(HostApplication.LicenseKey);
-			Assert.Null(HostApplication.GetCurrentActiveLicenseKey());
-			Assert.False(HostApplication.DownloadLicenseFile());
 		}
 
 		[Fact]

@@ -197,9 +197,14 @@ namespace GeoCAD.Tests
 			using (var form = (Form)Activator.CreateInstance(type, raster))
 			{
 				form.Show();
-				form.Controls.Find("cbRasterFormat", false).Cast<DevExpress.XtraEditors.ComboBoxEdit>().Single().SelectedIndex = 2;
+				var format = form.Controls.Find("cbRasterFormat", false).Cast<DevExpress.XtraEditors.ComboBoxEdit>().Single();
+				var ok = form.Controls.Find("btOK", false).Cast<DevExpress.XtraEditors.SimpleButton>().Single();
 				form.Controls.Find("beFilePath", false).Single().Text = target;
-				form.Controls.Find("btOK", false).Cast<DevExpress.XtraEditors.SimpleButton>().Single().PerformClick();
+				format.SelectedIndex = 0;
+				ok.PerformClick();
+				Assert.Equal(DialogResult.None, form.DialogResult);
+				format.SelectedIndex = 2;
+				ok.PerformClick();
 				Assert.True(File.Exists(target));
 				Assert.NotEqual(DialogResult.None, form.DialogResult);
 			}

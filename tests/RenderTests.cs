@@ -32,13 +32,7 @@ namespace GeoCAD.Tests
 			HostApplication.CloseProject(project);
 		}
 
-		ILine3D Line(double y1, double x1, double y2, double x2)
-		{
-			var line = layer.CreateLine(true);
-			line.First = new Vertex3D(y1, x1, 0);
-			line.Last = new Vertex3D(y2, x2, 0);
-			return line;
-		}
+		ILine3D Line(double y1, double x1, double y2, double x2) => ProjectTests.Line(layer, y1, x1, y2, x2);
 
 		int Pixel(int x, int y)
 		{

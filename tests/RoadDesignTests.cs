@@ -42,6 +42,7 @@ namespace GeoCAD.Tests
 			Assert.True(s.Count > 50);
 			Near(1000, s.First().Y); Near(2000, s.First().X); Near(5, s.First().Z);
 			Near(1000 + 2.08100934017736, s.Last().Y); Near(2000 + 49.9219314936603, s.Last().X);
+			Near(s.Last().X, s.ToArray()[s.Count - 1].X);
 			var end = s.CoordByDistance(50);
 			Near(s.Last().Y, end.Y); Near(s.Last().X, end.X);
 			// the arc centre lies R from the end, at the shifted circle's place (Xm, R + ΔR)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -9,7 +10,11 @@ using BravaZa.GeoCAD.CommandForms;
 using BravaZa.GeoCAD.Commands.Helper;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
+using BravaZa.GeoCAD.Utils;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using ObjectType = BravaZa.GeoCAD.Types.ObjectType;
 using Xunit;
 using Selector = BravaZa.GeoCAD.Commands.GeometrySelector;
 using SelectorDialog = BravaZa.GeoCAD.CommandForms.GeometrySelector;
@@ -91,6 +96,24 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
+		public void DialogLocationOutMakesTheRectangleTakeWhatLiesOutsideIt()
+		{
+			Point(10, 10);
+			Point(30, 20);
+			var far = Point(150, 80);
+			var selector = new Selector(owner);
+			Ui.WhenShown<SelectorDialog>(dialog =>
+			{
+				Ui.Find<CheckEdit>(dialog, "ceOut").Checked = true;
+				Ui.Find<SimpleButton>(dialog, "simpleButton1").PerformClick();
+			});
+			selector.KeyDown(new KeyEventArgs(Keys.Space));
+			Click(5, 5);
+			Click(40, 30);
+			Assert.Equal(new[] { far.Handle }, selector.Geometries.Select(g => g.Handle));
+		}
+
+		[Fact]
 		public void SavedSettingsComeBackInANewDialog()
 		{
 			var selector = new Selector(owner);
@@ -154,9 +177,7 @@ namespace GeoCAD.Tests
 		{
 			var a = Point(10, 10);
 			var b = Point(30, 20);
-			var line = layer.CreateLine(true);
-			line.First = new Vertex3D(60, 10, 0);
-			line.Last = new Vertex3D(60, 90, 0);
+			var line = ProjectTests.Line(layer, 60, 10, 60, 90);
 			owner.Veto = g => g.Handle != b.Handle;
 
 			var selector = new Selector(owner);
@@ -202,17 +223,40 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
+		public void PolygonPickerHandsBackTheChosenRowCopiesAndLocatesItAndKeepsItsPlace()
+		{
+			var list = new List<IPolygon3D> { Polygon(10, 10, 50, 10, 50, 50, 10, 50), Polygon(100, 10, 150, 10, 150, 50, 100, 50) };
+			Ui.WhenShown<PolygonSelectorForm>(f =>
+			{
+				((GridView)Ui.Find<GridControl>(f, "gridControl").MainView).FocusedRowHandle = 1;
+				Ui.Find<CheckButton>(f, "btLocateObject").Checked = true;
+				Ui.Find<SimpleButton>(f, "btCopy").PerformClick();
+				f.Location = new System.Drawing.Point(120, 70);
+				Ui.Find<SimpleButton>(f, "btSelect").PerformClick();
+			});
+			Assert.Same(list[1], PolygonSelectorForm.Execute(list, owner));
+			Assert.Equal(new System.Drawing.Point(100, 50), project.VertexToPoint(new Vertex2D(125, 30)));
+			Assert.True(HostApplication.CopyContainer.Reference.IsSame(list[1][0][0]));
+			Assert.Equal(1, HostApplication.CopyContainer.Project.GetObjectCount(ObjectType.Polygon));
+
+			var shown = new List<IPolygon3D>();
+			var place = System.Drawing.Point.Empty;
+			Ui.WhenShown<PolygonSelectorForm>(f =>
+			{
+				place = f.Location;
+				((GridView)Ui.Find<GridControl>(f, "gridControl").MainView).FocusedRowHandle = 1;
+				Ui.Find<SimpleButton>(f, "btCancel").PerformClick();
+			});
+			Assert.Null(PolygonSelectorForm.ExecuteQuery(list, owner, shown.Add));
+			Assert.Equal(new System.Drawing.Point(120, 70), place);
+			Assert.Equal(new[] { list[0].Handle, list[1].Handle, IntPtr.Zero }, shown.Select(p => p?.Handle ?? IntPtr.Zero));
+		}
+
+		[Fact]
 		public void ComparersMatchByVerticesDirectionAndNames()
 		{
-			ILine3D Line(double y1, double x1, double y2, double x2)
-			{
-				var line = layer.CreateLine(true);
-				line.First = new Vertex3D(y1, x1, 0);
-				line.Last = new Vertex3D(y2, x2, 0);
-				return line;
-			}
-			var ab = Line(0, 0, 10, 10);
-			var ba = Line(10, 10.0005, 0, 0);
+			var ab = ProjectTests.Line(layer, 0, 0, 10, 10);
+			var ba = ProjectTests.Line(layer, 10, 10.0005, 0, 0);
 			GeometryComparer.Tolerance = 0.001;
 			Assert.True(new Line3DComparerV().Equals(ab, ba));
 			Assert.False(new Line3DComparerVD().Equals(ab, ba));

@@ -61,14 +61,14 @@ namespace BravaZa.GeoCAD.Interfaces
 
         /* Проверка пересечения геометрического объекта линейным контуром */
         [return: MarshalAs(UnmanagedType.U1)]
-        bool LocationForRing(ILinearRing ring, Types.GeometryLocation location);
+        bool LocationForRing(ILinearRing ring, GeometryLocation location);
 
         /* Проверка, что объект находится в контуре */
         [return: MarshalAs(UnmanagedType.U1)]
-        bool LocationForExtent(IExtent extent, Types.GeometryLocation location);
+        bool LocationForExtent(IExtent extent, GeometryLocation location);
 
         [return: MarshalAs(UnmanagedType.U1)]
-        bool LocationForPolygon(IPolygon3D polygon, Types.GeometryLocation location);
+        bool LocationForPolygon(IPolygon3D polygon, GeometryLocation location);
 
         [return: MarshalAs(UnmanagedType.U1)]
         bool VertexIn(IVertex2D vertex);

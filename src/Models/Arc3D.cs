@@ -185,9 +185,9 @@ namespace BravaZa.GeoCAD.Models
 			transform.Transform((IVertex2D)this);
 			
 			// The start angle is the direction from the new centre to the moved start point; the
-			// sweep is the angle from there to the moved end point.
+			// sweep is the angle from there to the moved end point, turning the arc's own way.
 			StartAngle = GMath.Angle (this, start);
-			SweepAngle = GMath.CheckAngle (GMath.Angle (this, sweep) - StartAngle);
+			SweepAngle = GMath.CheckAngle (GMath.Angle (this, sweep) - StartAngle) - (SweepAngle < 0 ? 400 : 0);
 		}
     }
 }

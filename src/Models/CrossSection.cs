@@ -7,7 +7,7 @@ using BravaZa.GeoCAD.Modules.RoadDesign.CrossSection;
 namespace BravaZa.GeoCAD.Models
 {
     /// <summary>
-    /// Wraps one native section, which is 196 bytes long when it is stored in a set's array.
+    /// Wraps one native section, which is stored by value when it is in a set's array.
     /// </summary>
     public class CrossSection : ICrossSection, IDisposable
     {

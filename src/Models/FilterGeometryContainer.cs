@@ -113,10 +113,6 @@ namespace BravaZa.GeoCAD.Models
         }
 
         /// <summary>
-        /// An index of -1 clears the selection and redraws. Any other index must be valid for
-        /// Result. Only polygons are highlighted, and that branch does not redraw here.
-        /// </summary>
-        /// <summary>
         /// Selects the match and, when FocusGeometry is set, zooms the view to it with Padding.
         /// </summary>
         public virtual void Focus(int index)
@@ -128,6 +124,10 @@ namespace BravaZa.GeoCAD.Models
             Owner.ActiveControl.UpdateDraw();
         }
 
+        /// <summary>
+        /// An index of -1 clears the selection and redraws. Any other index must be valid for
+        /// Result. Only polygons are highlighted, and that branch does not redraw here.
+        /// </summary>
         public virtual void Select(int index)
         {
             if (SelectedGeometry?.Type == ObjectType.Polygon)

@@ -225,6 +225,8 @@ namespace BravaZa.GeoCAD.Models
             for (int i = 0; i < Count; i++)
             {
                 Types.Extent item = Module1.GeometryExtent(*nativeWrapper->GetGeometry((uint)i));
+                if (item.Left > item.Right)
+                    continue;
                 Module1.ExtentAdd(&e, item.Left, item.Bottom);
                 Module1.ExtentAdd(&e, item.Right, item.Top);
             }

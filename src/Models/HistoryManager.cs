@@ -314,36 +314,25 @@ public class HistoryManager : IHistoryManager
     /// A running command that offers its own undo takes it first; otherwise the last recorded step
     /// is undone in the project. Nothing is undone while the history is suspended.
     /// </summary>
-    public unsafe bool Undo()
-    {
-        if (suspendCounter != 0) return false;
-        if (Project.CommandManager.Count != 0 && Project.CommandManager.Last.UndoAvaible())
-        {
-            Project.CommandManager.Last.Undo();
-            return true;
-        }
-        var affected = GeoCAD.Project.CreateGeomList();
-        int type = nativeWrapper->Undo(affected);
-        GC.KeepAlive(this);
-        if (type < 0) return false;
-        raise_OnUndo(new Geometries<IGeometry>(affected, ObjectFactory.Default), (HistoryType)type);
-        Project.ActiveControl.UpdateText();
-        return true;
-    }
+    public bool Undo() => Step(true);
 
-    public unsafe bool Redo()
+    public bool Redo() => Step(false);
+
+    private unsafe bool Step(bool back)
     {
         if (suspendCounter != 0) return false;
-        if (Project.CommandManager.Count != 0 && Project.CommandManager.Last.RedoAvaible())
+        var command = Project.CommandManager.Count != 0 ? Project.CommandManager.Last : null;
+        if (command != null && (back ? command.UndoAvaible() : command.RedoAvaible()))
         {
-            Project.CommandManager.Last.Redo();
+            if (back) command.Undo(); else command.Redo();
             return true;
         }
         var affected = GeoCAD.Project.CreateGeomList();
-        int type = nativeWrapper->Redo(affected);
+        int type = back ? nativeWrapper->Undo(affected) : nativeWrapper->Redo(affected);
         GC.KeepAlive(this);
         if (type < 0) return false;
-        raise_OnRedo(new Geometries<IGeometry>(affected, ObjectFactory.Default), (HistoryType)type);
+        var geometries = new Geometries<IGeometry>(affected, ObjectFactory.Default);
+        if (back) raise_OnUndo(geometries, (HistoryType)type); else raise_OnRedo(geometries, (HistoryType)type);
         Project.ActiveControl.UpdateText();
         return true;
     }

@@ -166,20 +166,18 @@ namespace BravaZa.GeoCAD.Models
             GC.KeepAlive(this);
             return _result;
         }
-        /// <summary>
-        /// Copies nothing; callers relying on ICollection.CopyTo get the array back unchanged.
-        /// </summary>
         public virtual void CopyTo(IVertex3D[] array, int arrayIndex)
         {
+            for (int i = 0; i < Count; i++)
+                array[arrayIndex + i] = this[i];
         }
-        /// <summary>
-        /// Always reports failure and leaves the container unchanged; use IndexOf with RemoveAt to
-        /// delete a vertex.
-        /// </summary>
         [return:MarshalAs(UnmanagedType.U1)]
         public virtual bool Remove(IVertex3D item)
         {
-            return false;
+            int index = IndexOf(item);
+            if (index >= 0)
+                RemoveAt(index);
+            return index >= 0;
         }
         public virtual unsafe int IndexOf(IVertex3D item)
         {
@@ -187,11 +185,10 @@ namespace BravaZa.GeoCAD.Models
             GC.KeepAlive(this);
             return _result;
         }
-        /// <summary>
-        /// Does nothing; the vertex is not added.
-        /// </summary>
-        public virtual void Insert(int index, IVertex3D item)
+        public virtual unsafe void Insert(int index, IVertex3D item)
         {
+            Module1.Vertex3DArrayInsert(&nativeWrapper->vert_container.Array, (uint)index, (Types.Vertex3D*)item.VertexHandle.ToPointer());
+            GC.KeepAlive(this);
         }
         public virtual unsafe void RemoveAt(int index)
         {

@@ -195,16 +195,16 @@ class ViewPort : IViewPort
         return !(Left > vertex.Y || Top < vertex.X || Right < vertex.Y || Bottom > vertex.X);
     }
 
-    /// <summary>
-    /// Edges that touch count as intersecting. For example, Right 10 and other.Left 10 return true,
-    /// because only a strict gap separates two extents.
-    /// </summary>
-    public IExtent Inflate(double w, double h) => new Extent(Bottom - h, Left - w, Top + h, Right + w);
+    public IExtent Inflate(double w, double h) => new Extent(Bottom, Left, Top, Right).Inflate(w, h);
 
     public IExtent Deflate(double w, double h) => Inflate(-w, -h);
 
     public bool IsValid => new Extent(Bottom, Left, Top, Right).IsValid;
 
+    /// <summary>
+    /// Edges that touch count as intersecting. For example, Right 10 and other.Left 10 return true,
+    /// because only a strict gap separates two extents.
+    /// </summary>
     public virtual bool IsIntersect(IExtent other)
     {
         return !(Right < other.Left

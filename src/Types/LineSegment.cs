@@ -201,7 +201,7 @@ public class LineSegment : ILineSegment
 
     /// <summary>
     /// Native memory is released only on an explicit Dispose; there is no finalizer, so an
-    /// undisposed segment keeps its 20 bytes.
+    /// undisposed segment keeps its native block.
     /// </summary>
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {

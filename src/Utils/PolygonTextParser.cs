@@ -2,12 +2,14 @@ using System;
 
 namespace BravaZa.GeoCAD.Utils
 {
+    using String = System.String;
+
     public class PolygonTextParser
     {
         
-        string ada;
-        string parsel1;
-        string parsel2;
+        String ada;
+        String parsel1;
+        String parsel2;
 
         /// <summary>
         /// Parses at construction; fields the input does not supply stay null.
@@ -21,10 +23,10 @@ namespace BravaZa.GeoCAD.Utils
         /// Forms: "ada_parsel" or "ada_p1/p2", else "ada/parsel", else the whole text is the ada.
         /// E.g. "12_5/3" gives 12, 5, 3; "12/5" gives 12, 5 and an empty Parsel2.
         /// </summary>
-        public void Parse(string text)
+        public void Parse(String text)
         {
             //_ karakterine göre ayrımı yapıyoruz
-            string[] toparray = text.Split(new string[] { "_" }, StringSplitOptions.RemoveEmptyEntries);
+            String[] toparray = text.Split(new string[] { "_" }, StringSplitOptions.RemoveEmptyEntries);
             // Empty pieces are dropped, so "_5" leaves one part and falls to the slash branch with
             // the underscore kept in the text.
             if (toparray.Length > 1)
@@ -35,7 +37,7 @@ namespace BravaZa.GeoCAD.Utils
                 ada = toparray[0];
                 //"/" ile ayrılmışmı kontrol etmek için
                 parsel1 = toparray[1];
-                string[] tmparray = parsel1.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
+                String[] tmparray = parsel1.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
                 if (tmparray.Length > 1)
                 {
                     parsel1 = tmparray[0];
@@ -45,12 +47,12 @@ namespace BravaZa.GeoCAD.Utils
             else
             {
                 //"/" ile ayrılmışmı kontrol etmek için
-                string[] tmparray = text.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
+                String[] tmparray = text.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
                 if (tmparray.Length > 1)
                 {
                     ada = tmparray[0];
                     parsel1 = tmparray[1];
-                    parsel2 = string.Empty;
+                    parsel2 = String.Empty;
                 }
                 else
                 {
@@ -59,17 +61,17 @@ namespace BravaZa.GeoCAD.Utils
                 }
             }
         }
-        public string Ada
+        public String Ada
         {
             get { return ada; }
             set { ada = value; }
         }
-        public string Parsel1
+        public String Parsel1
         {
             get { return parsel1; }
             set { parsel1 = value; }
         }
-        public string Parsel2
+        public String Parsel2
         {
             get { return parsel2; }
             set { parsel2 = value; }

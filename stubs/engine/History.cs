@@ -208,8 +208,7 @@ namespace BravaZa.GeoCAD
 			}
 			Swap(8, 16);
 			Swap(24, 32);
-			Swap(40, 56);
-			Swap(64, 68);
+			Swap(40, 64);
 			Swap(sizeof(Geometry), size);
 		}
 

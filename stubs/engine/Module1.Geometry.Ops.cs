@@ -518,7 +518,8 @@ internal static unsafe partial class Module1
 
 	static Clipper2Lib.ClipType ToClipType(int op) => op == 0 ? Clipper2Lib.ClipType.Difference : op == 1 ? Clipper2Lib.ClipType.Intersection : op == 2 ? Clipper2Lib.ClipType.Xor : Clipper2Lib.ClipType.Union;
 
-	/// <summary>Fills one ring from a path: closed (first vertex repeated), outer rings clockwise, holes counter-clockwise, Z = z.</summary>
+	/// <summary>Fills one ring from a path: closed (first vertex repeated), outer rings clockwise, holes counter-clockwise, Z = z
+	/// (Clipper2 gives outer paths counter-clockwise and holes clockwise, so every path is reversed).</summary>
 	internal static void RingFromPath(T.LinearRing* ring, PathD path, float z)
 	{
 		bool hole = Clipper.Area(path) < 0;
@@ -527,7 +528,7 @@ internal static unsafe partial class Module1
 		var d = grq(&ring->Vertices);
 		for (int i = 0; i < path.Count; i++)
 		{
-			var pt = path[hole ? i : path.Count - 1 - i];
+			var pt = path[path.Count - 1 - i];
 			d[i].Y = pt.x; d[i].X = pt.y; d[i].Z = z;
 		}
 		d[path.Count] = d[0];

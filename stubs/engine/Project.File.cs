@@ -1,6 +1,7 @@
 // Engine stand-in (stubs/engine): the project's user-data store and its file writer. The program's own .geox is
 // written as plain XML (settings, line types, layers, each geometry as its kind, attributes and WKT, user data);
-// formats no available package writes are refused through the save action's error callback.
+// ESRI shapefiles through NetTopologySuite.IO.Esri.Shapefile; formats no available package writes are refused
+// through the save action's error callback.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -55,12 +56,13 @@ namespace BravaZa.GeoCAD
 			string path = Marshal.PtrToStringAnsi((IntPtr)file);
 			string error = null;
 			if (string.IsNullOrEmpty(path)) error = "Dosya adı verilmedi.";
-			else if (!string.Equals(Path.GetExtension(path), ".geox", StringComparison.OrdinalIgnoreCase))
-				error = "Bu derleme " + Path.GetExtension(path) + " biçiminde kaydedemez; yalnızca .geox yazılabilir.";
+			else if (!IsExtension(path, ".geox") && !IsExtension(path, ".shp"))
+				error = "Bu derleme " + Path.GetExtension(path) + " biçiminde kaydedemez; yalnızca .geox ve .shp yazılabilir.";
 			if (error == null)
 				try
 				{
-					WriteGeox(path, action);
+					if (IsExtension(path, ".shp")) WriteShapefiles(path, action);
+					else WriteGeox(path, action);
 					if (file != fileName) FileName(CopyString(file));
 					savedVersion = history != null ? history->Version() : 0;
 					return;
@@ -76,6 +78,38 @@ namespace BravaZa.GeoCAD
 			global::Module1.cos(action, true, &message, &what);
 			global::Module1.DestroyString(&message);
 			global::Module1.DestroyString(&what);
+		}
+
+		static bool IsExtension(string path, string extension) => string.Equals(Path.GetExtension(path), extension, StringComparison.OrdinalIgnoreCase);
+
+		/// <summary>One shapefile per shape kind (points, lines, areas) with each geometry's layer and id; with more
+		/// than one kind the file names get the kind as a suffix.</summary>
+		void WriteShapefiles(string path, WinSaveIOAction* action)
+		{
+			var groups = new SortedDictionary<NetTopologySuite.Geometries.Dimension, List<NetTopologySuite.Features.IFeature>>();
+			var geometries = new List<IntPtr>();
+			foreach (IntPtr g in ProjectEngine.Geometries(Self, FindOption.LayerHidden | FindOption.LayerLock)) geometries.Add(g);
+			global::Module1.coq(action, geometries.Count);
+			int written = 0;
+			foreach (IntPtr item in geometries)
+			{
+				var g = (Geometry*)item;
+				var attributes = new NetTopologySuite.Features.AttributesTable { { "Layer", global::Module1.StringValue(&g->TheLayer->Name) }, { "Id", (long)g->Id } };
+				var shape = ProjectEngine.ToNts(g);
+				for (int i = 0; shape != null && i < shape.NumGeometries; i++)
+				{
+					var part = shape.GetGeometryN(i);
+					if (part.IsEmpty) continue;
+					if (!groups.TryGetValue(part.Dimension, out var list)) groups[part.Dimension] = list = new List<NetTopologySuite.Features.IFeature>();
+					list.Add(new NetTopologySuite.Features.Feature(part, attributes));
+				}
+				global::Module1.cor(action, ++written);
+			}
+			string stem = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), Path.GetFileNameWithoutExtension(path));
+			foreach (var group in groups)
+				NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(group.Value, groups.Count == 1 ? path
+					: stem + (group.Key == NetTopologySuite.Geometries.Dimension.Point ? "_point" : group.Key == NetTopologySuite.Geometries.Dimension.Curve ? "_line" : "_polygon") + ".shp");
+			global::Module1.cot(action);
 		}
 
 		void WriteGeox(string path, WinSaveIOAction* action)

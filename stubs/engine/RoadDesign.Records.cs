@@ -518,7 +518,7 @@ namespace BravaZa.GeoCAD.Modules.Halihazir.Triangle
 		[FieldOffset(33)] public bool _deleteMinEdge;
 		[FieldOffset(40)] public double _maxShortEdgeDz;
 		[FieldOffset(48)] public bool _conformToEdges;
-		/// <summary>Layer that receives the triangles made from break lines (bzk), and the plain triangles (duz).</summary>
+		/// <summary>Layers that receive the rejected (bzk) and the kept (duz) triangles.</summary>
 		[FieldOffset(56)] public Layer* _bzkLayer;
 		[FieldOffset(64)] public Layer* _duzLayer;
 		/// <summary>Polygon3D* slots.</summary>
