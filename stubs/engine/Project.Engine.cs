@@ -137,21 +137,11 @@ namespace BravaZa.GeoCAD
 			return list.ToArray();
 		}
 
-		/// <summary>The geometry as points, line strings or polygons (null for kinds without vertices).</summary>
+		/// <summary>The geometry as the engine's NTS shape (null for kinds it has none for).</summary>
 		internal static NtsGeometry ToNts(Geometry* g)
 		{
-			if (IsSingleVertex(g->Type) || g->Type == ObjectType.Arc || g->Type == ObjectType.Circle) return Nts.CreatePoint(Coord(*Anchor(g)));
-			var chains = Chains(g);
-			if (chains.Count == 0) return null;
-			if (g->Type == ObjectType.Polygon || g->Type == ObjectType.Triangle)
-			{
-				var rings = new List<NtsLinearRing>();
-				foreach (var c in chains) if (c.Points.Count >= 3) rings.Add(Nts.CreateLinearRing(Coords(c)));
-				if (rings.Count == 0) return null;
-				return Nts.CreatePolygon(rings[0], rings.GetRange(1, rings.Count - 1).ToArray());
-			}
-			var c0 = Coords(chains[0]);
-			return c0.Length < 2 ? null : Nts.CreateLineString(c0);
+			try { return global::Module1.ToNts(g); }
+			catch (NotSupportedException) { return null; }
 		}
 
 		internal static void SetVertex(PolyVertex* p, Coordinate c)
