@@ -177,6 +177,7 @@ namespace GeoCAD.Tests
 			line.Reverse();
 			Assert.Equal(180, line.First.Y);
 
+			var arrow = new HelperLineWithArrow(command) { StrokeColor = 12, First = new Vertex3D(120, 20, 0), Last = new Vertex3D(180, 20, 0) };
 			var rect = new HelperRect(command) { First = new Vertex2D(60, 40), Last = new Vertex2D(20, 10) };
 			IExtent extent = rect;
 			Assert.Equal(new[] { 10.0, 20, 40, 60 }, new[] { extent.Bottom, extent.Left, extent.Top, extent.Right });
@@ -205,7 +206,11 @@ namespace GeoCAD.Tests
 				ctx.End(true);
 			}
 			using (var image = control.Snapshot())
+			{
 				Assert.NotEqual(image.GetPixel(100, 80).ToArgb(), image.GetPixel(100, 50).ToArgb());
+				Assert.Equal(image.GetPixel(140, 80).ToArgb(), image.GetPixel(172, 77).ToArgb());
+				Assert.NotEqual(image.GetPixel(140, 80).ToArgb(), image.GetPixel(140, 77).ToArgb());
+			}
 			command.Dispose();
 			Assert.Equal(IntPtr.Zero, line.Handle);
 		}

@@ -441,8 +441,30 @@ namespace BravaZa.GeoCAD
 						if (points.Length > 1) g.DrawLines(pen, points);
 						break;
 					case IHelperLine line:
-						g.DrawLine(pen, Screen(r, line.First.Y, line.First.X), Screen(r, line.Last.Y, line.Last.X));
+						var from = Screen(r, line.First.Y, line.First.X);
+						var to = Screen(r, line.Last.Y, line.Last.X);
+						g.DrawLine(pen, from, to);
+						if (line is Commands.HelperLineWithArrow arrow) Arrow(arrow, from, to, brush);
 						break;
+				}
+		}
+
+		/// <summary>The head at the last end, and the end points with their numbers when asked for.</summary>
+		void Arrow(Commands.HelperLineWithArrow arrow, PointF from, PointF to, Brush brush)
+		{
+			double dx = to.X - from.X, dy = to.Y - from.Y, length = Math.Sqrt(dx * dx + dy * dy);
+			if (length > 0)
+			{
+				float ux = (float)(dx / length), uy = (float)(dy / length), size = 4f + 2 * Math.Max(1, arrow.StrokeWidth);
+				g.FillPolygon(brush, new[] { to, new PointF(to.X - size * (2 * ux - uy), to.Y - size * (2 * uy + ux)), new PointF(to.X - size * (2 * ux + uy), to.Y - size * (2 * uy - ux)) });
+			}
+			if (!arrow.ShowPoint) return;
+			float half = Math.Max(1, arrow.PointSize) / 2f;
+			using (var point = new SolidBrush(Models.HostApplication.GetPaletteColor(arrow.PointColor)))
+				foreach (var (at, no) in new[] { (from, arrow.FirstPointNo), (to, arrow.LastPointNo) })
+				{
+					g.FillEllipse(point, at.X - half, at.Y - half, 2 * half, 2 * half);
+					if (arrow.ShowPointNo && !string.IsNullOrEmpty(no)) g.DrawString(no, LabelFont, point, at.X + half + 1, at.Y + half + 1);
 				}
 		}
 
