@@ -111,28 +111,14 @@ namespace BravaZa.GeoCAD.Commands
 
 		internal static void BravaZa_Vertex3D_Assign(T.Vertex3D* dst, T.Vertex3D* src) => *dst = *src;
 
-		static double Dy(GeoCAD.HelperLine* l) => l->Last.Y - l->First.Y;
-		static double Dx(GeoCAD.HelperLine* l) => l->Last.X - l->First.X;
-		static double Dz(GeoCAD.HelperLine* l) => (double)l->Last.Z - l->First.Z;
+		/// <summary>The helper line's measures are the segment measures of its two ends.</summary>
+		static GeoCAD.LineSegment Segment(GeoCAD.HelperLine* l) => new GeoCAD.LineSegment { First = &l->First, Last = &l->Last };
 
-		/// <summary>Direction angle from First to Last in grads, 0 towards +X, clockwise towards +Y, in [0, 400).</summary>
-		internal static double Angle_GET(GeoCAD.HelperLine* l) => global::Module1.Azimuth(Dy(l), Dx(l));
-
-		/// <summary>Horizontal length.</summary>
-		internal static double Perimeter_GET(GeoCAD.HelperLine* l) => Math.Sqrt(Dy(l) * Dy(l) + Dx(l) * Dx(l));
-
-		/// <summary>Slope length (with the height difference).</summary>
-		internal static double HelperLine_AngularDistance_GET(GeoCAD.HelperLine* l) => Math.Sqrt(Dy(l) * Dy(l) + Dx(l) * Dx(l) + Dz(l) * Dz(l));
-
-		/// <summary>Height difference per horizontal length (0 for a vertical or empty line).</summary>
-		internal static double HelperLine_HorizontalSlope_GET(GeoCAD.HelperLine* l)
-		{
-			double h = Perimeter_GET(l);
-			return h == 0 ? 0 : Dz(l) / h;
-		}
-
-		/// <summary>Zenith angle of the line in grads (100 for a level line).</summary>
-		internal static double HelperLine_VerticalSlope_GET(GeoCAD.HelperLine* l) => Math.Atan2(Perimeter_GET(l), Dz(l)) * 200.0 / Math.PI;
+		internal static double Angle_GET(GeoCAD.HelperLine* l) { var s = Segment(l); return global::Module1.hsi(&s); }
+		internal static double Perimeter_GET(GeoCAD.HelperLine* l) { var s = Segment(l); return global::Module1.gts(&s); }
+		internal static double HelperLine_AngularDistance_GET(GeoCAD.HelperLine* l) { var s = Segment(l); return global::Module1.gtt(&s); }
+		internal static double HelperLine_HorizontalSlope_GET(GeoCAD.HelperLine* l) { var s = Segment(l); return global::Module1.gtu(&s); }
+		internal static double HelperLine_VerticalSlope_GET(GeoCAD.HelperLine* l) { var s = Segment(l); return global::Module1.gtv(&s); }
 
 		internal static sbyte* CallMethod_String_GetChars(BravaZa.String* s) => global::Module1.gsl(s);
 	}
@@ -141,11 +127,7 @@ namespace BravaZa.GeoCAD.Commands
 internal static unsafe partial class Module1
 {
 	/// <summary>Direction angle of (dy, dx) in grads in [0, 400): 0 along +X, 100 along +Y.</summary>
-	internal static double Azimuth(double dy, double dx)
-	{
-		double a = Math.Atan2(dy, dx) * 200.0 / Math.PI;
-		return a < 0 ? a + 400.0 : a;
-	}
+	internal static double Azimuth(double dy, double dx) => Bearing(0, 0, dy, dx);
 
 	/// <summary>Allocates a helper of the given kind for a command and registers it among the command's articles.</summary>
 	internal static BravaZa.GeoCAD.HelperObject* HelperConstruct(T.Command* command, BravaZa.GeoCAD.Commands.HelperObject managed, BravaZa.GeoCAD.HelperKind kind, int size)
