@@ -135,17 +135,17 @@ internal static unsafe partial class Module1
 					G.Types.Vertex3D a = chain.SegmentStart(s), b = chain.SegmentEnd(s);
 					double length = Dist(a, b);
 					if (length < minDist || length == 0) continue;
-					double angle = Math.Atan2(b.X - a.X, b.Y - a.Y) * 200 / Math.PI;
+					double angle = Bearing(a.Y, a.X, b.Y, b.X) - 100;
 					if (angle < 0) angle += 400;
 					if (angle > 100 && angle <= 300) angle -= 200;
 					var text = (G.Text3D*)NewInLayer(ObjectType.Text, layer, true);
-					text->Vertex.Y = (a.Y + b.Y) / 2;
-					text->Vertex.X = (a.X + b.X) / 2;
+					var middle = new G.Types.Vertex2D { Y = (a.Y + b.Y) / 2, X = (a.X + b.X) / 2 };
 					text->Vertex.Z = (a.Z + b.Z) / 2;
 					text->Angle = (float)angle;
 					text->ApplicationType = ApplicationPoint.CenterBottom;
-					set_ApplicationPoint(text, (G.Types.Vertex2D*)&text->Vertex);
 					StringAssign(&text->Text, BravaZa.GeoCAD.Models.HostApplication.Format(length, 2));
+					GeometryUpdate((G.Geometry*)text);
+					set_ApplicationPoint(text, &middle);
 				}
 	}
 
