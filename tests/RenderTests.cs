@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
@@ -123,6 +124,16 @@ namespace GeoCAD.Tests
 			control.Renderer.FillPolygon = true;
 			project.Draw();
 			Assert.Equal(Red, Pixel(40, 80));
+
+			var text = layer.CreateText(true);
+			text.Text = "HH";
+			text.Height = 10;
+			text.Angle = 100;
+			text.Y = 120;
+			text.X = 50;
+			project.Draw();
+			using (var image = control.Snapshot())
+				Assert.Contains(Red, Enumerable.Range(121, 9).SelectMany(x => Enumerable.Range(51, 14).Select(y => image.GetPixel(x, y).ToArgb())));
 		}
 
 		[Fact]

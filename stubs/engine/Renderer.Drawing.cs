@@ -305,7 +305,7 @@ namespace BravaZa.GeoCAD
 			using (var pen = NewPen(symbol)) g.DrawEllipse(pen, at.X - radius, at.Y - radius, 2 * radius, 2 * radius);
 		}
 
-		/// <summary>The text at its point, its height in map units, turned by its angle (grads, anticlockwise).</summary>
+		/// <summary>The text at its point, its height in map units, turned by its angle (grads, clockwise).</summary>
 		void Text(IText3D text)
 		{
 			if (string.IsNullOrEmpty(text.Text)) return;
@@ -322,7 +322,7 @@ namespace BravaZa.GeoCAD
 			{
 				var state = g.Save();
 				g.TranslateTransform(at.X, at.Y);
-				g.RotateTransform(-text.Angle * 0.9f);
+				g.RotateTransform(text.Angle * 0.9f);
 				g.DrawString(text.Text, font, brush, 0, -height);
 				g.Restore(state);
 			}
