@@ -178,7 +178,8 @@ namespace GeoCAD.Tests
 			Assert.Equal(180, line.First.Y);
 
 			var arrow = new HelperLineWithArrow(command) { StrokeColor = 12, First = new Vertex3D(120, 20, 0), Last = new Vertex3D(180, 20, 0) };
-			var rect = new HelperRect(command) { First = new Vertex2D(60, 40), Last = new Vertex2D(20, 10) };
+			project.ActiveLayer.ColorValue = Color.Red;
+			var rect = new HelperRect(command) { First = new Vertex2D(60, 40), Last = new Vertex2D(20, 10), Filled = true, FillColor = -1 };
 			IExtent extent = rect;
 			Assert.Equal(new[] { 10.0, 20, 40, 60 }, new[] { extent.Bottom, extent.Left, extent.Top, extent.Right });
 			Assert.Equal(40, rect.Width);
@@ -210,6 +211,8 @@ namespace GeoCAD.Tests
 				Assert.NotEqual(image.GetPixel(100, 80).ToArgb(), image.GetPixel(100, 50).ToArgb());
 				Assert.Equal(image.GetPixel(140, 80).ToArgb(), image.GetPixel(172, 77).ToArgb());
 				Assert.NotEqual(image.GetPixel(140, 80).ToArgb(), image.GetPixel(140, 77).ToArgb());
+				Assert.Equal((HostApplication.GetPaletteColor(12).ToArgb(), HostApplication.GetPaletteColor(project.SelectColor).ToArgb(), project.ActiveLayer.ColorValue.ToArgb()),
+					(image.GetPixel(100, 50).ToArgb(), image.GetPixel(40, 75).ToArgb(), image.GetPixel(20, 75).ToArgb()));
 			}
 			command.Dispose();
 			Assert.Equal(IntPtr.Zero, line.Handle);

@@ -411,8 +411,7 @@ namespace BravaZa.GeoCAD
 		internal void Helper(IHelperObject helper)
 		{
 			if (!helper.Visible) return;
-			var c = Color.FromArgb(helper.StrokeColor);
-			if (c.A == 0) c = Color.FromArgb(255, c);
+			var c = HelperColor(helper.StrokeColor);
 			using (var pen = new Pen(c, Math.Max(1, helper.StrokeWidth)) { DashStyle = helper.PenStyle })
 			using (var brush = new SolidBrush(c))
 				switch (helper)
@@ -424,13 +423,13 @@ namespace BravaZa.GeoCAD
 						var a = Screen(r, rect.Left, rect.Top);
 						var b = Screen(r, rect.Right, rect.Bottom);
 						var box = RectangleF.FromLTRB(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y));
-						if (rect.Filled) using (var fill = new SolidBrush(Opaque(rect.FillColor))) g.FillRectangle(fill, box);
+						if (rect.Filled) using (var fill = new SolidBrush(HelperColor(rect.FillColor))) g.FillRectangle(fill, box);
 						g.DrawRectangle(pen, box.X, box.Y, box.Width, box.Height);
 						break;
 					case IHelperCircle circle:
 						var centre = Screen(r, circle.Y, circle.X);
 						float radius = circle.PixelRadius ? (float)circle.Radius : Pixels(circle.Radius);
-						if (circle.Filled) using (var fill = new SolidBrush(Opaque(circle.FillColor))) g.FillEllipse(fill, centre.X - radius, centre.Y - radius, 2 * radius, 2 * radius);
+						if (circle.Filled) using (var fill = new SolidBrush(HelperColor(circle.FillColor))) g.FillEllipse(fill, centre.X - radius, centre.Y - radius, 2 * radius, 2 * radius);
 						g.DrawEllipse(pen, centre.X - radius, centre.Y - radius, 2 * radius, 2 * radius);
 						break;
 					case IHelperArc arc:
@@ -468,10 +467,17 @@ namespace BravaZa.GeoCAD
 				}
 		}
 
-		static Color Opaque(int argb)
+		/// <summary>A helper's colour as AbstractCommand gives it: a palette index; 0 the active layer's colour, -1 the select colour, -2 the background, -3 its inverse.</summary>
+		Color HelperColor(int value)
 		{
-			var c = Color.FromArgb(argb);
-			return c.A == 0 ? Color.FromArgb(255, c) : c;
+			switch (value)
+			{
+				case 0: return owner?.ActiveLayer?.ColorValue ?? Color.Black;
+				case -1: return Models.HostApplication.GetPaletteColor(owner?.SelectColor ?? 0);
+				case -2: return Models.HostApplication.GetPaletteColor(r->Show.Default);
+				case -3: var back = Models.HostApplication.GetPaletteColor(r->Show.Default); return Color.FromArgb(255 - back.R, 255 - back.G, 255 - back.B);
+				default: return Models.HostApplication.GetPaletteColor((byte)value);
+			}
 		}
 		#endregion
 	}
