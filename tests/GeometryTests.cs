@@ -161,6 +161,9 @@ namespace GeoCAD.Tests
 			Assert.True(line.LocationForExtent(new Extent(2, 2, 20, 20), GeometryLocation.Intersect));
 			Assert.False(line.LocationForRing(Ring(RingState.Positive, 20, 20, 30, 20, 30, 30), GeometryLocation.All));
 			Assert.Equal((0.0, 10.0), (square.Extent.Left, square.Extent.Top));
+			var crossings = new List<IVertex3D>();
+			ProjectTests.Line(layer, 2, 5, 2, 20).Intersect(square, crossings);
+			Assert.Equal((2.0, 10.0), (crossings.Single().Y, crossings.Single().X));
 		}
 
 		[Fact] // J7

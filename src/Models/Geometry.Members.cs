@@ -90,7 +90,7 @@ public abstract unsafe partial class Geometry
     {
         var points = global::Module1.GeometryIntersections(nativeWrapper, (BravaZa.GeoCAD.Geometry*)geometry.Handle);
         foreach (var p in points)
-            @out.Add(new Vertex3D(global::Module1.ConstructVertex3D((Types.Vertex3D*)global::Module1.@new(20u), p.Y, p.X, double.IsNaN(p.Z) ? 0f : (float)p.Z)));
+            @out.Add(new Vertex3D(global::Module1.ConstructVertex3D((Types.Vertex3D*)global::Module1.@new(20u), p.X, p.Y, double.IsNaN(p.Z) ? 0f : (float)p.Z)));
         GC.KeepAlive(this);
         return points.Count > 0;
     }
