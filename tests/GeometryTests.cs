@@ -43,6 +43,12 @@ namespace GeoCAD.Tests
 			public void Transform(IVertex2D v) { v.Y += 1; v.X += 2; }
 		}
 
+		sealed class Double : ITransform
+		{
+			public void Transform<T>(IEnumerable<T> array) where T : class, IVertex2D { foreach (var v in array) Transform(v); }
+			public void Transform(IVertex2D v) { v.Y *= 2; v.X *= 2; }
+		}
+
 		[Fact] // J1
 		public void FactoryWrapsEachKindAndSharesTheRecord()
 		{
@@ -142,6 +148,8 @@ namespace GeoCAD.Tests
 			arc.Radius = 5; arc.StartAngle = 50; arc.SweepAngle = 100;
 			arc.Transform(new Shift());
 			Assert.Equal((1.0, 2.0, 50.0, 100.0), (arc.Y, arc.X, Math.Round(arc.StartAngle, 9), Math.Round(arc.SweepAngle, 9)));
+			arc.Transform(new Double());
+			Assert.Equal(10, arc.Radius, 9);
 		}
 
 		[Fact] // J6 and the hit code GMath decodes

@@ -184,8 +184,9 @@ namespace BravaZa.GeoCAD.Models
 			transform.Transform(sweep);
 			transform.Transform((IVertex2D)this);
 			
-			// The start angle is the direction from the new centre to the moved start point; the
-			// sweep is the angle from there to the moved end point, turning the arc's own way.
+			// The radius and start angle are the distance and direction from the new centre to the moved
+			// start point; the sweep is the angle from there to the moved end point, turning the arc's own way.
+			Radius = Distance (start);
 			StartAngle = GMath.Angle (this, start);
 			SweepAngle = GMath.CheckAngle (GMath.Angle (this, sweep) - StartAngle) - (SweepAngle < 0 ? 400 : 0);
 		}
