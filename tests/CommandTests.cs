@@ -268,6 +268,11 @@ namespace GeoCAD.Tests
 			Assert.Equal(4, ring.Count);
 			Assert.True(ring[0].IsSame(ring[3]));
 			Assert.True(ring[2].IsSame(points[2]));
+			HostApplication.CreateRing(r => ring = r);
+			Click(points[0].Y, points[0].X);
+			Click(points[1].Y, points[1].X);
+			Click(150, 90, MouseButtons.Right);
+			Assert.Null(ring);
 
 			IVertex2D picked = new Vertex2D(1, 1);
 			new CreatePoint(project, v => picked = v, 0);

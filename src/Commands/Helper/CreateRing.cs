@@ -117,11 +117,11 @@ namespace BravaZa.GeoCAD.Commands.Helper
         {
             if (e.Button == MouseButtons.Right)
             {
-                // More than 3 entries means at least two placed vertices besides the first. For
-                // example, 5 entries gives a ring of 4: three placed vertices plus the closing
-                // copy. With 3 or fewer, the callback gets null.
+                // More than 4 entries means at least three placed vertices besides the rubber-band
+                // and closing ones. For example, 5 entries gives a ring of 4: three placed vertices
+                // plus the closing copy. With 4 or fewer, the callback gets null.
                 int count = _helperPoly.Count;
-                if (count > 3)
+                if (count > 4)
                 {
                     LinearRing ring = new LinearRing(count - 1, RingState.Positive);
                     // Drops the rubber-band vertex so the first count-1 entries are exactly the
