@@ -74,6 +74,8 @@ namespace GeoCAD.Tests
 			Assert.Equal(new Point(1, 1), raster.VertexToPoint(new Vertex2D(103, 496)));
 			Assert.Equal(false, raster.HasEmbeddedImagePlacement);
 			using (var bitmap = raster.GetRasterBitmap()) Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+			try { project.OpenRaster(Path.Combine(dir, "yok.png")); } catch (ArgumentException) { }
+			Assert.Single(project.Rasters);
 
 			raster.Scale(new Vertex2D(100, 500), 2, 1, false);
 			Assert.Equal(116, raster[2].Y, 9);

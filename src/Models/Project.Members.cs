@@ -331,9 +331,10 @@ namespace BravaZa.GeoCAD.Models
         /// <summary>Opens an image file as a raster of the project, in its raster list.</summary>
         public IRaster OpenRaster(string fileName)
         {
-            var raster = CreateRaster(true);
+            var raster = CreateRaster(false);
             raster.FilePath = fileName;
             raster.Open();
+            Rasters.Add(raster);
             return raster;
         }
         #endregion
