@@ -56,6 +56,7 @@ namespace GeoCAD.Tests
 			File.WriteAllText(Path.Combine(dir, "GeoCAD.modx"), $@"<Assemblies Path="""">
   <Assembly Id=""7"" Guid=""{TestModule.Id}"" File=""Deneme.dll"" Path=""Modules""><Class Name=""{typeof(TestModule).FullName}""/></Assembly>
   <Assembly Id=""8"" Guid=""x"" File=""Yok.dll"" Path=""Modules""><Class Name=""Yok.Modul""/></Assembly>
+  <Assembly Id=""9"" Guid=""y"" File=""Deneme.dll"" Path=""Modules""/>
 </Assemblies>");
 			var ribbon = new RibbonControl();
 			string cwd = Environment.CurrentDirectory;

@@ -52,7 +52,8 @@ public class XAssembly
 		}
 		set
 		{
-			_classes = value;
+			// Mono's XmlSerializer sets null when the entry lists no Class.
+			_classes = value ?? new XClass[0];
 		}
 	}
 
