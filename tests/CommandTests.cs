@@ -26,6 +26,8 @@ namespace GeoCAD.Tests
 		static IProject Next(IProject project, CommandFlags f) { next = f; return project; }
 
 		public override CommandFlags CommandFlag => flags ??= next;
+		public BravaZa.GeoCAD.Types.ObjectQuery Scope = BravaZa.GeoCAD.Types.ObjectQuery.All;
+		public override BravaZa.GeoCAD.Types.ObjectQuery CommandScope => Scope;
 		public override void Suspend() => Suspends++;
 		public override void Resume() => Resumes++;
 		public override void Execute() => Executes++;

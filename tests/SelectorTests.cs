@@ -93,6 +93,13 @@ namespace GeoCAD.Tests
 			selector.KeyDown(new KeyEventArgs(Keys.Space));
 			Click(100, 50, MouseButtons.Right);
 			Assert.Equal(new[] { text.Handle }, Handed());
+
+			owner.Scope = BravaZa.GeoCAD.Types.ObjectQuery.Point;
+			layer.CreateSmartObject(BravaZa.GeoCAD.Types.SmartObject.Yapilasma, true);
+			selector = new Selector(owner);
+			Ui.WhenShown<SelectorDialog>(dialog => Ui.Find<SimpleButton>(dialog, "simpleButton4").PerformClick());
+			selector.KeyDown(new KeyEventArgs(Keys.Space));
+			Assert.Equal(ObjectType.Point, Assert.Single(selector.Geometries).Type);
 		}
 
 		[Fact]

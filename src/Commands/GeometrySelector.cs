@@ -225,12 +225,7 @@ public unsafe partial class GeometrySelector : AbstractCommand
 
                 if (commandForm.ShowDialog() == DialogResult.OK)
                 {
-                    // Without the restriction, the dialog's choice goes straight to the native
-                    // flags and SelectState is left as it was.
-                    if (RestrictToOwnerScope)
-                        UpdateScope(SelectObject);
-                    else 
-                        nativeSelector->Flags = (int)SelectObject;
+                    UpdateScope(SelectObject & CommandScope);
 
                     switch (SelectionType)
                     {
