@@ -140,6 +140,7 @@ namespace GeoCAD.Tests
 			restore.PerformClick();
 			Assert.True(Ui.Find<CheckEdit>(again, "ceText3D").Checked);
 			Assert.False(Ui.Find<CheckEdit>(again, "cePoint3D").Checked);
+			Assert.False(Ui.Find<CheckEdit>(again, "ceSmartObject").Checked);
 			Assert.True(Ui.Find<CheckEdit>(again, "ceIntersect").Checked);
 			Assert.Equal("A*", Ui.Find<TextEdit>(again, "teText").Text);
 			again.Dispose();

@@ -1778,6 +1778,8 @@ namespace BravaZa.GeoCAD.CommandForms
             ceSpiral.Checked = (query & scope).HasFlag(ObjectQuery.Spiral);
             ceMapSheet.Checked = (query & scope).HasFlag(ObjectQuery.MapSheet);
             ceRaster.Checked = (query & scope).HasFlag(ObjectQuery.Raster);
+            ceBlockGeometry.Checked = (query & scope).HasFlag(ObjectQuery.Block);
+            ceSmartObject.Checked = (query & scope).HasFlag(ObjectQuery.SmartObject);
             teText.Text = Read("FilterText");
             var layers = Read("Layers");
             if (!string.IsNullOrWhiteSpace(layers))
