@@ -26,6 +26,8 @@ namespace GeoCAD.Tests
 		static IProject Next(IProject project, CommandFlags f) { next = f; return project; }
 
 		public override CommandFlags CommandFlag => flags ??= next;
+		public BravaZa.GeoCAD.Types.ObjectQuery Scope = BravaZa.GeoCAD.Types.ObjectQuery.All;
+		public override BravaZa.GeoCAD.Types.ObjectQuery CommandScope => Scope;
 		public override void Suspend() => Suspends++;
 		public override void Resume() => Resumes++;
 		public override void Execute() => Executes++;
@@ -271,6 +273,11 @@ namespace GeoCAD.Tests
 			Assert.Equal(4, ring.Count);
 			Assert.True(ring[0].IsSame(ring[3]));
 			Assert.True(ring[2].IsSame(points[2]));
+			HostApplication.CreateRing(r => ring = r);
+			Click(points[0].Y, points[0].X);
+			Click(points[1].Y, points[1].X);
+			Click(150, 90, MouseButtons.Right);
+			Assert.Null(ring);
 
 			IVertex2D picked = new Vertex2D(1, 1);
 			new CreatePoint(project, v => picked = v, 0);
