@@ -458,9 +458,12 @@ namespace GeoCAD.Tests
 		{
 			var p = Open();
 			var datum = p.Datum;
-			datum.Name = DatumType.ITRF;
 			datum.Projection = ProjectionType.TM3;
 			datum.DOM = 30;
+			var fresh = new Vertex2D(500000, 4400000);
+			GTransform.UTMToGeographic(fresh, datum);
+			Assert.Equal(30, fresh.Y, 6);
+			datum.Name = DatumType.ITRF;
 			using (var crs = p.CoordinateReferenceSystem)
 			{
 				Assert.True(crs.IsProjected);

@@ -188,6 +188,7 @@ namespace BravaZa.GeoCAD
 			selectColor = 84;
 			Visible = CADVisible = 1;
 			scale = 1000;
+			new Models.Datum(&p->datum).Name = datum.Name;
 			savedVersion = 0;
 			showConfigs.Raw.Insert(0, sizeof(ShowConfig));
 			showConfigs._Myfirst->Default = 7;
