@@ -427,7 +427,9 @@ namespace GeoCAD.Tests
 			var line = p.ActiveLayer.CreateLine(true);
 			line.Last = new Vertex3D(5, 5, 0);
 			string shp = Path.ChangeExtension(file, ".shp");
+			p.ActiveLayer.CreateText(true);
 			p.SaveAs(shp, null, action);
+			Assert.False(File.Exists(Path.ChangeExtension(file, null) + "_polygon.shp"));
 			var points = NetTopologySuite.IO.Esri.Shapefile.ReadAllFeatures(Path.ChangeExtension(file, null) + "_point.shp");
 			Assert.Equal(new NetTopologySuite.Geometries.Coordinate(1, 2), points.Single().Geometry.Coordinate);
 			Assert.Equal(p.ActiveLayer.Name, points.Single().Attributes["Layer"]);

@@ -99,7 +99,7 @@ namespace BravaZa.GeoCAD
 				for (int i = 0; shape != null && i < shape.NumGeometries; i++)
 				{
 					var part = shape.GetGeometryN(i);
-					if (part.IsEmpty) continue;
+					if (part.IsEmpty || part.Dimension == NetTopologySuite.Geometries.Dimension.Surface && part.Area == 0) continue;
 					if (!groups.TryGetValue(part.Dimension, out var list)) groups[part.Dimension] = list = new List<NetTopologySuite.Features.IFeature>();
 					list.Add(new NetTopologySuite.Features.Feature(part, attributes));
 				}
