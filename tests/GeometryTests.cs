@@ -466,6 +466,8 @@ namespace GeoCAD.Tests
 			find.Focus(0);
 			Assert.True(project.SelectedPolygons.Contains(hit));
 			Assert.True(project.ActiveRenderer.ViewPort.VertexIn(new Vertex2D(105, 105)));
+			find.Execute();
+			Assert.Single(find.Result);
 			find.Reset();
 			Assert.Empty(find.Result);
 		}

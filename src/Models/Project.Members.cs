@@ -184,6 +184,7 @@ namespace BravaZa.GeoCAD.Models
             using (var textFilter = string.IsNullOrEmpty(filter) ? null : new Utils.TextFilter(filter))
             {
                 bool found = false;
+                list.Clear();
                 foreach (IntPtr g in ProjectEngine.Geometries(nativeWrapper, options, query))
                 {
                     var geometry = ProjectEngine.Wrap((BravaZa.GeoCAD.Geometry*)g);
