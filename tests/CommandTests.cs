@@ -276,6 +276,10 @@ namespace GeoCAD.Tests
 			Click(150, 90, MouseButtons.Right);
 			Assert.Null(picked);
 			Assert.Equal(0, project.CommandManager.Count);
+			project.Snap.Point = false;
+			new CreatePoint(project, v => picked = v, 0);
+			Click(150, 90);
+			Assert.Equal(150.0, picked?.Y);
 		}
 
 		[Fact]

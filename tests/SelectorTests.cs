@@ -220,6 +220,12 @@ namespace GeoCAD.Tests
 			Pump(() => selector.Geometries.Count != 0);
 			Assert.Equal(new[] { a.Handle }, selector.Geometries.Select(g => g.Handle));
 			Assert.Same(selector, project.CommandManager.Last);
+			var free = Point(15, 30);
+			selector.DrawPoly();
+			foreach (var (y, x) in new[] { (5.0, 25.0), (25.0, 25.0), (25.0, 35.0), (5.0, 35.0) }) Click(y, x);
+			Click(60, 60, MouseButtons.Right);
+			Pump(() => selector.Geometries.Count > 1);
+			Assert.Contains(free.Handle, selector.Geometries.Select(g => g.Handle));
 		}
 
 		[Fact]

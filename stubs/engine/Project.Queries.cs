@@ -16,8 +16,19 @@ namespace BravaZa.GeoCAD
 	public unsafe partial struct Project
 	{
 		#region snapping
-		/// <summary>Snaps the vertex within the renderer's snap tolerance (no renderer: nothing to measure pixels by).</summary>
-		public bool CheckSnap(Vertex3D* vertex) => Renderer != null && CheckSnap(vertex, Renderer->CalcSnapTolerance());
+		/// <summary>
+		/// Snaps the vertex within the renderer's snap tolerance (no renderer: nothing to measure pixels by). With no snap kind on,
+		/// or while the newest geometry selector on the command stack says snapping is not active, the vertex is taken as it is.
+		/// </summary>
+		public bool CheckSnap(Vertex3D* vertex) => (snapSetting.Flags & SnapSetting.Kinds) == 0 || !SnapActive()
+			|| Renderer != null && CheckSnap(vertex, Renderer->CalcSnapTolerance());
+
+		bool SnapActive()
+		{
+			var commands = Models.HostApplication.GetProject(Self)?.CommandManager;
+			var selector = commands?.OfType<GeoCAD.Commands.GeometrySelector>().LastOrDefault();
+			return selector == null || selector.CheckSnapActive();
+		}
 
 		/// <summary>
 		/// Auto-snap of the mouse position; the point found is kept for the renderer's marker. The tolerance bounds
