@@ -158,6 +158,11 @@ namespace GeoCAD.Tests
 			Assert.Equal((30.0, 5.0), (Math.Round(coordinates[0][0], 9), coordinates[1][2]));
 			// (510000, 4410000) on GRS80, TM 3° with central meridian 30, k 1, as PROJ's tmerc gives it
 			Assert.Equal((30.11680519, 39.82405620), (Math.Round(coordinates[1][0], 8), Math.Round(coordinates[1][1], 8)));
+			var list = project.CreateList<IGeometry>();
+			list.Add(layer.Points.First());
+			using (var copy = new BravaZa.GeoCAD.Models.Project(list))
+				Assert.True(copy.ExportToKML(file, true, 0, false, true, 0, "", 0, 0, false));
+			Assert.False(project.ExportToKML(Path.Combine(file + ".d", "a.kml"), true, 0, false, true, 0, "", 0, 0, false));
 		}
 
 		[Fact]

@@ -41,9 +41,11 @@ internal static unsafe partial class Module1
 	internal static bool ExportToKML(BravaZa.GeoCAD.Project* native, sbyte* fileName, bool zByObject, byte showZStyle, bool checkZeroZ, bool byLayer,
 		double fixedZ, sbyte* folderName, double yShift, double xShift, bool fill)
 	{
-		IProject project = HostApplication.GetProject(native);
+		int selectColor = native->selectColor;
+		IProject project = new BravaZa.GeoCAD.Models.Project(native, false);
+		native->selectColor = selectColor; // the wrapper's constructor sets its own
 		string file = Marshal.PtrToStringAnsi((IntPtr)fileName);
-		if (project == null || string.IsNullOrEmpty(file)) return false;
+		if (string.IsNullOrEmpty(file) || !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(file)))) return false;
 		IDatum datum = project.Datum;
 		string mode = showZStyle == 0 ? "clampToGround" : showZStyle == 1 ? "absolute" : "relativeToGround";
 		var settings = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
