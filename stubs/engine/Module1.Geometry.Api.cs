@@ -131,17 +131,6 @@ internal static unsafe partial class Module1
 		for (int i = 0; i < list->Count(); i++) d->Geometries.Add(GeometryClone(*list->GetGeometry((uint)i)));
 	}
 
-	/// <summary>A block of a layer placing a definition at (0, 0) with the given scale (not added to the layer).</summary>
-	internal static G.BlockGeometry* BlockGeometryNew(G.Layer* layer, G.BlockGeometryDef* def, double scale)
-	{
-		var b = (G.BlockGeometry*)GeometryNew(ObjectType.Block, layer);
-		b->Definition = def;
-		b->ScaleFactorX = b->ScaleFactorY = scale;
-		if (def != null) StringCopy(&b->Name, &def->Name);
-		UpdateBlock(b);
-		return b;
-	}
-
 	static void BlockPartsClear(G.BlockGeometry* b)
 	{
 		for (uint i = 0; i < BravaZa_IntVector_Size(&b->Parts); i++) GeometryDelete(*(G.Geometry**)BravaZa_IntVector_At(&b->Parts, i));
@@ -220,8 +209,6 @@ internal static unsafe partial class Module1
 		}
 		Polygon3D_Update(p);
 	}
-
-	internal static int CurveVertexCountOf(G.Curve3D* c) => (int)Vertex3DArrayCount(&c->Vertices);
 	#endregion
 
 	#region text layout (System.Drawing)
@@ -357,42 +344,9 @@ internal static unsafe partial class Module1
 	}
 	#endregion
 
-	#region symbol libraries and drawing
-	/// <summary>Symbol libraries by file number; each holds LineType.Symbol records. They are filled from symbol library files, which this tree does not hold.</summary>
-	static readonly Dictionary<int, List<IntPtr>> symbolLibraries = new Dictionary<int, List<IntPtr>>();
-
-	internal static int SymbolCount(int file) { lock (symbolLibraries) return symbolLibraries.TryGetValue(file, out var l) ? l.Count : 0; }
-
-	internal static G.LineType.Symbol* SymbolAt(int file, int index)
-	{
-		lock (symbolLibraries)
-			return symbolLibraries.TryGetValue(file, out var l) && index >= 0 && index < l.Count ? (G.LineType.Symbol*)l[index] : null;
-	}
-
-	/// <summary>Draws a symbol (its parts in symbol units, -0.5..0.5) scaled into a w x h box over the back colour.</summary>
-	internal static void DrawSymbol(Graphics g, int w, int h, int file, int index, Color stroke, Color back)
-	{
-		using (var b = new SolidBrush(back)) g.FillRectangle(b, 0, 0, w, h);
-		var s = SymbolAt(file, index);
-		if (s == null) return;
-		float k = Math.Min(w, h) * 0.9f;
-		PointF P(double y, double x) => new PointF((float)(w / 2.0 + y * k), (float)(h / 2.0 - x * k));
-		using (var pen = new Pen(stroke))
-			for (int i = 0; i < s->Parts.Count(); i++)
-			{
-				var part = *s->Parts.GetGeometry((uint)i);
-				if (part->Type == ObjectType.Circle)
-				{
-					var c = (G.Circle3D*)part;
-					var o = P(c->Vertex.Y - c->Radius, c->Vertex.X + c->Radius);
-					g.DrawEllipse(pen, o.X, o.Y, (float)(2 * c->Radius * k), (float)(2 * c->Radius * k));
-					continue;
-				}
-				var pts = new List<PointF>();
-				ForEachVertex(part, (v, z) => pts.Add(P(v->Y, v->X)));
-				if (pts.Count > 1) g.DrawLines(pen, pts.ToArray());
-			}
-	}
+	#region symbol libraries
+	/// <summary>A symbol of a library file: none, since this tree holds no symbol library files.</summary>
+	internal static G.LineType.Symbol* SymbolAt(int file, int index) => null;
 	#endregion
 }
 
@@ -404,14 +358,14 @@ namespace BravaZa.GeoCAD
 		internal static void* Allocate(uint size) => global::Module1.@new(size);
 		internal static void Free(void* p, uint size) => global::Module1.delete(p, size);
 		internal static SymbolDrawer* Construct(SymbolDrawer* mem, int width, int height) { mem->Width = width; mem->Height = height; return mem; }
-		internal static int GetSymbolCount(int file) => global::Module1.SymbolCount(file);
+		internal static int GetSymbolCount(int file) => 0;
 
-		/// <summary>Draws into the device context of a Graphics (colours are COLORREF 0x00BBGGRR).</summary>
+		/// <summary>Fills the device context of a Graphics with the back colour (COLORREF 0x00BBGGRR): there is no symbol to draw over it.</summary>
 		internal static void Draw(SymbolDrawer* d, HDC__* hdc, int file, int index, uint stroke, uint back)
 		{
-			Color C(uint c) => Color.FromArgb((int)(c & 0xFF), (int)((c >> 8) & 0xFF), (int)((c >> 16) & 0xFF));
 			using (var g = Graphics.FromHdc((IntPtr)hdc))
-				global::Module1.DrawSymbol(g, d->Width, d->Height, file, index, C(stroke), C(back));
+			using (var b = new SolidBrush(Color.FromArgb((int)(back & 0xFF), (int)((back >> 8) & 0xFF), (int)((back >> 16) & 0xFF))))
+				g.FillRectangle(b, 0, 0, d->Width, d->Height);
 		}
 	}
 

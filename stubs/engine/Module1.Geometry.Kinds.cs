@@ -561,18 +561,6 @@ internal static unsafe partial class Module1
 		while (n < 12 && ((byte*)f)[n] != 0) n++;
 		return n;
 	}
-
-	/// <summary>Resizes the feature array of a smart object (new features visible, scale 1).</summary>
-	internal static void SmartObjectSetFeatureCount(G.SmartObject* s, int count)
-	{
-		int old = (int)(s->Features._Finish - s->Features._Start);
-		var block = count == 0 ? null : (G.SmartObjectFeature*)@new((uint)(count * 16));
-		if (old > 0) Buffer.MemoryCopy(s->Features._Start, block, count * 16, Math.Min(old, count) * 16);
-		for (int i = old; i < count; i++) { block[i].ScaleFactor = 1; block[i].Visible = 1; }
-		if (s->Features._Start != null) delete(s->Features._Start);
-		s->Features._Start = block;
-		s->Features._Finish = block + count;
-	}
 	#endregion
 
 	#region Datum

@@ -286,7 +286,6 @@ internal static unsafe partial class Module1
 	internal static T.Vertex3D* Vertex3DArrayFirst(T.Vertex3DArray* a) => (T.Vertex3D*)ArrData(&a->Block);
 	internal static T.Vertex3D* Vertex3DArrayLast(T.Vertex3DArray* a) => Vertex3DArrayCount(a) == 0 ? null : Vertex3DArrayAt(a, Vertex3DArrayCount(a) - 1);
 	internal static void Vertex3DArrayAdd(T.Vertex3DArray* a, T.Vertex3D* v) => ArrInsert(&a->Block, Vertex3DArrayCount(a), v, 20);
-	internal static void Vertex3DArrayAdd(T.Vertex3DArray* a, T.Vertex3D v) => Vertex3DArrayAdd(a, &v);
 	internal static void Vertex3DArrayInsert(T.Vertex3DArray* a, uint i, T.Vertex3D* v) => ArrInsert(&a->Block, i, v, 20);
 	internal static void Vertex3DArrayEraseAt(T.Vertex3DArray* a, uint i) => ArrErase(&a->Block, i, 1, 20);
 	internal static void Vertex3DArrayResize(T.Vertex3DArray* a, uint n) => ArrResize(&a->Block, n, 20);

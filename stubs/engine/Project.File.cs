@@ -48,9 +48,6 @@ namespace BravaZa.GeoCAD
 	{
 		internal UserDataStore UserData => (UserDataStore)GCHandle.FromIntPtr(userData).Target;
 
-		/// <summary>Writes the project to its file name through the save action's callbacks.</summary>
-		public void Save(WinSaveIOAction* action) => SaveAs(FileName(), action);
-
 		public void SaveAs(sbyte* file, WinSaveIOAction* action)
 		{
 			string path = Marshal.PtrToStringAnsi((IntPtr)file);

@@ -96,7 +96,6 @@ namespace BravaZa.GeoCAD
 		}
 
 		static double Distance(Vertex3D a, Vertex3D b) => Math.Sqrt((a.Y - b.Y) * (a.Y - b.Y) + (a.X - b.X) * (a.X - b.X));
-		static double Distance(Vertex2D a, Vertex3D b) => Math.Sqrt((a.Y - b.Y) * (a.Y - b.Y) + (a.X - b.X) * (a.X - b.X));
 
 		static Vertex3D Lerp(Vertex3D a, Vertex3D b, double t) =>
 			new Vertex3D { Y = a.Y + (b.Y - a.Y) * t, X = a.X + (b.X - a.X) * t, Z = (float)(a.Z + (b.Z - a.Z) * t) };

@@ -296,16 +296,6 @@ namespace BravaZa.GeoCAD
 		public void Scale(T.Vertex2D* reference, double sy, double sx, bool update) =>
 			ApplyMapTransform(new RasterAffineMatrix { A = sy, C = reference->Y * (1 - sy), E = sx, F = reference->X * (1 - sx) });
 
-		public void Move(double dy, double dx) => ApplyMapTransform(new RasterAffineMatrix { A = 1, C = dy, E = 1, F = dx });
-
-		/// <summary>Turns the placement about a map point by angle grads (clockwise, from north to east).</summary>
-		public void Rotate(T.Vertex2D* reference, double angle)
-		{
-			double a = angle * Math.PI / 200, cos = Math.Cos(a), sin = Math.Sin(a);
-			double y0 = reference->Y, x0 = reference->X;
-			ApplyMapTransform(new RasterAffineMatrix { A = cos, B = sin, C = y0 - cos * y0 - sin * x0, D = -sin, E = cos, F = x0 + sin * y0 - cos * x0 });
-		}
-
 		/// <summary>The point lies within tolerance of the frame or of a visible mask ring.</summary>
 		public bool IsPointOnVisibleBoundary(T.Vertex2D* p, double tolerance)
 		{
