@@ -150,15 +150,23 @@ namespace GeoCAD.Tests
 
 			uint c1 = command.CreateCanvas(false), c2 = command.CreateCanvas(true);
 			Assert.NotEqual(c1, c2);
+			var line = ProjectTests.Line(layer, 20, 60, 180, 60);
+			int Pixel() { using (var image = control.Snapshot()) return image.GetPixel(100, 40).ToArgb(); }
+			layer.ColorValue = Color.Red;
+			project.Draw(line);
+			int drawn = Color.Red.ToArgb(), selected = HostApplication.GetPaletteColor(project.SelectColor).ToArgb();
+			Assert.Equal(drawn, Pixel());
 			using (var ctx = command.BeginContext(c1))
 			{
-				ctx.Draw(ProjectTests.Line(layer, 20, 60, 180, 60), GeometryDrawParameter.Selected);
+				ctx.Draw(line, GeometryDrawParameter.Selected);
 				ctx.End(true);
 			}
-			int selected = HostApplication.GetPaletteColor(project.SelectColor).ToArgb();
-			using (var image = control.Snapshot()) Assert.Equal(selected, image.GetPixel(100, 40).ToArgb());
+			Assert.Equal(selected, Pixel());
+			using (var ctx = command.BeginContext(c1)) { ctx.ClearCanvas(); ctx.End(true); }
+			Assert.Equal(drawn, Pixel());
+			using (var ctx = command.BeginContext(c1)) { ctx.Draw(line, GeometryDrawParameter.Selected); ctx.End(true); }
 			command.DeleteCanvas(c1);
-			using (var image = control.Snapshot()) Assert.NotEqual(selected, image.GetPixel(100, 40).ToArgb());
+			Assert.Equal(drawn, Pixel());
 		}
 
 		[Fact]
@@ -216,21 +224,6 @@ namespace GeoCAD.Tests
 		}
 
 		[Fact]
-		public void CreatePolylineHandsBackTheClickedVertices()
-		{
-			var points = new[] { Point(10, 10), Point(60, 20), Point(90, 70) };
-			IPolyline3D result = null;
-			var called = false;
-			new CreatePolyline(project, p => { result = p; called = true; });
-			foreach (var p in points) Click(p.Y + 0.5, p.X);
-			Click(150, 50, MouseButtons.Right);
-			Pump(() => called);
-			Assert.Equal(3, result.Count);
-			for (int i = 0; i < 3; i++) Assert.True(result[i].IsSame(points[i]));
-			Assert.Equal(0, project.CommandManager.Count);
-		}
-
-		[Fact]
 		public void PolylineClicksUndoAndRedoDownToTheFirstPoint()
 		{
 			var a = Point(10, 10);
@@ -238,8 +231,8 @@ namespace GeoCAD.Tests
 			IPolyline3D result = null;
 			var command = new CreatePolyline(project, p => result = p);
 			Assert.False(command.UndoAvaible());
-			Click(a.Y, a.X);
-			Click(b.Y, b.X);
+			Click(a.Y + 0.5, a.X);
+			Click(b.Y + 0.5, b.X);
 			command.Undo();
 			command.Undo();
 			Assert.False(command.UndoAvaible());
@@ -249,7 +242,8 @@ namespace GeoCAD.Tests
 			Click(150, 50, MouseButtons.Right);
 			Pump(() => result != null);
 			Assert.Equal(2, result.Count);
-			Assert.True(result[1].IsSame(b));
+			Assert.True(result[0].IsSame(a) && result[1].IsSame(b));
+			Assert.Equal(0, project.CommandManager.Count);
 		}
 
 		[Fact]

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using BravaZa.GeoCAD.Interfaces;
 using BravaZa.GeoCAD.Models;
-using GeometryDrawParameter = BravaZa.GeoCAD.Types.GeometryDrawParameter;
 using Xunit;
 
 namespace GeoCAD.Tests
@@ -37,19 +36,6 @@ namespace GeoCAD.Tests
 		int Pixel(int x, int y)
 		{
 			using (var image = control.Snapshot()) return image.GetPixel(x, y).ToArgb();
-		}
-
-		[Fact]
-		public void ProjectWithRedLineRendersRedPixelsWhereTheLineIs()
-		{
-			Line(20, 60, 180, 60);
-			project.Draw();
-			Assert.Equal(Red, Pixel(100, 40));
-			Assert.Equal(Red, Pixel(21, 40));
-			Assert.NotEqual(Red, Pixel(100, 60));
-			Assert.NotEqual(Red, Pixel(10, 40));
-			Assert.Same(control.Renderer, project.ActiveRenderer);
-			Assert.Contains(control.Renderer, project.Renderers);
 		}
 
 		[Fact]
@@ -149,33 +135,6 @@ namespace GeoCAD.Tests
 			raster.Visible = false;
 			project.Draw();
 			Assert.NotEqual(Color.Lime.ToArgb(), Pixel(35, 15));
-		}
-
-		[Fact]
-		public void ContextsDrawOnACanvasOverTheImageUntilCleared()
-		{
-			var line = Line(20, 60, 180, 60);
-			layer.Visible = false;
-			project.Draw();
-			Assert.NotEqual(Red, Pixel(100, 40));
-			project.Draw(line);
-			Assert.Equal(Red, Pixel(100, 40));
-
-			project.Draw();
-			int selected = HostApplication.GetPaletteColor(project.SelectColor).ToArgb();
-			using (var ctx = control.Renderer.BeginContext(1))
-			{
-				ctx.ClearCanvas();
-				ctx.Draw(line, GeometryDrawParameter.Selected);
-				ctx.End(true);
-			}
-			Assert.Equal(selected, Pixel(100, 40));
-			using (var ctx = control.Renderer.BeginContext(1))
-			{
-				ctx.ClearCanvas();
-				ctx.End(true);
-			}
-			Assert.NotEqual(selected, Pixel(100, 40));
 		}
 
 		[Fact]

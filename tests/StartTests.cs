@@ -32,6 +32,7 @@ namespace GeoCAD.Tests
 				var control = form.DrawControl;
 				Assert.Same(control, project.ActiveControl);
 				Assert.Same(control.Renderer, project.ActiveRenderer);
+				Assert.Contains(control.Renderer, project.Renderers);
 				Assert.Empty(form.Plugins.ModuleList);
 				control.Dock = DockStyle.None;
 				control.ClientSize = new Size(200, 100);
@@ -57,7 +58,10 @@ namespace GeoCAD.Tests
 				using (var bitmap = new Bitmap(200, 100))
 				{
 					using (var g = Graphics.FromImage(bitmap)) Raise(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(100, 40).ToArgb());
+					int red = Color.Red.ToArgb();
+					Assert.Equal((red, red), (bitmap.GetPixel(100, 40).ToArgb(), bitmap.GetPixel(21, 40).ToArgb()));
+					Assert.NotEqual(red, bitmap.GetPixel(10, 40).ToArgb());
+					Assert.NotEqual(red, bitmap.GetPixel(100, 60).ToArgb());
 				}
 
 				form.Close();
