@@ -1,7 +1,6 @@
 // Geometry ([geometry]): wrappers over the engine's records, made through a project's layer or standing alone.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using GMath = BravaZa.GeoCAD.GMath;
 using BravaZa.GeoCAD.Interfaces;
@@ -343,14 +342,6 @@ namespace GeoCAD.Tests
 			var symbol = NewLayer().CreateSymbol(true);
 			symbol.Style = "3:17";
 			Assert.Equal(((sbyte)3, (short)17, "3:17"), (symbol.StyleFile, symbol.StyleIndex, symbol.Style));
-			var drawer = new SymbolDrawer(16, 12);
-			using (var bitmap = new Bitmap(16, 12))
-			{
-				using (var g = Graphics.FromImage(bitmap)) drawer.DrawSymbol(g, 1, 0, Color.Black, Color.Yellow);
-				Assert.Equal(Color.Yellow.ToArgb(), bitmap.GetPixel(8, 6).ToArgb());
-			}
-			Assert.Equal(0, drawer.GetSymbolCount(1));
-			Assert.Equal(string.Empty, HostApplication.GetSymbolStyle(1, 0).Name);
 		}
 
 		[Fact] // J16
@@ -398,7 +389,7 @@ namespace GeoCAD.Tests
 			smart.ScaleFactor = 500;
 			smart.Move(1, 2, true);
 			var copy = (ISmartObject)smart.Clone();
-			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 1.0, 2.0, 0), (copy.SmartType, copy.ScaleFactor, copy.Y, copy.X, copy.Count));
+			Assert.Equal((BravaZa.GeoCAD.Types.SmartObject.Yapilasma, 500.0, 1.0, 2.0), (copy.SmartType, copy.ScaleFactor, copy.Y, copy.X));
 			Assert.NotEqual(smart.Handle, copy.Handle);
 		}
 

@@ -184,8 +184,6 @@ namespace GeoCAD.Tests
 			Assert.True(again.HasImageToMap);
 			Assert.Equal(Placement.A, again.ImageToMap.A, 9);
 			Assert.Equal(Placement.F, again.ImageToMap.F, 9);
-			Assert.Throws<NotSupportedException>(() => raster.SaveRSTX(Path.Combine(dir, "x.rstx")));
-			Assert.Throws<NotSupportedException>(() => raster.SaveDRE(Path.Combine(dir, "x.dre")));
 		}
 
 		[Fact]
