@@ -167,6 +167,10 @@ namespace GeoCAD.Tests
 			Assert.False(raster.HasMaskChanges);
 			Assert.Equal(new[] { RasterRingType.OutTransparent, RasterRingType.InTransparent }, new[] { raster.GetRing(0).Type, raster.GetRing(1).Type });
 			Assert.Equal(3, raster.GetRing(1).Vertices.Length);
+			raster.RemoveRingAt(1);
+			raster.AddRing(FirstPixel(RasterRingType.InTransparent));
+			using (var bitmap = raster.GetRasterBitmap())
+				Assert.Equal(new[] { 0, 255, 255, 255, 255, 255, 255, 255 }, Enumerable.Range(0, 8).Select(i => (int)bitmap.GetPixel(i % 4, i / 4).A));
 		}
 
 		[Fact]

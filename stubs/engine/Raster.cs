@@ -479,41 +479,48 @@ namespace BravaZa.GeoCAD
 		public void SaveRSTX(sbyte* fileName) => throw new NotSupportedException("The RSTX raster format is not known to this engine stand-in.");
 		public void SaveDRE(sbyte* fileName) => throw new NotSupportedException("The DRE raster format is not known to this engine stand-in.");
 
-		/// <summary>A copy of the image where the visible masks have made pixels transparent.</summary>
+		/// <summary>A copy of the image where the visible masks have made pixels transparent: a pixel is hidden when
+		/// its centre lies inside an InTransparent ring or outside an OutTransparent one.</summary>
 		public Bitmap GetRasterBitmap()
 		{
 			var source = Bitmap;
 			if (source == null) return null;
 			var result = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb);
-			using (var g = Graphics.FromImage(result))
+			using (var g = Graphics.FromImage(result)) g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
+			var data = result.LockBits(new Rectangle(0, 0, result.Width, result.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			for (var ring = Rings.First; ring < Rings.Last; ring++)
 			{
-				g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
-				g.CompositingMode = CompositingMode.SourceCopy;
-				for (var ring = Rings.First; ring < Rings.Last; ring++)
+				if ((*ring)->Visible != 1 || (*ring)->Count < 3) continue;
+				var p = PixelPoints(*ring);
+				bool outside = (*ring)->Type == (int)RasterRingType.OutTransparent;
+				for (int row = 0; row < data.Height; row++)
 				{
-					if ((*ring)->Visible != 1 || (*ring)->Count < 3) continue;
-					using (var path = PixelPath(*ring))
-					using (var region = new Region(path))
+					double y = row + 0.5;
+					var crossings = new List<double>();
+					for (int i = 0, j = p.Length - 1; i < p.Length; j = i++)
+						if ((p[i].Y > y) != (p[j].Y > y)) crossings.Add(p[j].X + (y - p[j].Y) * (p[i].X - p[j].X) / (p[i].Y - p[j].Y));
+					crossings.Sort();
+					var pixel = (byte*)data.Scan0 + row * data.Stride;
+					for (int col = 0, left = 0; col < data.Width; col++)
 					{
-						if ((*ring)->Type == (int)RasterRingType.OutTransparent) region.Complement(new Rectangle(0, 0, source.Width, source.Height));
-						g.FillRegion(Brushes.Transparent, region);
+						while (left < crossings.Count && crossings[left] < col + 0.5) left++;
+						if ((left % 2 == 1) != outside) pixel[col * 4 + 3] = 0;
 					}
 				}
 			}
+			result.UnlockBits(data);
 			return result;
 		}
 
-		GraphicsPath PixelPath(RasterRing* ring)
+		(double X, double Y)[] PixelPoints(RasterRing* ring)
 		{
-			var points = new PointF[ring->Count];
+			var points = new (double X, double Y)[ring->Count];
 			for (int i = 0; i < points.Length; i++)
 			{
 				MapToPixel(ring->Vertices[i].Y, ring->Vertices[i].X, out double col, out double row);
-				points[i] = new PointF((float)col, (float)row);
+				points[i] = (col, row);
 			}
-			var path = new GraphicsPath();
-			path.AddPolygon(points);
-			return path;
+			return points;
 		}
 
 		/// <summary>A new raster of the image part inside the ring (pixels outside it transparent), placed where that part lies.</summary>
