@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -94,6 +95,11 @@ namespace GeoCAD.Tests
 			Assert.True(Raster.NeedsPyramidCache(Png(), 7));
 			Assert.False(Raster.NeedsPyramidCache(Png(), 8));
 			Assert.False(Raster.NeedsPyramidCache(Path.Combine(dir, "missing.png")));
+
+			string tif = Path.Combine(dir, "geo.tif");
+			Process.Start(new ProcessStartInfo("gdal_translate", $"-q -a_ullr 100 500 108 494 \"{Png()}\" \"{tif}\"") { UseShellExecute = false }).WaitForExit();
+			var geo = project.OpenRaster(tif);
+			Assert.Equal((true, 108.0, 494.0), (geo.HasEmbeddedImagePlacement == true, geo[2].Y, geo[2].X));
 		}
 
 		static void SetCorners(IMapSheet sheet, double left, double top, double right, double bottom)

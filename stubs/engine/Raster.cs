@@ -391,22 +391,25 @@ namespace BravaZa.GeoCAD
 		#region image and files
 		/// <summary>Reads the image (ImagePath, else FilePath) and, when there is one, its world file (FilePath
 		/// when that is not the image, else the one beside the image); the placement comes from the world file, else
-		/// the image is placed one map unit a pixel with its bottom-left corner at the origin.</summary>
+		/// the GeoTIFF's own tags, else the image is placed one map unit a pixel with its bottom-left corner at the origin.</summary>
 		public void Open()
 		{
 			string path = Str(ImagePath) ?? Str(FilePath);
 			SetImagePath(path);
 			Bitmap bitmap;
+			RasterAffineMatrix embedded = default;
 			using (var source = new Bitmap(path))
 			{
 				bitmap = new Bitmap(source);
-				EmbeddedPlacement = source.PropertyIdList.Any(id => id == 33550 || id == 33922 || id == 34264) ? 1 : 0;
+				EmbeddedPlacement = source.RawFormat.Equals(ImageFormat.Tiff) && ReadGeoTiff(path, out embedded) ? 1 : 0;
 			}
 			SetImage(bitmap);
 			string reference = Str(FilePath);
 			if (reference == null || reference == path || !File.Exists(reference)) reference = WorldFileOf(path);
 			if (reference != null && File.Exists(reference) && ReadWorldFile(reference, out var m))
 				InitializeAffinePlacement(m, Identity);
+			else if (EmbeddedPlacement == 1)
+				InitializeAffinePlacement(embedded, Identity);
 			else
 			{
 				InitializeAffinePlacement(new RasterAffineMatrix { A = 1, E = -1, F = ImageHeight }, Identity);
@@ -433,6 +436,23 @@ namespace BravaZa.GeoCAD
 			m.C = v[4] - (m.A + m.B) / 2;
 			m.F = v[5] - (m.D + m.E) / 2;
 			return true;
+		}
+
+		/// <summary>The placement that a GeoTIFF's tags give: ModelTransformation (34264), else ModelPixelScale (33550)
+		/// with the first ModelTiepoint (33922); libgdiplus does not list these tags.</summary>
+		static bool ReadGeoTiff(string path, out RasterAffineMatrix m)
+		{
+			m = default;
+			using (var tiff = BitMiracle.LibTiff.Classic.Tiff.Open(path, "r"))
+			{
+				double[] Doubles(int tag) => tiff?.GetField((BitMiracle.LibTiff.Classic.TiffTag)tag)?[1].ToDoubleArray();
+				double[] t = Doubles(34264), scale = Doubles(33550), tie = Doubles(33922);
+				if (t != null && t.Length >= 8) m = new RasterAffineMatrix { A = t[0], B = t[1], C = t[3], D = t[4], E = t[5], F = t[7] };
+				else if (scale != null && scale.Length >= 2 && tie != null && tie.Length >= 6)
+					m = new RasterAffineMatrix { A = scale[0], C = tie[3] - tie[0] * scale[0], E = -scale[1], F = tie[4] + tie[1] * scale[1] };
+				else return false;
+				return true;
+			}
 		}
 
 		static void WriteWorldFile(string path, RasterAffineMatrix m)
