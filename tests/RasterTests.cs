@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -96,6 +97,11 @@ namespace GeoCAD.Tests
 			Assert.True(Raster.NeedsPyramidCache(Png(), 7));
 			Assert.False(Raster.NeedsPyramidCache(Png(), 8));
 			Assert.False(Raster.NeedsPyramidCache(Path.Combine(dir, "missing.png")));
+
+			string tif = Path.Combine(dir, "geo.tif");
+			Process.Start(new ProcessStartInfo("gdal_translate", $"-q -a_ullr 100 500 108 494 \"{Png()}\" \"{tif}\"") { UseShellExecute = false }).WaitForExit();
+			var geo = project.OpenRaster(tif);
+			Assert.Equal((true, 108.0, 494.0), (geo.HasEmbeddedImagePlacement == true, geo[2].Y, geo[2].X));
 		}
 
 		static void SetCorners(IMapSheet sheet, double left, double top, double right, double bottom)
@@ -169,6 +175,10 @@ namespace GeoCAD.Tests
 			Assert.False(raster.HasMaskChanges);
 			Assert.Equal(new[] { RasterRingType.OutTransparent, RasterRingType.InTransparent }, new[] { raster.GetRing(0).Type, raster.GetRing(1).Type });
 			Assert.Equal(3, raster.GetRing(1).Vertices.Length);
+			raster.RemoveRingAt(1);
+			raster.AddRing(FirstPixel(RasterRingType.InTransparent));
+			using (var bitmap = raster.GetRasterBitmap())
+				Assert.Equal(new[] { 0, 255, 255, 255, 255, 255, 255, 255 }, Enumerable.Range(0, 8).Select(i => (int)bitmap.GetPixel(i % 4, i / 4).A));
 		}
 
 		[Fact]

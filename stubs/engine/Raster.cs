@@ -381,22 +381,25 @@ namespace BravaZa.GeoCAD
 		#region image and files
 		/// <summary>Reads the image (ImagePath, else FilePath) and, when there is one, its world file (FilePath
 		/// when that is not the image, else the one beside the image); the placement comes from the world file, else
-		/// the image is placed one map unit a pixel with its bottom-left corner at the origin.</summary>
+		/// the GeoTIFF's own tags, else the image is placed one map unit a pixel with its bottom-left corner at the origin.</summary>
 		public void Open()
 		{
 			string path = Str(ImagePath) ?? Str(FilePath);
 			SetImagePath(path);
 			Bitmap bitmap;
+			RasterAffineMatrix embedded = default;
 			using (var source = new Bitmap(path))
 			{
 				bitmap = new Bitmap(source);
-				EmbeddedPlacement = source.PropertyIdList.Any(id => id == 33550 || id == 33922 || id == 34264) ? 1 : 0;
+				EmbeddedPlacement = source.RawFormat.Equals(ImageFormat.Tiff) && ReadGeoTiff(path, out embedded) ? 1 : 0;
 			}
 			SetImage(bitmap);
 			string reference = Str(FilePath);
 			if (reference == null || reference == path || !File.Exists(reference)) reference = WorldFileOf(path);
 			if (reference != null && File.Exists(reference) && ReadWorldFile(reference, out var m))
 				InitializeAffinePlacement(m, Identity);
+			else if (EmbeddedPlacement == 1)
+				InitializeAffinePlacement(embedded, Identity);
 			else
 			{
 				InitializeAffinePlacement(new RasterAffineMatrix { A = 1, E = -1, F = ImageHeight }, Identity);
@@ -423,6 +426,23 @@ namespace BravaZa.GeoCAD
 			m.C = v[4] - (m.A + m.B) / 2;
 			m.F = v[5] - (m.D + m.E) / 2;
 			return true;
+		}
+
+		/// <summary>The placement that a GeoTIFF's tags give: ModelTransformation (34264), else ModelPixelScale (33550)
+		/// with the first ModelTiepoint (33922); libgdiplus does not list these tags.</summary>
+		static bool ReadGeoTiff(string path, out RasterAffineMatrix m)
+		{
+			m = default;
+			using (var tiff = BitMiracle.LibTiff.Classic.Tiff.Open(path, "r"))
+			{
+				double[] Doubles(int tag) => tiff?.GetField((BitMiracle.LibTiff.Classic.TiffTag)tag)?[1].ToDoubleArray();
+				double[] t = Doubles(34264), scale = Doubles(33550), tie = Doubles(33922);
+				if (t != null && t.Length >= 8) m = new RasterAffineMatrix { A = t[0], B = t[1], C = t[3], D = t[4], E = t[5], F = t[7] };
+				else if (scale != null && scale.Length >= 2 && tie != null && tie.Length >= 6)
+					m = new RasterAffineMatrix { A = scale[0], C = tie[3] - tie[0] * scale[0], E = -scale[1], F = tie[4] + tie[1] * scale[1] };
+				else return false;
+				return true;
+			}
 		}
 
 		static void WriteWorldFile(string path, RasterAffineMatrix m)
@@ -469,41 +489,48 @@ namespace BravaZa.GeoCAD
 		public void SaveRSTX(sbyte* fileName) => throw new NotSupportedException("The RSTX raster format is not known to this engine stand-in.");
 		public void SaveDRE(sbyte* fileName) => throw new NotSupportedException("The DRE raster format is not known to this engine stand-in.");
 
-		/// <summary>A copy of the image where the visible masks have made pixels transparent.</summary>
+		/// <summary>A copy of the image where the visible masks have made pixels transparent: a pixel is hidden when
+		/// its centre lies inside an InTransparent ring or outside an OutTransparent one.</summary>
 		public Bitmap GetRasterBitmap()
 		{
 			var source = Bitmap;
 			if (source == null) return null;
 			var result = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb);
-			using (var g = Graphics.FromImage(result))
+			using (var g = Graphics.FromImage(result)) g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
+			var data = result.LockBits(new Rectangle(0, 0, result.Width, result.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			for (var ring = Rings.First; ring < Rings.Last; ring++)
 			{
-				g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
-				g.CompositingMode = CompositingMode.SourceCopy;
-				for (var ring = Rings.First; ring < Rings.Last; ring++)
+				if ((*ring)->Visible != 1 || (*ring)->Count < 3) continue;
+				var p = PixelPoints(*ring);
+				bool outside = (*ring)->Type == (int)RasterRingType.OutTransparent;
+				for (int row = 0; row < data.Height; row++)
 				{
-					if ((*ring)->Visible != 1 || (*ring)->Count < 3) continue;
-					using (var path = PixelPath(*ring))
-					using (var region = new Region(path))
+					double y = row + 0.5;
+					var crossings = new List<double>();
+					for (int i = 0, j = p.Length - 1; i < p.Length; j = i++)
+						if ((p[i].Y > y) != (p[j].Y > y)) crossings.Add(p[j].X + (y - p[j].Y) * (p[i].X - p[j].X) / (p[i].Y - p[j].Y));
+					crossings.Sort();
+					var pixel = (byte*)data.Scan0 + row * data.Stride;
+					for (int col = 0, left = 0; col < data.Width; col++)
 					{
-						if ((*ring)->Type == (int)RasterRingType.OutTransparent) region.Complement(new Rectangle(0, 0, source.Width, source.Height));
-						g.FillRegion(Brushes.Transparent, region);
+						while (left < crossings.Count && crossings[left] < col + 0.5) left++;
+						if ((left % 2 == 1) != outside) pixel[col * 4 + 3] = 0;
 					}
 				}
 			}
+			result.UnlockBits(data);
 			return result;
 		}
 
-		GraphicsPath PixelPath(RasterRing* ring)
+		(double X, double Y)[] PixelPoints(RasterRing* ring)
 		{
-			var points = new PointF[ring->Count];
+			var points = new (double X, double Y)[ring->Count];
 			for (int i = 0; i < points.Length; i++)
 			{
 				MapToPixel(ring->Vertices[i].Y, ring->Vertices[i].X, out double col, out double row);
-				points[i] = new PointF((float)col, (float)row);
+				points[i] = (col, row);
 			}
-			var path = new GraphicsPath();
-			path.AddPolygon(points);
-			return path;
+			return points;
 		}
 
 		/// <summary>A new raster of the image part inside the ring (pixels outside it transparent), placed where that part lies.</summary>
