@@ -62,7 +62,7 @@ namespace BravaZa.GeoCAD.UI
 		{
 			base.OnMouseWheel(e);
 			Renderer.Zoom(e.X, e.Y, e.Delta > 0 ? 1.25 : 0.8);
-			Invalidate();
+			Renderer.Draw();
 		}
 	}
 }

@@ -39,6 +39,7 @@ namespace BravaZa.GeoCAD.UI
 			Controls.Add(status);
 			DockManager = new DockManager { Form = this };
 			HostApplication.MainForm = this;
+			HostApplication.ActiveProjectChanged += ActiveProjectChanged;
 			var page = new RibbonPage("GeoCAD");
 			Ribbon.Pages.Add(page);
 			var group = new RibbonPageGroup("Proje");
@@ -47,7 +48,7 @@ namespace BravaZa.GeoCAD.UI
 			Button(group, "Yinele", () => Redo(HostApplication.ActiveProject));
 			Button(group, "Yakınlaştır", () => ZoomBy(2));
 			Button(group, "Uzaklaştır", () => ZoomBy(0.5));
-			Button(group, "Tümü", () => { DrawControl?.Renderer.FitToProjectExtent(); DrawControl?.UpdateDraw(); });
+			Button(group, "Tümü", () => { DrawControl?.Renderer.FitToProjectExtent(); DrawControl?.Draw(); });
 			Button(group, "KML", ExportKml);
 			Button(group, "Renk", () => colorIndex = (byte)ColorPalette.Execute(colorIndex));
 			Button(group, "Hakkında", () => { using (var about = new About()) about.ShowDialog(this); });
@@ -68,6 +69,7 @@ namespace BravaZa.GeoCAD.UI
 			var command = project?.CommandManager.Count > 0 ? project.CommandManager.Last : null;
 			if (command != null && command.UndoAvaible()) command.Undo();
 			else project?.HistoryManager.Undo();
+			project?.Draw();
 		}
 
 		public static void Redo(IProject project)
@@ -75,13 +77,14 @@ namespace BravaZa.GeoCAD.UI
 			var command = project?.CommandManager.Count > 0 ? project.CommandManager.Last : null;
 			if (command != null && command.RedoAvaible()) command.Redo();
 			else project?.HistoryManager.Redo();
+			project?.Draw();
 		}
 
 		void ZoomBy(double scale)
 		{
 			if (DrawControl == null) return;
 			DrawControl.Renderer.Zoom(DrawControl.Width / 2, DrawControl.Height / 2, scale);
-			DrawControl.UpdateDraw();
+			DrawControl.Draw();
 		}
 
 		void ExportKml()
@@ -112,6 +115,7 @@ namespace BravaZa.GeoCAD.UI
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
+			HostApplication.ActiveProjectChanged -= ActiveProjectChanged;
 			HostApplication.State = ApplicationState.Closing;
 			foreach (var project in HostApplication.Projects.ToList()) HostApplication.CloseProject(project);
 			HostApplication.CloseApplication();

@@ -54,11 +54,22 @@ namespace GeoCAD.Tests
 				line.First = new Vertex3D(20, 60, 0);
 				line.Last = new Vertex3D(180, 60, 0);
 				project.Draw();
-				using (var bitmap = new Bitmap(200, 100))
+				int Painted(int x, int y)
 				{
-					using (var g = Graphics.FromImage(bitmap)) Raise(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
-					Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(100, 40).ToArgb());
+					using (var bitmap = new Bitmap(200, 100))
+					{
+						using (var g = Graphics.FromImage(bitmap)) Raise(control, "OnPaint", new PaintEventArgs(g, control.ClientRectangle));
+						return bitmap.GetPixel(x, y).ToArgb();
+					}
 				}
+				Assert.Equal(Color.Red.ToArgb(), Painted(100, 40));
+				Raise(control, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 0, 120));
+				Assert.Equal(Color.Red.ToArgb(), Painted(100, 50));
+
+				var other = HostApplication.CreateProject();
+				form.CreateWindow(other);
+				HostApplication.ActiveProject = project;
+				Assert.Same(control, form.DrawControl);
 
 				form.Close();
 				Assert.True(form.IsDisposed);
