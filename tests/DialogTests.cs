@@ -92,6 +92,7 @@ namespace GeoCAD.Tests
 		public void ColorPalettePaintsThePaletteShowsTheHoveredColourAndAClickPicksIt()
 		{
 			Color painted = Color.Empty, shown = Color.Empty;
+			var numberClear = false;
 			Ui.WhenShown<ColorPalette>(f =>
 			{
 				// index 33 sits in column 2, row 1 (cells are numbered down the columns, below the 32-pixel header)
@@ -102,11 +103,15 @@ namespace GeoCAD.Tests
 					painted = bitmap.GetPixel(37, 53);
 				}
 				shown = Ui.Find<PanelControl>(f, "selectedColor").BackColor;
+				// the hovered number, centred in the right header panel, starts clear of the left panel that lies over it
+				var number = Ui.Find<LabelControl>(f, "labelControl1");
+				numberClear = number.Parent.Left + (number.Parent.Width - TextRenderer.MeasureText(number.Text, number.Font).Width) / 2 >= Ui.Find<PanelControl>(f, "currentColor").Right;
 				Raise(f, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 40, 56, 0));
 			});
 			Assert.Equal(33, ColorPalette.Execute(5));
 			Assert.Equal(HostApplication.GetPaletteColor(33).ToArgb(), painted.ToArgb());
 			Assert.Equal(HostApplication.GetPaletteColor(33).ToArgb(), shown.ToArgb());
+			Assert.True(numberClear);
 			Ui.WhenShown<ColorPalette>(f => f.Close());
 			Assert.Equal(5, ColorPalette.Execute(5));
 		}

@@ -120,6 +120,8 @@ namespace GeoCAD.Tests
 			var dialog = new SelectorDialog(selector);
 			Assert.False(Ui.Find<SimpleButton>(dialog, "simpleButton14").Enabled);
 			dialog.Show();
+			Ui.Find<CheckButton>(dialog, "checkButton1").Checked = true;
+			Assert.Empty(dialog.Controls.Cast<Control>().Where(c => !dialog.ClientRectangle.Contains(c.Bounds)).Select(c => c.Name));
 			OnlyText(dialog);
 			Ui.Find<CheckEdit>(dialog, "ceIntersect").Checked = true;
 			Ui.Find<TextEdit>(dialog, "teText").Text = "A*";

@@ -17,8 +17,26 @@ namespace DevExpress.XtraEditors
 
     public class XtraForm : Form
     {
-        public XtraForm() { IconOptions = new FormIconOptions(this); }
+        public XtraForm() { IconOptions = new FormIconOptions(this); Font = DesignFont; }
         public FormIconOptions IconOptions { get; }
+
+        /// <summary>
+        /// DevExpress forms take Tahoma 8.25, whose font units (6×13) the designers lay the forms out in. Mono puts a
+        /// wider font in its place, which would scale the designed controls but not the sizes that code sets after
+        /// InitializeComponent; so forms take the largest size of that font that keeps within 6×13.
+        /// </summary>
+        static readonly Font DesignFont = UnitsFont(6, 13);
+
+        static Font UnitsFont(float width, float height)
+        {
+            using (var probe = new ContainerControl { AutoScaleMode = AutoScaleMode.Font })
+                for (var size = 8.25f; ; size -= 0.25f)
+                {
+                    var font = probe.Font = new Font("Tahoma", size);
+                    var units = probe.CurrentAutoScaleDimensions;
+                    if (units.Width <= width && units.Height <= height || size <= 6) return font;
+                }
+        }
     }
 
     public class FormIconOptions
