@@ -82,6 +82,10 @@ namespace GeoCAD.Tests
 			Assert.True(points.Remove(b));
 			Assert.False(points.Contains(b));
 			Assert.Throws<ArgumentOutOfRangeException>(() => points[0]);
+			var c = layer.CreatePoint(false);
+			points.Add(a); points.Add(b); points.Add(c);
+			points.Insert(0, layer.CreatePoint(false));
+			Assert.Equal(new[] { a.Handle, b.Handle, c.Handle }, points.Skip(1).Select(p => p.Handle));   // the tail moves up intact
 		}
 
 		[Fact] // J3

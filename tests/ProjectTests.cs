@@ -217,6 +217,9 @@ namespace GeoCAD.Tests
 			Assert.Equal(1, p.IndexOf(a));
 			p.Insert(0, p.PopBack());
 			Assert.Equal("A", p[0].Name);
+			p.CreateLayer("B");
+			p.Insert(0, p.PopBack());
+			Assert.Equal(new[] { "B", "A", "0" }, p.Select(l => l.Name));
 			p.ActiveLayer = a;
 			var made = HostApplication.DefaultLayers.LayerFromCode(p, DefaultLayerCode.M2_YAZI);
 			Assert.Equal("Alan m² Yaz", made.Name);

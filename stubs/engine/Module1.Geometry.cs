@@ -52,7 +52,7 @@ internal static unsafe partial class Module1
 		Buffer.MemoryCopy(item, copy, size, size);
 		ArrReserve(slot, count + 1, size);
 		byte* at = *slot + 8 + index * size;
-		Buffer.MemoryCopy(at, at + size, (long)(count - index) * size, (long)(count - index) * size);
+		for (byte* p = *slot + 8 + (long)count * size - 1; p >= at; p--) p[size] = *p;
 		Buffer.MemoryCopy(copy, at, size, size);
 		*(int*)*slot = count + 1;
 	}

@@ -64,7 +64,7 @@ internal static unsafe partial class Module1
 	{
 		VecReserve(v, v->Count + 1);
 		T* at = v->_Myfirst + index;
-		Buffer.MemoryCopy(at, at + 1, (long)(v->_Mylast - at) * sizeof(T), (long)(v->_Mylast - at) * sizeof(T));
+		for (T* p = v->_Mylast - 1; p >= at; p--) p[1] = *p;
 		*at = item;
 		v->_Mylast++;
 		return at;

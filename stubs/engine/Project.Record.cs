@@ -37,7 +37,7 @@ namespace BravaZa.GeoCAD
 				End = block + (long)cap * size;
 			}
 			byte* at = First + (long)index * size;
-			Buffer.MemoryCopy(at, at + size, Last - at, Last - at);
+			for (byte* p = Last - 1; p >= at; p--) p[size] = *p;
 			for (int i = 0; i < size; i++) at[i] = 0;
 			Last += size;
 			return at;
