@@ -59,6 +59,8 @@ namespace GeoCAD.Tests
 			Assert.Equal(s.Count, segments.Count + 1);
 			s.Transform(new Shift());
 			Near(1010, s.First().Y); Near(1995, s.First().X); Near(1010 + 2.08100934017736, s.Last().Y);
+			project.MoveProject(1, 2, true);
+			Assert.Equal((1011.0, 1997.0), (Math.Round(project.Extent().Left, 9), Math.Round(project.Extent().Bottom, 9)));   // the spiral's own extent, moved
 		}
 
 		/// <summary>The caller's transform (the library makes none): a shift by (10, -5).</summary>

@@ -55,6 +55,13 @@ internal static unsafe partial class Module1
 				var ca = &((G.Curve3D*)g)->Vertices;
 				for (uint i = 0; i < Vertex3DArrayCount(ca); i++) visit((T.Vertex2D*)Vertex3DArrayAt(ca, i), null);
 				break;
+			case ObjectType.Spiral:
+				var sp = (G.Spiral*)g;
+				for (int i = 0; i < sp->vert_container.Size; i++) visit((T.Vertex2D*)sp->vert_container.At(i), &sp->vert_container.At(i)->Z);
+				visit((T.Vertex2D*)&sp->StartCoord, &sp->StartCoord.Z);
+				visit(&sp->CoordForCalculate, null);
+				visit(&sp->CoordForArcCenter, null);
+				break;
 			case ObjectType.Block:
 				var b = (G.BlockGeometry*)g;
 				visit((T.Vertex2D*)&b->Vertex, &b->Vertex.Z);
@@ -104,6 +111,10 @@ internal static unsafe partial class Module1
 				ExtentAdd(&e, s->Vertex.Y - h, s->Vertex.X - h);
 				ExtentAdd(&e, s->Vertex.Y + h, s->Vertex.X + h);
 				return e;
+			case ObjectType.Spiral:
+				var sv = &((G.Spiral*)g)->vert_container;
+				for (int i = 0; i < sv->Size; i++) ExtentAdd(&e, sv->At(i)->Y, sv->At(i)->X);
+				return e;
 		}
 		T.Extent* pe = &e;
 		ForEachVertex(g, (v, z) => ExtentAdd(pe, v->Y, v->X));
@@ -140,6 +151,7 @@ internal static unsafe partial class Module1
 				case ObjectType.Symbol: ((G.Symbol3D*)r)->Height *= (float)Math.Abs(s); break;
 				case ObjectType.SmartObject: ((G.SmartObject*)r)->ScaleFactor *= Math.Abs(s); break;
 				case ObjectType.Block: ((G.BlockGeometry*)r)->ScaleFactorX *= s; ((G.BlockGeometry*)r)->ScaleFactorY *= s; break;
+				case ObjectType.Spiral: ((G.Spiral*)r)->Axis *= Math.Abs(s); ((G.Spiral*)r)->Perimeter *= Math.Abs(s); ((G.Spiral*)r)->OveStart *= Math.Abs(s); break;
 			}
 		});
 		AfterEdit(g);
@@ -191,6 +203,7 @@ internal static unsafe partial class Module1
 				case ObjectType.Text: ((G.Text3D*)r)->Angle = (float)NormalGrad(2 * theta - 200 - ((G.Text3D*)r)->Angle); break;
 				case ObjectType.Symbol: ((G.Symbol3D*)r)->Angle = (float)NormalGrad(2 * theta - ((G.Symbol3D*)r)->Angle); break;
 				case ObjectType.Block: ((G.BlockGeometry*)r)->Angle = NormalGrad(2 * theta - ((G.BlockGeometry*)r)->Angle); break;
+				case ObjectType.Spiral: ((G.Spiral*)r)->Sign = ((G.Spiral*)r)->Sign < 0 ? 1 : -1; break;
 			}
 		});
 		AfterEdit(g);
