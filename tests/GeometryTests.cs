@@ -266,7 +266,9 @@ namespace GeoCAD.Tests
 			Assert.Null(polygon.ClipPolygon(Ring(RingState.Positive, 50, 50, 60, 50, 60, 60), ClipOp.Int, 0.001));
 			Assert.False(polygon.ClipPolygon(Ring(RingState.Positive, -1, -1, 20, -1, 20, 20, -1, 20), ClipOp.Int, 0.001).ClockwiseCorrection());   // rings run as their states say
 			Assert.Equal(140 + Math.PI, polygon.Offset(1, JoinType.Round, EndType.ClosedPolygon).Area, 1);
+			double grown = polygon.Offset(0.5, JoinType.Miter, EndType.ClosedPolygon).Area;   // the hole runs the outer ring's way round
 			Assert.True(polygon.ClockwiseCorrection());
+			Assert.Equal((120.0, 120.0), (Math.Round(grown, 9), Math.Round(polygon.Offset(0.5, JoinType.Miter, EndType.ClosedPolygon).Area, 9)));   // 11 x 11 less the 1 x 1 hole, however the rings run
 			Assert.True(polygon[0].IsClockWise);
 			Assert.False(polygon[1].IsClockWise);
 			var ring = Ring(RingState.Positive, 0, 0, 2, 0, 2, 2, 0, 2);

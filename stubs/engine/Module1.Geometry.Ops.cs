@@ -519,7 +519,9 @@ internal static unsafe partial class Module1
 		for (uint i = 0; i < NativeMethods.LinearRingArray_get_Count(&p->Rings); i++)
 		{
 			var r = GetRing(p, i);
-			paths.Add(ToPath((byte*)grq(r), (int)grp(r), 24));
+			var path = ToPath((byte*)grq(r), (int)grp(r), 24);
+			if ((Clipper.Area(path) < 0) != (((T.LinearRing*)r)->State == (int)RingState.Negative)) path.Reverse();
+			paths.Add(path);
 		}
 		return paths;
 	}
