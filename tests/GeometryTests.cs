@@ -377,6 +377,13 @@ namespace GeoCAD.Tests
 			Assert.Equal(("Çam", 1), (copy.Name, copy.Count));
 			definition.ReplaceGeometries(layer[ObjectType.Point]);
 			Assert.Equal(0, definition.Count);
+			var direk = layer.Project.CreateBlockGeometryDefinition("Direk");
+			direk.Add(ProjectTests.Line(layer, 0, 0, 0, 5));
+			var circle = layer.CreateCircle(true); circle.X = 5; circle.Radius = 2; direk.Add(circle);
+			layer.Project.Add(direk);
+			var pole = layer.CreateBlock(direk, 1, true);
+			pole.Y = 10; pole.Update();
+			Assert.Equal((8.0, 12.0, 0.0, 7.0), (pole.Extent.Left, pole.Extent.Right, pole.Extent.Bottom, pole.Extent.Top));   // the circle's extent, not its centre
 		}
 
 		[Fact] // J17, Triangle3D.Count

@@ -115,10 +115,26 @@ internal static unsafe partial class Module1
 				var sv = &((G.Spiral*)g)->vert_container;
 				for (int i = 0; i < sv->Size; i++) ExtentAdd(&e, sv->At(i)->Y, sv->At(i)->X);
 				return e;
+			case ObjectType.Block:
+				var b = (G.BlockGeometry*)g;
+				ExtentAdd(&e, b->Vertex.Y, b->Vertex.X);
+				for (uint i = 0; i < BravaZa_IntVector_Size(&b->Parts); i++) ExtentJoin(&e, GeometryExtent(*(G.Geometry**)BravaZa_IntVector_At(&b->Parts, i)));
+				return e;
+			case ObjectType.Collection:
+				var gc = &((G.GeometryCollection*)g)->geometries;
+				for (int i = 0; i < gc->Count(); i++) ExtentJoin(&e, GeometryExtent(*gc->GetGeometry((uint)i)));
+				return e;
 		}
 		T.Extent* pe = &e;
 		ForEachVertex(g, (v, z) => ExtentAdd(pe, v->Y, v->X));
 		return e;
+	}
+
+	static void ExtentJoin(T.Extent* e, T.Extent part)
+	{
+		if (part.Left > part.Right) return;
+		ExtentAdd(e, part.Left, part.Bottom);
+		ExtentAdd(e, part.Right, part.Top);
 	}
 
 	static bool AngleWithin(double a, double start, double sweep)
