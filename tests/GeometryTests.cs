@@ -297,6 +297,8 @@ namespace GeoCAD.Tests
 			Assert.Equal((2.0, 2.0, -100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Round(arc.SweepAngle, 9)));   // south then east: counter-clockwise
 			arc.Transform(new Shift());
 			Assert.Equal(-100, arc.SweepAngle, 9);
+			arc.CalculateFor2Tangent(new Vertex2D(0, 0), new Vertex2D(0.1, 0.3), new Vertex2D(0.2, 0.6));   // collinear: no fillet, the arc stays
+			Assert.Equal((3.0, 4.0, -100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Round(arc.SweepAngle, 9)));
 			var circle = layer.CreateCircle(true);
 			circle.Radius = 10;
 			Assert.Equal((20 * Math.PI, 400.0), (circle.Perimeter, circle.SweepAngle));

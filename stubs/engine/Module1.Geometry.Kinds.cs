@@ -360,7 +360,7 @@ internal static unsafe partial class Module1
 		if (l1 == 0 || l2 == 0) return;
 		d1y /= l1; d1x /= l1; d2y /= l2; d2x /= l2;
 		double cos = Math.Max(-1, Math.Min(1, d1y * d2y + d1x * d2x)), half = Math.Acos(cos) / 2;
-		if (half < 1e-12 || Math.PI / 2 - half < 1e-12) return;
+		if (Math.Abs(cos) > 1 - 1e-12) return;
 		double r = a->Radius > 0 ? a->Radius : Math.Min(l1, l2) * Math.Tan(half);
 		double t = r / Math.Tan(half), c = r / Math.Sin(half);
 		double by = d1y + d2y, bx = d1x + d2x, bl = Math.Sqrt(by * by + bx * bx);
