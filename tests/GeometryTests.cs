@@ -258,6 +258,7 @@ namespace GeoCAD.Tests
 		{
 			var layer = NewLayer();
 			var polygon = layer.CreatePolygon(new List<ILinearRing> { Ring(RingState.Positive, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0), Ring(RingState.Negative, 4, 4, 6, 4, 6, 6, 4, 6, 4, 4) }, true);
+			Assert.Equal((5.0, 5.0), (Math.Round(polygon.Centroid.Y, 9), Math.Round(polygon.Centroid.X, 9)));   // set when made
 			polygon.Update();
 			Assert.Equal((96.0, 48.0), (polygon.Area, polygon.Perimeter));
 			Assert.Equal((5.0, 5.0), (Math.Round(polygon.Centroid.Y, 9), Math.Round(polygon.Centroid.X, 9)));

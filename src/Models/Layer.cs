@@ -347,6 +347,7 @@ namespace BravaZa.GeoCAD.Models
                     HostApplication.geoPolyVertex_Assign(HostApplication.geoPolyVertexArray_Item((BravaZa.GeoCAD.Types.PolyVertexArray*)nativeRing, k), (BravaZa.GeoCAD.Types.PolyVertex*)vptr);
                 }
             }
+            NativeMethods.Geometry_Polygon_Update(nativeRings);
 
             // This keeps the wrapper, and the layer it refers to, reachable until all the native
             // calls above have returned.
