@@ -366,10 +366,12 @@ namespace GeoCAD.Tests
 			Assert.False(p.CheckLineTypes(bad));
 			Assert.Equal(LineTypeStatus.WrongReference, bad[3]);
 			Assert.Equal(3u, p.GetMaxUsedLineTypeIndex());
+			q.Add(p.GetLineType(0));
 			p.ClearLineTypes();
 			Assert.True(p.CheckLineTypes(new Dictionary<int, LineTypeStatus>()));
-			q.Dispose();
 			p.Dispose();
+			Assert.Equal("Continuous", q.GetLineType(q.GetLineTypeCount() - 1).Name);   // q keeps its own copy
+			q.Dispose();
 		}
 
 		[Fact]

@@ -351,7 +351,7 @@ namespace BravaZa.GeoCAD.Models
             var library = (BravaZa.GeoCAD.Project*)ReferenceProjects[index].Handle.ToPointer();
             for (uint i = 0; i < library->lineTypes.Size(); i++)
                 if (nativeWrapper->FindLineTypeIndex(Module1.gsl(&library->lineTypes[i]->Name)) < 0)
-                    nativeWrapper->lineTypes.PushBack(ProjectEngine.CopyLineType(library->lineTypes[i]));
+                    nativeWrapper->lineTypes.PushBack(library->lineTypes[i]);
         }
 
         public unsafe int FindLineTypeIndex(string typeName)

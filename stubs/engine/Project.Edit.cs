@@ -122,7 +122,7 @@ namespace BravaZa.GeoCAD
 			*showConfigs._Myfirst = *source->showConfigs._Myfirst;
 			for (BravaZa.String* s = source->fontFamilies._Myfirst; s < source->fontFamilies._Mylast; s++)
 				global::Module1.StringCopy((BravaZa.String*)fontFamilies.Raw.Insert(fontFamilies.Raw.Count(sizeof(BravaZa.String)), sizeof(BravaZa.String)), s);
-			for (uint i = 0; i < source->lineTypes.Size(); i++) lineTypes.PushBack(ProjectEngine.CopyLineType(source->lineTypes[i]));
+			for (uint i = 0; i < source->lineTypes.Size(); i++) lineTypes.PushBack(source->lineTypes[i]);
 			for (int i = 0, n = source->blockGeometryDefinitions.Raw.Count(8); i < n; i++)
 				blockGeometryDefinitions.Raw.PushPointer(CopyDefinition(source->blockGeometryDefinitions._Myfirst[i]));
 			for (int i = 0, n = source->referenceProjects.Raw.Count(8); i < n; i++) referenceProjects.Raw.PushPointer(source->referenceProjects._Myfirst[i]);
@@ -159,7 +159,7 @@ namespace BravaZa.GeoCAD
 					if (found < 0)
 					{
 						found = (int)lineTypes.Size();
-						lineTypes.PushBack(ProjectEngine.CopyLineType(other->lineTypes[i]));
+						lineTypes.PushBack(other->lineTypes[i]);
 					}
 					map[(short)i] = (short)found;
 				}
@@ -292,7 +292,7 @@ namespace BravaZa.GeoCAD
 		{
 			for (uint i = 0; i < lineTypes.Size(); i++) ProjectEngine.DeleteLineType(lineTypes[i]);
 			lineTypes.Raw.Erase(0, (int)lineTypes.Size(), 8);
-			for (uint i = 0; i < other->lineTypes.Size(); i++) lineTypes.PushBack(ProjectEngine.CopyLineType(other->lineTypes[i]));
+			for (uint i = 0; i < other->lineTypes.Size(); i++) lineTypes.PushBack(other->lineTypes[i]);
 		}
 
 		/// <summary>Line type indices that geometries use but the table lacks (or that no short can hold).</summary>

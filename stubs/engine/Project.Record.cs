@@ -128,7 +128,7 @@ namespace BravaZa.GeoCAD
 
 		public uint Size() => (uint)(_Mylast - _Myfirst);
 		public LineType.LineType* this[uint index] => index < Size() ? _Myfirst[index] : throw new ArgumentOutOfRangeException(nameof(index));
-		public void PushBack(LineType.LineType* lineType) => Raw.PushPointer(lineType);
+		public void PushBack(LineType.LineType* lineType) => Raw.PushPointer(ProjectEngine.CopyLineType(lineType));
 	}
 
 	/// <summary>
@@ -193,7 +193,7 @@ namespace BravaZa.GeoCAD
 			showConfigs._Myfirst->Default = 7;
 			foreach (var family in InstalledFontFamilies.Value)
 				global::Module1.StringAssign((BravaZa.String*)fontFamilies.Raw.Insert(fontFamilies.Raw.Count(sizeof(BravaZa.String)), sizeof(BravaZa.String)), family);
-			lineTypes.PushBack(ProjectEngine.NewLineType("Continuous"));
+			lineTypes.Raw.PushPointer(ProjectEngine.NewLineType("Continuous"));
 			history = HistoryManager.New(p);
 			userData = GCHandle.ToIntPtr(GCHandle.Alloc(new UserDataStore()));
 			Layer* layer = CreateLayer("0");
