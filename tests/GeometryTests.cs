@@ -87,6 +87,10 @@ namespace GeoCAD.Tests
 			Assert.True(points.Remove(b));
 			Assert.False(points.Contains(b));
 			Assert.Throws<ArgumentOutOfRangeException>(() => points[0]);
+			var c = layer.CreatePoint(false);
+			points.Add(a); points.Add(b); points.Add(c);
+			points.Insert(0, layer.CreatePoint(false));
+			Assert.Equal(new[] { a.Handle, b.Handle, c.Handle }, points.Skip(1).Select(p => p.Handle));   // the tail moves up intact
 		}
 
 		[Fact] // J3
@@ -264,6 +268,7 @@ namespace GeoCAD.Tests
 		{
 			var layer = NewLayer();
 			var polygon = layer.CreatePolygon(new List<ILinearRing> { Ring(RingState.Positive, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0), Ring(RingState.Negative, 4, 4, 6, 4, 6, 6, 4, 6, 4, 4) }, true);
+			Assert.Equal((5.0, 5.0), (Math.Round(polygon.Centroid.Y, 9), Math.Round(polygon.Centroid.X, 9)));   // set when made
 			polygon.Update();
 			Assert.Equal((96.0, 48.0), (polygon.Area, polygon.Perimeter));
 			Assert.Equal((5.0, 5.0), (Math.Round(polygon.Centroid.Y, 9), Math.Round(polygon.Centroid.X, 9)));
@@ -272,7 +277,9 @@ namespace GeoCAD.Tests
 			Assert.Null(polygon.ClipPolygon(Ring(RingState.Positive, 50, 50, 60, 50, 60, 60), ClipOp.Int, 0.001));
 			Assert.False(polygon.ClipPolygon(Ring(RingState.Positive, -1, -1, 20, -1, 20, 20, -1, 20), ClipOp.Int, 0.001).ClockwiseCorrection());   // rings run as their states say
 			Assert.Equal(140 + Math.PI, polygon.Offset(1, JoinType.Round, EndType.ClosedPolygon).Area, 1);
+			double grown = polygon.Offset(0.5, JoinType.Miter, EndType.ClosedPolygon).Area;   // the hole runs the outer ring's way round
 			Assert.True(polygon.ClockwiseCorrection());
+			Assert.Equal((120.0, 120.0), (Math.Round(grown, 9), Math.Round(polygon.Offset(0.5, JoinType.Miter, EndType.ClosedPolygon).Area, 9)));   // 11 x 11 less the 1 x 1 hole, however the rings run
 			Assert.True(polygon[0].IsClockWise);
 			Assert.False(polygon[1].IsClockWise);
 			var ring = Ring(RingState.Positive, 0, 0, 2, 0, 2, 2, 0, 2);
@@ -301,6 +308,8 @@ namespace GeoCAD.Tests
 			Assert.Equal((2.0, 2.0, -100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Round(arc.SweepAngle, 9)));   // south then east: counter-clockwise
 			arc.Transform(new Shift());
 			Assert.Equal(-100, arc.SweepAngle, 9);
+			arc.CalculateFor2Tangent(new Vertex2D(0, 0), new Vertex2D(0.1, 0.3), new Vertex2D(0.2, 0.6));   // collinear: no fillet, the arc stays
+			Assert.Equal((3.0, 4.0, -100.0), (Math.Round(arc.Y, 9), Math.Round(arc.X, 9), Math.Round(arc.SweepAngle, 9)));
 			var circle = layer.CreateCircle(true);
 			circle.Radius = 10;
 			Assert.Equal((20 * Math.PI, 400.0), (circle.Perimeter, circle.SweepAngle));
@@ -373,6 +382,13 @@ namespace GeoCAD.Tests
 			Assert.Equal(("Çam", 1), (copy.Name, copy.Count));
 			definition.ReplaceGeometries(layer[ObjectType.Point]);
 			Assert.Equal(0, definition.Count);
+			var direk = layer.Project.CreateBlockGeometryDefinition("Direk");
+			direk.Add(ProjectTests.Line(layer, 0, 0, 0, 5));
+			var circle = layer.CreateCircle(true); circle.X = 5; circle.Radius = 2; direk.Add(circle);
+			layer.Project.Add(direk);
+			var pole = layer.CreateBlock(direk, 1, true);
+			pole.Y = 10; pole.Update();
+			Assert.Equal((8.0, 12.0, 0.0, 7.0), (pole.Extent.Left, pole.Extent.Right, pole.Extent.Bottom, pole.Extent.Top));   // the circle's extent, not its centre
 		}
 
 		[Fact] // J17, Triangle3D.Count

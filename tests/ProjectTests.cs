@@ -217,6 +217,9 @@ namespace GeoCAD.Tests
 			Assert.Equal(1, p.IndexOf(a));
 			p.Insert(0, p.PopBack());
 			Assert.Equal("A", p[0].Name);
+			p.CreateLayer("B");
+			p.Insert(0, p.PopBack());
+			Assert.Equal(new[] { "B", "A", "0" }, p.Select(l => l.Name));
 			p.ActiveLayer = a;
 			var made = HostApplication.DefaultLayers.LayerFromCode(p, DefaultLayerCode.M2_YAZI);
 			Assert.Equal("Alan m² Yaz", made.Name);
@@ -363,10 +366,12 @@ namespace GeoCAD.Tests
 			Assert.False(p.CheckLineTypes(bad));
 			Assert.Equal(LineTypeStatus.WrongReference, bad[3]);
 			Assert.Equal(3u, p.GetMaxUsedLineTypeIndex());
+			q.Add(p.GetLineType(0));
 			p.ClearLineTypes();
 			Assert.True(p.CheckLineTypes(new Dictionary<int, LineTypeStatus>()));
-			q.Dispose();
 			p.Dispose();
+			Assert.Equal("Continuous", q.GetLineType(q.GetLineTypeCount() - 1).Name);   // q keeps its own copy
+			q.Dispose();
 		}
 
 		[Fact]

@@ -55,6 +55,13 @@ internal static unsafe partial class Module1
 				var ca = &((G.Curve3D*)g)->Vertices;
 				for (uint i = 0; i < Vertex3DArrayCount(ca); i++) visit((T.Vertex2D*)Vertex3DArrayAt(ca, i), null);
 				break;
+			case ObjectType.Spiral:
+				var sp = (G.Spiral*)g;
+				for (int i = 0; i < sp->vert_container.Size; i++) visit((T.Vertex2D*)sp->vert_container.At(i), &sp->vert_container.At(i)->Z);
+				visit((T.Vertex2D*)&sp->StartCoord, &sp->StartCoord.Z);
+				visit(&sp->CoordForCalculate, null);
+				visit(&sp->CoordForArcCenter, null);
+				break;
 			case ObjectType.Block:
 				var b = (G.BlockGeometry*)g;
 				visit((T.Vertex2D*)&b->Vertex, &b->Vertex.Z);
@@ -104,10 +111,30 @@ internal static unsafe partial class Module1
 				ExtentAdd(&e, s->Vertex.Y - h, s->Vertex.X - h);
 				ExtentAdd(&e, s->Vertex.Y + h, s->Vertex.X + h);
 				return e;
+			case ObjectType.Spiral:
+				var sv = &((G.Spiral*)g)->vert_container;
+				for (int i = 0; i < sv->Size; i++) ExtentAdd(&e, sv->At(i)->Y, sv->At(i)->X);
+				return e;
+			case ObjectType.Block:
+				var b = (G.BlockGeometry*)g;
+				ExtentAdd(&e, b->Vertex.Y, b->Vertex.X);
+				for (uint i = 0; i < BravaZa_IntVector_Size(&b->Parts); i++) ExtentJoin(&e, GeometryExtent(*(G.Geometry**)BravaZa_IntVector_At(&b->Parts, i)));
+				return e;
+			case ObjectType.Collection:
+				var gc = &((G.GeometryCollection*)g)->geometries;
+				for (int i = 0; i < gc->Count(); i++) ExtentJoin(&e, GeometryExtent(*gc->GetGeometry((uint)i)));
+				return e;
 		}
 		T.Extent* pe = &e;
 		ForEachVertex(g, (v, z) => ExtentAdd(pe, v->Y, v->X));
 		return e;
+	}
+
+	static void ExtentJoin(T.Extent* e, T.Extent part)
+	{
+		if (part.Left > part.Right) return;
+		ExtentAdd(e, part.Left, part.Bottom);
+		ExtentAdd(e, part.Right, part.Top);
 	}
 
 	static bool AngleWithin(double a, double start, double sweep)
@@ -140,6 +167,7 @@ internal static unsafe partial class Module1
 				case ObjectType.Symbol: ((G.Symbol3D*)r)->Height *= (float)Math.Abs(s); break;
 				case ObjectType.SmartObject: ((G.SmartObject*)r)->ScaleFactor *= Math.Abs(s); break;
 				case ObjectType.Block: ((G.BlockGeometry*)r)->ScaleFactorX *= s; ((G.BlockGeometry*)r)->ScaleFactorY *= s; break;
+				case ObjectType.Spiral: ((G.Spiral*)r)->Axis *= Math.Abs(s); ((G.Spiral*)r)->Perimeter *= Math.Abs(s); ((G.Spiral*)r)->OveStart *= Math.Abs(s); break;
 			}
 		});
 		AfterEdit(g);
@@ -191,6 +219,7 @@ internal static unsafe partial class Module1
 				case ObjectType.Text: ((G.Text3D*)r)->Angle = (float)NormalGrad(2 * theta - 200 - ((G.Text3D*)r)->Angle); break;
 				case ObjectType.Symbol: ((G.Symbol3D*)r)->Angle = (float)NormalGrad(2 * theta - ((G.Symbol3D*)r)->Angle); break;
 				case ObjectType.Block: ((G.BlockGeometry*)r)->Angle = NormalGrad(2 * theta - ((G.BlockGeometry*)r)->Angle); break;
+				case ObjectType.Spiral: ((G.Spiral*)r)->Sign = ((G.Spiral*)r)->Sign < 0 ? 1 : -1; break;
 			}
 		});
 		AfterEdit(g);
@@ -506,7 +535,9 @@ internal static unsafe partial class Module1
 		for (uint i = 0; i < NativeMethods.LinearRingArray_get_Count(&p->Rings); i++)
 		{
 			var r = GetRing(p, i);
-			paths.Add(ToPath((byte*)grq(r), (int)grp(r), 24));
+			var path = ToPath((byte*)grq(r), (int)grp(r), 24);
+			if ((Clipper.Area(path) < 0) != (((T.LinearRing*)r)->State == (int)RingState.Negative)) path.Reverse();
+			paths.Add(path);
 		}
 		return paths;
 	}
