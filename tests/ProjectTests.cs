@@ -530,8 +530,10 @@ namespace GeoCAD.Tests
 			NativeMethods.CreateTextFromLines(list, layer, 1);
 			Assert.Equal(new[] { "5.00", "5.00" }, layer.Texts.Select(t => t.Text));
 			var slanted = p.CreateList<IGeometry>();
+			slanted.Add(Line(layer, 100, 200, 110, 200));
 			slanted.Add(Line(layer, 0, 40, 3, 44));
 			NativeMethods.CreateTextFromLines(slanted, layer, 1);
+			Assert.Equal(0f, layer.Texts[layer.Texts.Count - 2].Angle);   // due east: 0, not 400 from the float rounding
 			var length = layer.Texts.Last();
 			Assert.Equal((1.5, 42.0, 340.97, true), (Math.Round(length.ApplicationPoint.Y, 9), Math.Round(length.ApplicationPoint.X, 9), Math.Round(length.Angle, 2), length.TextWidth > 0));
 			p.Dispose();

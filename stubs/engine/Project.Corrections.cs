@@ -141,7 +141,7 @@ internal static unsafe partial class Module1
 					var text = (G.Text3D*)NewInLayer(ObjectType.Text, layer, true);
 					var middle = new G.Types.Vertex2D { Y = (a.Y + b.Y) / 2, X = (a.X + b.X) / 2 };
 					text->Vertex.Z = (a.Z + b.Z) / 2;
-					text->Angle = (float)angle;
+					text->Angle = (float)angle % 400;
 					text->ApplicationType = ApplicationPoint.CenterBottom;
 					StringAssign(&text->Text, BravaZa.GeoCAD.Models.HostApplication.Format(length, 2));
 					GeometryUpdate((G.Geometry*)text);
