@@ -45,6 +45,7 @@ namespace GeoCAD.Tests
 			Near(s.Last().X, s.ToArray()[s.Count - 1].X);
 			var end = s.CoordByDistance(50);
 			Near(s.Last().Y, end.Y); Near(s.Last().X, end.X);
+			Assert.NotEqual(-1L, s.IsPointOnCoord(s.CoordByDistance(25), 0.01, false));   // hit tests (a click-select) see the spiral
 			// the arc centre lies R from the end, at the shifted circle's place (Xm, R + ΔR)
 			var c = s.GetArcCentroid();
 			Near(1000 + 200.520542786043, c.Y); Near(2000 + 24.9869848166147, c.X);

@@ -327,6 +327,9 @@ internal static unsafe partial class Module1
 			case ObjectType.Curve:
 				var ca = &((G.Curve3D*)g)->Vertices;
 				return ChainHit((byte*)Vertex3DArrayFirst(ca), (int)Vertex3DArrayCount(ca), 20, py, px, tol, onlyVertex, 0);
+			case ObjectType.Spiral:
+				var sv = &((G.Spiral*)g)->vert_container;
+				return ChainHit((byte*)sv->begin(), sv->Size, 20, py, px, tol, onlyVertex, 0);
 			case ObjectType.Polygon:
 				var pg = (G.Polygon3D*)g;
 				for (uint i = 0; i < NativeMethods.LinearRingArray_get_Count(&pg->Rings); i++)
@@ -445,6 +448,9 @@ internal static unsafe partial class Module1
 			case ObjectType.Curve:
 				var ca = &((G.Curve3D*)g)->Vertices;
 				return Line(Coords((byte*)Vertex3DArrayFirst(ca), (int)Vertex3DArrayCount(ca), 20, false, false));
+			case ObjectType.Spiral:
+				var sv = &((G.Spiral*)g)->vert_container;
+				return Line(Coords((byte*)sv->begin(), sv->Size, 20, true, false));
 			case ObjectType.Polygon: return PolygonToNts((G.Polygon3D*)g);
 			case ObjectType.Triangle: return Nf.CreatePolygon(Coords((byte*)&((G.Triangle3D*)g)->First, 3, 20, true, true));
 			case ObjectType.Arc:
