@@ -165,8 +165,11 @@ namespace GeoCAD.Tests
 			Assert.Equal((30.11680519, 39.82405620), (Math.Round(coordinates[1][0], 8), Math.Round(coordinates[1][1], 8)));
 			var list = project.CreateList<IGeometry>();
 			list.Add(layer.Points.First());
-			using (var copy = new BravaZa.GeoCAD.Models.Project(list))
+			using (var copy = new BravaZa.GeoCAD.Models.Project(list) { SelectColor = 12 })
+			{
 				Assert.True(copy.ExportToKML(file, true, 0, false, true, 0, "", 0, 0, false));
+				Assert.Equal(12, copy.SelectColor);
+			}
 			Assert.False(project.ExportToKML(Path.Combine(file + ".d", "a.kml"), true, 0, false, true, 0, "", 0, 0, false));
 		}
 

@@ -41,7 +41,9 @@ internal static unsafe partial class Module1
 	internal static bool ExportToKML(BravaZa.GeoCAD.Project* native, sbyte* fileName, bool zByObject, byte showZStyle, bool checkZeroZ, bool byLayer,
 		double fixedZ, sbyte* folderName, double yShift, double xShift, bool fill)
 	{
+		int selectColor = native->selectColor;
 		IProject project = HostApplication.GetProject(native) ?? new BravaZa.GeoCAD.Models.Project(native, false);
+		native->selectColor = selectColor; // a new wrapper's constructor sets its own
 		string file = Marshal.PtrToStringAnsi((IntPtr)fileName);
 		if (string.IsNullOrEmpty(file) || !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(file)))) return false;
 		IDatum datum = project.Datum;
