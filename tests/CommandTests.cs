@@ -281,9 +281,11 @@ namespace GeoCAD.Tests
 			Assert.Null(picked);
 			Assert.Equal(0, project.CommandManager.Count);
 			project.Snap.Point = false;
-			new CreatePoint(project, v => picked = v, 0);
+			new CreatePoint(project, v => picked = v, 10);
 			Click(150, 90);
 			Assert.Equal(150.0, picked?.Y);
+			project.Draw();
+			using (var image = control.Snapshot()) Assert.DoesNotContain(Enumerable.Range(0, 20000), i => image.GetPixel(i % 200, i / 200).ToArgb() == HostApplication.GetPaletteColor(project.SelectColor).ToArgb());
 		}
 
 		[Fact]

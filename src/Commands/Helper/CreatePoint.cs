@@ -28,7 +28,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
 
                 UpdateMessage("Çokludoğrunun ilk noktasını gösteriniz...");
                 UpdateCursor(CommandCursor.Draw | CommandCursor.Snap);
-                CreateCanvas(false);
+                _defaultCanvas = CreateCanvas(false);
             }
             catch
             {
@@ -47,7 +47,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
 
                 UpdateMessage("Çokludoğrunun ilk noktasını gösteriniz...");
                 UpdateCursor(CommandCursor.Draw | CommandCursor.Snap);
-                CreateCanvas(false);
+                _defaultCanvas = CreateCanvas(false);
             }
             catch
             {
