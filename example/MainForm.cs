@@ -63,20 +63,16 @@ namespace BravaZa.GeoCAD.UI
 			group.ItemLinks.Add(item);
 		}
 
-		/// <summary>Undo and redo go to the running command first when it offers its own.</summary>
+		/// <summary>The history sends undo and redo to the running command first when it offers its own.</summary>
 		public static void Undo(IProject project)
 		{
-			var command = project?.CommandManager.Count > 0 ? project.CommandManager.Last : null;
-			if (command != null && command.UndoAvaible()) command.Undo();
-			else project?.HistoryManager.Undo();
+			project?.HistoryManager.Undo();
 			project?.Draw();
 		}
 
 		public static void Redo(IProject project)
 		{
-			var command = project?.CommandManager.Count > 0 ? project.CommandManager.Last : null;
-			if (command != null && command.RedoAvaible()) command.Redo();
-			else project?.HistoryManager.Redo();
+			project?.HistoryManager.Redo();
 			project?.Draw();
 		}
 
