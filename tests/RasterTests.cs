@@ -102,6 +102,10 @@ namespace GeoCAD.Tests
 			Process.Start(new ProcessStartInfo("gdal_translate", $"-q -a_ullr 100 500 108 494 \"{Png()}\" \"{tif}\"") { UseShellExecute = false }).WaitForExit();
 			var geo = project.OpenRaster(tif);
 			Assert.Equal((true, 108.0, 494.0), (geo.HasEmbeddedImagePlacement == true, geo[2].Y, geo[2].X));
+			string point = Path.Combine(dir, "point.tif");
+			Process.Start(new ProcessStartInfo("gdal_translate", $"-q -mo AREA_OR_POINT=Point -a_ullr 100 500 108 494 \"{Png()}\" \"{point}\"") { UseShellExecute = false }).WaitForExit();
+			geo = project.OpenRaster(point);
+			Assert.Equal((100.0, 500.0), (geo[0].Y, geo[0].X));
 		}
 
 		static void SetCorners(IMapSheet sheet, double left, double top, double right, double bottom)
@@ -179,6 +183,9 @@ namespace GeoCAD.Tests
 			raster.AddRing(FirstPixel(RasterRingType.InTransparent));
 			using (var bitmap = raster.GetRasterBitmap())
 				Assert.Equal(new[] { 0, 255, 255, 255, 255, 255, 255, 255 }, Enumerable.Range(0, 8).Select(i => (int)bitmap.GetPixel(i % 4, i / 4).A));
+			raster.RestoreProjectMasks(new WKBWriter().Write(new WKTReader().Read("MULTIPOLYGON (((100 500, 102 500, 102 497, 100 497, 100 500)), ((106 497, 108 497, 108 494, 106 494, 106 497)))")));
+			using (var bitmap = raster.GetRasterBitmap())
+				Assert.Equal(new[] { 255, 0, 0, 0, 0, 0, 0, 255 }, Enumerable.Range(0, 8).Select(i => (int)bitmap.GetPixel(i % 4, i / 4).A));
 		}
 
 		[Fact]

@@ -429,7 +429,8 @@ namespace BravaZa.GeoCAD
 		}
 
 		/// <summary>The placement that a GeoTIFF's tags give: ModelTransformation (34264), else ModelPixelScale (33550)
-		/// with the first ModelTiepoint (33922); libgdiplus does not list these tags.</summary>
+		/// with the first ModelTiepoint (33922); libgdiplus does not list these tags. A raster type key (1025) of 2,
+		/// PixelIsPoint, in the GeoKeyDirectory (34735) puts the tiepoint at a pixel's centre, so half a pixel comes off.</summary>
 		static bool ReadGeoTiff(string path, out RasterAffineMatrix m)
 		{
 			m = default;
@@ -441,6 +442,9 @@ namespace BravaZa.GeoCAD
 				else if (scale != null && scale.Length >= 2 && tie != null && tie.Length >= 6)
 					m = new RasterAffineMatrix { A = scale[0], C = tie[3] - tie[0] * scale[0], E = -scale[1], F = tie[4] + tie[1] * scale[1] };
 				else return false;
+				var keys = tiff.GetField((BitMiracle.LibTiff.Classic.TiffTag)34735)?[1].ToShortArray();
+				for (int k = 4; keys != null && k + 3 < keys.Length; k += 4)
+					if (keys[k] == 1025 && keys[k + 3] == 2) { m.C -= (m.A + m.B) / 2; m.F -= (m.D + m.E) / 2; }
 				return true;
 			}
 		}
@@ -490,7 +494,7 @@ namespace BravaZa.GeoCAD
 		public void SaveDRE(sbyte* fileName) => throw new NotSupportedException("The DRE raster format is not known to this engine stand-in.");
 
 		/// <summary>A copy of the image where the visible masks have made pixels transparent: a pixel is hidden when
-		/// its centre lies inside an InTransparent ring or outside an OutTransparent one.</summary>
+		/// its centre lies inside an InTransparent ring, or outside every OutTransparent one where there is any.</summary>
 		public Bitmap GetRasterBitmap()
 		{
 			var source = Bitmap;
@@ -498,11 +502,14 @@ namespace BravaZa.GeoCAD
 			var result = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb);
 			using (var g = Graphics.FromImage(result)) g.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
 			var data = result.LockBits(new Rectangle(0, 0, result.Width, result.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+			bool anyOut = false;
+			bool[] inOut = new bool[data.Width * data.Height], inIn = new bool[inOut.Length];
 			for (var ring = Rings.First; ring < Rings.Last; ring++)
 			{
 				if ((*ring)->Visible != 1 || (*ring)->Count < 3) continue;
 				var p = PixelPoints(*ring);
 				bool outside = (*ring)->Type == (int)RasterRingType.OutTransparent;
+				anyOut |= outside;
 				for (int row = 0; row < data.Height; row++)
 				{
 					double y = row + 0.5;
@@ -510,14 +517,15 @@ namespace BravaZa.GeoCAD
 					for (int i = 0, j = p.Length - 1; i < p.Length; j = i++)
 						if ((p[i].Y > y) != (p[j].Y > y)) crossings.Add(p[j].X + (y - p[j].Y) * (p[i].X - p[j].X) / (p[i].Y - p[j].Y));
 					crossings.Sort();
-					var pixel = (byte*)data.Scan0 + row * data.Stride;
 					for (int col = 0, left = 0; col < data.Width; col++)
 					{
 						while (left < crossings.Count && crossings[left] < col + 0.5) left++;
-						if ((left % 2 == 1) != outside) pixel[col * 4 + 3] = 0;
+						if (left % 2 == 1) (outside ? inOut : inIn)[row * data.Width + col] = true;
 					}
 				}
 			}
+			for (int i = 0; i < inOut.Length; i++)
+				if (inIn[i] || anyOut && !inOut[i]) ((byte*)data.Scan0 + i / data.Width * data.Stride)[i % data.Width * 4 + 3] = 0;
 			result.UnlockBits(data);
 			return result;
 		}
