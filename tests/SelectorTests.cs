@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -123,10 +124,21 @@ namespace GeoCAD.Tests
 		[Fact]
 		public void SavedSettingsComeBackInANewDialog()
 		{
+			var parent = project.CreateLayer("ana");
+			var locked = project.CreateLayer("kilitli");
+			((Layer)locked).SetParent(parent);
+			locked.Lock = true;
 			var selector = new Selector(owner);
 			var dialog = new SelectorDialog(selector);
 			Assert.False(Ui.Find<SimpleButton>(dialog, "simpleButton14").Enabled);
 			dialog.Show();
+			var tree = Ui.Find<DevExpress.XtraTreeList.TreeList>(dialog, "layerTree");
+			var nodes = tree.NodesIterator.All.ToList();
+			var row = nodes.FindIndex(n => ((ILayer)n.Tag).Name == "ana");
+			var click = typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+			for (int i = 0; i < 2; i++)
+				click.Invoke(tree.Controls[0], new object[] { new DataGridViewCellMouseEventArgs(1, row, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+			Assert.Equal((true, false), (nodes[row].GetValue(1), nodes[row + 1].GetValue(1)));
 			Ui.Find<CheckButton>(dialog, "checkButton1").Checked = true;
 			Assert.Empty(dialog.Controls.Cast<Control>().Where(c => !dialog.ClientRectangle.Contains(c.Bounds)).Select(c => c.Name));
 			OnlyText(dialog);

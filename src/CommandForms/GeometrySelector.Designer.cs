@@ -1744,7 +1744,11 @@ namespace BravaZa.GeoCAD.CommandForms
                 e.Node.SetValue(1, e.Value);
                 for (var i = 0; i < e.Node.Nodes.Count; i++)
                 {
-                    e.Node.Nodes[i].SetValue(1, e.Value);
+                    var childLayer = (ILayer)e.Node.Nodes[i].Tag;
+                    if (!childLayer.Lock)
+                    {
+                        e.Node.Nodes[i].SetValue(1, e.Value);
+                    }
                 }
             }
         }
