@@ -2466,6 +2466,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 Module1.dow(filters);
                 Module1.delete(filters, 12U);
+                this.Filters = null;
             }
             // Keeps the object reachable until the native release calls have returned.
             GC.KeepAlive(this);
