@@ -48,7 +48,7 @@ namespace GeoCAD.Tests
 			public void Transform(IVertex2D v) { v.Y *= 2; v.X *= 2; }
 		}
 
-		[Fact] // J1
+		[Fact]
 		public void FactoryWrapsEachKindAndSharesTheRecord()
 		{
 			var layer = NewLayer();
@@ -63,7 +63,7 @@ namespace GeoCAD.Tests
 			Assert.IsAssignableFrom<IArc3D>(layer[ObjectType.Arc][0]);
 		}
 
-		[Fact] // J2, Geometries.CopyTo offset
+		[Fact] // Geometries.CopyTo offset
 		public void NativeListsEditAndMeasure()
 		{
 			var layer = NewLayer();
@@ -93,7 +93,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(new[] { a.Handle, b.Handle, c.Handle }, points.Skip(1).Select(p => p.Handle));   // the tail moves up intact
 		}
 
-		[Fact] // J3
+		[Fact]
 		public void CommonAttributesLiveInTheRecord()
 		{
 			var layer = NewLayer();
@@ -112,7 +112,7 @@ namespace GeoCAD.Tests
 			Assert.Equal("P1", layer.Points[0].No);
 		}
 
-		[Fact] // J4
+		[Fact]
 		public void FileReferencesAddFindRemove()
 		{
 			var g = NewLayer().CreateLine(true);
@@ -128,7 +128,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(0, g.GetFileReferenceCount());
 		}
 
-		[Fact] // J5
+		[Fact]
 		public void EditsMoveScaleRotateRoundMirrorTransformClone()
 		{
 			var layer = NewLayer();
@@ -155,7 +155,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(10, arc.Radius, 9);
 		}
 
-		[Fact] // J6 and the hit code GMath decodes
+		[Fact] // also the hit code GMath decodes
 		public void HitTestsAndLocations()
 		{
 			var layer = NewLayer();
@@ -177,7 +177,7 @@ namespace GeoCAD.Tests
 			Assert.Equal((2.0, 10.0), (crossings.Single().Y, crossings.Single().X));
 		}
 
-		[Fact] // J7
+		[Fact]
 		public void ConvertsToWkbExplodesAndCrops()
 		{
 			var layer = NewLayer();
@@ -199,7 +199,7 @@ namespace GeoCAD.Tests
 			Assert.NotEmpty(square.ToBuffer());
 		}
 
-		[Fact] // J8, SingleVertexGeometry.Cross keeps Y and X
+		[Fact] // SingleVertexGeometry.Cross keeps Y and X
 		public void PointsAndVertexMaths()
 		{
 			var p = NewLayer().CreatePoint(true);
@@ -218,7 +218,7 @@ namespace GeoCAD.Tests
 			Assert.Equal((3.0, 5.0, 2f), (s.Y, s.X, s.Z));
 		}
 
-		[Fact] // J9
+		[Fact]
 		public void LinesAndSegments()
 		{
 			var layer = NewLayer();
@@ -237,7 +237,7 @@ namespace GeoCAD.Tests
 			Assert.Equal((3.0, 7.0), (segment.Middle.Y, segment.Middle.X));
 		}
 
-		[Fact] // J10, Polyline3D CopyTo/Remove
+		[Fact] // Polyline3D CopyTo/Remove
 		public void Polylines()
 		{
 			var layer = NewLayer();
@@ -263,7 +263,7 @@ namespace GeoCAD.Tests
 			Assert.Equal((4.0, 3.0), (p[0].Y, p[0].X));
 		}
 
-		[Fact] // J11
+		[Fact]
 		public void PolygonsAndRings()
 		{
 			var layer = NewLayer();
@@ -293,7 +293,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(100, polygon.Area);
 		}
 
-		[Fact] // J12, Arc3D.Transform keeps the sweep a span
+		[Fact] // Arc3D.Transform keeps the sweep a span
 		public void ArcsAndCircles()
 		{
 			var layer = NewLayer();
@@ -317,7 +317,7 @@ namespace GeoCAD.Tests
 			Assert.NotEqual(-1, ((IGeometry)circle).IsPointOnCoord(new Vertex2D(10, 0), 0.01));
 		}
 
-		[Fact] // J13, Curve3D.First/Last
+		[Fact] // Curve3D.First/Last
 		public void Curves()
 		{
 			var curve = NewLayer().CreateCurve(true);
@@ -333,7 +333,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(2, curve.Count);
 		}
 
-		[Fact] // J14
+		[Fact]
 		public void TextLayout()
 		{
 			var text = NewLayer().CreateText(true);
@@ -356,7 +356,7 @@ namespace GeoCAD.Tests
 			Assert.Throws<ArgumentOutOfRangeException>(() => text[4]);
 		}
 
-		[Fact] // J15
+		[Fact]
 		public void SymbolsAndStyles()
 		{
 			var symbol = NewLayer().CreateSymbol(true);
@@ -364,7 +364,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(((sbyte)3, (short)17, "3:17"), (symbol.StyleFile, symbol.StyleIndex, symbol.Style));
 		}
 
-		[Fact] // J16
+		[Fact]
 		public void BlocksPlaceTheirDefinition()
 		{
 			var layer = NewLayer();
@@ -391,7 +391,7 @@ namespace GeoCAD.Tests
 			Assert.Equal((8.0, 12.0, 0.0, 7.0), (pole.Extent.Left, pole.Extent.Right, pole.Extent.Bottom, pole.Extent.Top));   // the circle's extent, not its centre
 		}
 
-		[Fact] // J17, Triangle3D.Count
+		[Fact] // Triangle3D.Count
 		public void Triangles()
 		{
 			var t = NewLayer().CreateTriangle(true);
@@ -409,7 +409,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(3, segments.Count);
 		}
 
-		[Fact] // J18
+		[Fact]
 		public void SmartObjectFeatures()
 		{
 			var smart = NewLayer().CreateSmartObject(BravaZa.GeoCAD.Types.SmartObject.Yapilasma, true);
@@ -420,7 +420,7 @@ namespace GeoCAD.Tests
 			Assert.NotEqual(smart.Handle, copy.Handle);
 		}
 
-		[Fact] // J19
+		[Fact]
 		public void GeometryCollections()
 		{
 			var collection = NewLayer().CreateCollection(true);
@@ -430,7 +430,7 @@ namespace GeoCAD.Tests
 			Assert.Equal("Geometri Koleksiyonu", collection.Clone().DisplayType);
 		}
 
-		[Fact] // J20
+		[Fact]
 		public void FreeVerticesAndArrays()
 		{
 			var array = new Vertex3DArray(0);
@@ -443,7 +443,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(((short)5, 0.25f, 3f), (pv.Style, pv.StrokeWidth, pv.Z));
 		}
 
-		[Fact] // J21, Extent.Center with unordered bounds
+		[Fact] // Extent.Center with unordered bounds
 		public void ExtentsAndViewPort()
 		{
 			var e = new Extent(10, 20, 0, 0);
@@ -456,7 +456,7 @@ namespace GeoCAD.Tests
 			Assert.False(ok.Deflate(1, 2).VertexIn(new Vertex2D(20.1, 10)));
 		}
 
-		[Fact] // J22, Datum.ToShortString
+		[Fact] // Datum.ToShortString
 		public void Datum()
 		{
 			var datum = ProjectTests.Open(false).Datum.Clone();
@@ -469,7 +469,7 @@ namespace GeoCAD.Tests
 			Assert.Equal(("ITRF 6°", DatumType.ED50), (copy.ToShortString(), datum.Name));
 		}
 
-		[Fact] // J23
+		[Fact]
 		public void FindBoxFiltersAndFocuses()
 		{
 			var project = ProjectTests.Open();
