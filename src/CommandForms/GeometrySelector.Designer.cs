@@ -1833,11 +1833,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seHeightF.Enabled = false;
-            var num = (decimal)(0.0);
-            seHeightF.Value = num;
+            seHeightF.Value = 0m;
             seHeightL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seHeightL.Value = num2;
+            seHeightL.Value = 0m;
         }
 
         private void ceAngle_CheckedChanged(object sender, EventArgs e)
@@ -1850,11 +1848,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seAngleF.Enabled = false;
-            var num = (decimal)(0.0);
-            seAngleF.Value = num;
+            seAngleF.Value = 0m;
             seAngleL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seAngleL.Value = num2;
+            seAngleL.Value = 0m;
         }
         
         private void ceStroke_CheckedChanged(object sender, EventArgs e)
@@ -1867,11 +1863,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seStrokeF.Enabled = false;
-            var num = (decimal)(0.0);
-            seStrokeF.Value = num;
+            seStrokeF.Value = 0m;
             seStrokeL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seStrokeL.Value = num2;
+            seStrokeL.Value = 0m;
         }
 
         private void ceArea_CheckedChanged(object sender, EventArgs e)
@@ -1884,11 +1878,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seAreaF.Enabled = false;
-            var num = (decimal)(0.0);
-            seAreaF.Value = num;
+            seAreaF.Value = 0m;
             seAreaL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seAreaL.Value = num2;
+            seAreaL.Value = 0m;
         }
 
         private void ceRadius_CheckedChanged(object sender, EventArgs e)
@@ -1901,11 +1893,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seRadiusF.Enabled = false;
-            var num = (decimal)(0.0);
-            seRadiusF.Value = num;
+            seRadiusF.Value = 0m;
             seRadiusL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seRadiusL.Value = num2;
+            seRadiusL.Value = 0m;
         }
 
         private void ceZ_CheckedChanged(object sender, EventArgs e)
@@ -1918,11 +1908,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             seZF.Enabled = false;
-            var num = (decimal)(0.0);
-            seZF.Value = num;
+            seZF.Value = 0m;
             seZL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            seZL.Value = num2;
+            seZL.Value = 0m;
         }
 
         private void ceLineType_CheckedChanged(object sender, EventArgs e)
@@ -2024,11 +2012,9 @@ namespace BravaZa.GeoCAD.CommandForms
                 return;
             }
             sePerimeterF.Enabled = false;
-            var num = (decimal)(0.0);
-            sePerimeterF.Value = num;
+            sePerimeterF.Value = 0m;
             sePerimeterL.Enabled = false;
-            var num2 = (decimal)(0.0);
-            sePerimeterL.Value = num2;
+            sePerimeterL.Value = 0m;
         }
 
         private void riSelect_EditValueChanging(object sender, ChangingEventArgs e)
