@@ -39,9 +39,9 @@ public sealed partial class CrsSnapshot : IDisposable
 
             // Bit 5 of the flags word at offset 512 marks the snapshot as unresolved; only a
             // resolved snapshot is asked whether it has a geodetic reference.
-            int result = ((~(*(int*)((byte*)native_ + 512) >> 5) & 1) != 0 && Module1.gso((CoordinateReferenceSystem*)native_)) ? 1 : 0;
+            bool result = (~(*(int*)((byte*)native_ + 512) >> 5) & 1) != 0 && Module1.gso((CoordinateReferenceSystem*)native_);
             GC.KeepAlive(this);
-            return (byte)result != 0;
+            return result;
         }
     }
 
@@ -57,9 +57,9 @@ public sealed partial class CrsSnapshot : IDisposable
             }
 
             // Projected means resolved and a kind value of 2, the same value Kind returns.
-            int result = ((~(*(int*)((byte*)native_ + 512) >> 5) & 1) != 0 && *(int*)Module1.gsm((CoordinateReferenceSystem*)native_) == 2) ? 1 : 0;
+            bool result = (~(*(int*)((byte*)native_ + 512) >> 5) & 1) != 0 && *(int*)Module1.gsm((CoordinateReferenceSystem*)native_) == 2;
             GC.KeepAlive(this);
-            return (byte)result != 0;
+            return result;
         }
     }
 
@@ -93,9 +93,9 @@ public sealed partial class CrsSnapshot : IDisposable
 
             // Inverts bit 5 of the flags: for example, flags 0x20 gives false and flags 0 gives
             // true.
-            int result = ~(*(int*)((byte*)native_ + 512) >> 5) & 1;
+            bool result = (~(*(int*)((byte*)native_ + 512) >> 5) & 1) != 0;
             GC.KeepAlive(this);
-            return (byte)result != 0;
+            return result;
         }
     }
 
@@ -596,9 +596,9 @@ public sealed partial class CrsSnapshot : IDisposable
 
             // False only for a UTM preset where hhv returns nonzero; every other preset reports
             // north.
-            int result = (Module1.hht((CoordinateReferenceSystem*)native_) == CrsProjectionPreset.Utm && Module1.hhv((CoordinateReferenceSystem*)native_) != 0) ? 0 : 1;
+            bool result = !(Module1.hht((CoordinateReferenceSystem*)native_) == CrsProjectionPreset.Utm && Module1.hhv((CoordinateReferenceSystem*)native_) != 0);
             GC.KeepAlive(this);
-            return (byte)result != 0;
+            return result;
         }
     }
 
@@ -701,11 +701,7 @@ public sealed class CrsDatumChoice
     {
         // Shows the description when it holds visible text; otherwise falls back to the name,
         // which can itself be null.
-        return (string.IsNullOrWhiteSpace(description_) ? true : false) switch
-        {
-            false => description_,
-            _ => name_,
-        };
+        return string.IsNullOrWhiteSpace(description_) ? name_ : description_;
     }
 }
 
