@@ -118,12 +118,10 @@ namespace BravaZa.GeoCAD.Commands {
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool IsIntersect(IExtent other) {
-            return getRight() < other.Left ||
-                   getBottom() > other.Top ||
-                   getLeft() > other.Right ||
-                   getTop() < other.Bottom
-                ? false
-                : true;
+            return !(getRight() < other.Left ||
+                     getBottom() > other.Top ||
+                     getLeft() > other.Right ||
+                     getTop() < other.Bottom);
         }
     }
 }

@@ -286,7 +286,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        public override bool RedoAvaible() => CommandEvents.Count == 0 ? false : true;
+        public override bool RedoAvaible() => CommandEvents.Count != 0;
         [SuppressMessage("ReSharper", "InvertIf")]
         public override void Redo()
         {
