@@ -20,9 +20,7 @@ public class CommandManager : ICommandManager
         {
             if (commandList.Count != 0)
             {
-                var list = commandList;
-                var index = commandList.Count - 1;
-                return list[index];
+                return commandList[commandList.Count - 1];
             }
             return null;
         }
@@ -55,9 +53,7 @@ public class CommandManager : ICommandManager
         // stack.
         if (!((AbstractCommand)item).CommandFlag.HasFlag(CommandFlags.SelectCommand) && commandList.Count > 0)
         {
-            var list = commandList;
-            var index = commandList.Count - 1;
-            list[index].Suspend();
+            commandList[commandList.Count - 1].Suspend();
         }
         commandList.Add(item);
     }
@@ -83,17 +79,15 @@ public class CommandManager : ICommandManager
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Remove(ICommand item)
     {
-        var num = commandList.Count;
+        var count = commandList.Count;
 
-        if (num == 0) return false;
-        var list = commandList;
-        var num2 = commandList.Count - 1;
-        var command = list[num2];
+        if (count == 0) return false;
+        var command = commandList[commandList.Count - 1];
         if (command != item)
         {
             // Special case: a GeometrySelector sits on top and item is right beneath it; the item
             // is removed from below the selector.
-            if (command.GetType() != typeof(GeometrySelector) || num < 2 || commandList[num - 2] != item)
+            if (command.GetType() != typeof(GeometrySelector) || count < 2 || commandList[count - 2] != item)
             {
                 // Any other item that is not on top is removed without resuming anything.
                 return commandList.Remove(item);
@@ -103,9 +97,7 @@ public class CommandManager : ICommandManager
             // mirrors the suspend in Add.
             if (!((AbstractCommand)item).CommandFlag.HasFlag(CommandFlags.SelectCommand) && commandList.Count > 0)
             {
-                list = commandList;
-                num2 = commandList.Count - 1;
-                list[num2].Resume();
+                commandList[commandList.Count - 1].Resume();
             }
             return true;
         }
@@ -115,9 +107,7 @@ public class CommandManager : ICommandManager
         }
         if (!((AbstractCommand)item).CommandFlag.HasFlag(CommandFlags.SelectCommand) && commandList.Count > 0)
         {
-            list = commandList;
-            num2 = commandList.Count - 1;
-            list[num2].Resume();
+            commandList[commandList.Count - 1].Resume();
         }
         return true;
     }
@@ -150,9 +140,7 @@ public class CommandManager : ICommandManager
         // Unlike Remove, this always resumes the new top and ignores the SelectCommand flag.
         if (commandList.Count > 0)
         {
-            var list = commandList;
-            var num = commandList.Count - 1;
-            list[num].Resume();
+            commandList[commandList.Count - 1].Resume();
         }
     }
 
@@ -160,15 +148,15 @@ public class CommandManager : ICommandManager
     {
         // Scans from the top and returns the newest command that lacks any of the given flags;
         // returns null when every command has them all or the stack is empty.
-        var num = commandList.Count - 1;
-        while (num >= 0)
+        var index = commandList.Count - 1;
+        while (index >= 0)
         {
-            var abstractCommand = (AbstractCommand)commandList[num];
+            var abstractCommand = (AbstractCommand)commandList[index];
             if (!abstractCommand.CommandFlag.HasFlag(flags))
             {
                 return abstractCommand;
             }
-            num--;
+            index--;
         }
         return null;
     }
