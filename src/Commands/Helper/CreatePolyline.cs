@@ -104,8 +104,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
                 _ = (Form)HostApplication.MainForm;
                 UpdateMessage("Çokludoğrunun ilk noktasını gösteriniz...");
                 UpdateCursor(CommandCursor.Draw | CommandCursor.Snap);
-                var defaultCanvas = CreateCanvas(false);
-                _defaultCanvas = defaultCanvas;
+                _defaultCanvas = CreateCanvas(false);
 
                 _commandCallback = commandCallback;
 
@@ -176,8 +175,7 @@ namespace BravaZa.GeoCAD.Commands.Helper
                 _ = (Form)HostApplication.MainForm;
                 UpdateMessage("Çokludoğrunun ilk noktasını gösteriniz...");
                 UpdateCursor(CommandCursor.Draw | CommandCursor.Snap);
-                var defaultCanvas = CreateCanvas(false);
-                _defaultCanvas = defaultCanvas;
+                _defaultCanvas = CreateCanvas(false);
 
                 _commandCallback = commandCallback;
 
@@ -225,12 +223,10 @@ namespace BravaZa.GeoCAD.Commands.Helper
                     _currentPolyline.RemoveAt(_currentPolyline.Count - 1);
                     _currentPolyline.Update();
 
-                    var polyline = _currentPolyline;
-                    SendOrPostCallback callback = Send;
                     // Posted rather than invoked, so the callback runs after this handler returns
                     // and after Dispose below; it needs a current SynchronizationContext on this
                     // thread.
-                    SynchronizationContext.Current.Post(callback, polyline);
+                    SynchronizationContext.Current.Post(Send, _currentPolyline);
 
                 }
                 else
@@ -296,11 +292,11 @@ namespace BravaZa.GeoCAD.Commands.Helper
         {
             // Redo replays recorded events last-in first-out; an empty list gives -1 and nothing
             // happens.
-            var num = CommandEvents.Count - 1;
-            if (num == -1)
+            var last = CommandEvents.Count - 1;
+            if (last == -1)
                 return;
-            var commandEvent = CommandEvents[num];
-            CommandEvents.RemoveAt(num);
+            var commandEvent = CommandEvents[last];
+            CommandEvents.RemoveAt(last);
             var mouseEventArgs = new MouseEventArgs(commandEvent.Button, 1, 0, 0, 0);
             var mousePosition = new Vertex3D(Project.MousePosition);
             // The replayed handler reads Project.MousePosition, so it is temporarily set to the
