@@ -95,16 +95,16 @@ public sealed class PluginManager
 		{
 			// Sorts action methods by Id so a sub-menu is built before its children; equal ids
 			// fall back to ordinal method name.
-			ActionAttribute actionAttribute = ((IEnumerable<object>)x.GetCustomAttributes(typeof(ActionAttribute), inherit: false)).First() as ActionAttribute;
-			ActionAttribute actionAttribute2 = ((IEnumerable<object>)y.GetCustomAttributes(typeof(ActionAttribute), inherit: false)).First() as ActionAttribute;
-			int? num = actionAttribute?.Id;
-			int? num2 = actionAttribute2?.Id;
+			ActionAttribute xAction = x.GetCustomAttributes(typeof(ActionAttribute), inherit: false).First() as ActionAttribute;
+			ActionAttribute yAction = y.GetCustomAttributes(typeof(ActionAttribute), inherit: false).First() as ActionAttribute;
+			int? xId = xAction?.Id;
+			int? yId = yAction?.Id;
 			// If either attribute is missing the result is -1 either way, so the order is not
 			// consistent.
-			int num3 = ((!num.HasValue || !num2.HasValue) ? (-1) : num.GetValueOrDefault().CompareTo(num2.GetValueOrDefault()));
-			if (num3 != 0)
+			int byId = ((!xId.HasValue || !yId.HasValue) ? (-1) : xId.GetValueOrDefault().CompareTo(yId.GetValueOrDefault()));
+			if (byId != 0)
 			{
-				return num3;
+				return byId;
 			}
 			return string.Compare(x.Name, y.Name, StringComparison.Ordinal);
 		}
@@ -296,11 +296,11 @@ public sealed class PluginManager
 		{
 			XAssembly xAssembly = assemblies[i];
 			string file = xAssembly.File;
-			string path2 = xAssembly.Path;
-			string text = System.IO.Path.Combine(path, path2, file);
-			if (System.IO.File.Exists(text))
+			string folder = xAssembly.Path;
+			string fullPath = System.IO.Path.Combine(path, folder, file);
+			if (System.IO.File.Exists(fullPath))
 			{
-				pluginManager.InitializeAssembly(text, xAssembly);
+				pluginManager.InitializeAssembly(fullPath, xAssembly);
 			}
 		}
 		return pluginManager;
@@ -309,7 +309,7 @@ public sealed class PluginManager
 	public unsafe void InitializeAssembly(string fileName, XAssembly _assembly)
 	{
 		Assembly assembly = Assembly.LoadFile(fileName);
-		List<Type> list = new List<Type>();
+		List<Type> moduleTypes = new List<Type>();
 		XClass[] classes = _assembly.Classes;
 		for (int i = 0; i < classes.Length; i++)
 		{
@@ -331,20 +331,19 @@ public sealed class PluginManager
 			sbyte* ptr = (sbyte*)intPtr.ToPointer();
 			if (Module1.hnv((uint)moduleAttribute.Id, ptr))
 			{
-				list.Add(type);
+				moduleTypes.Add(type);
 			}
 			Marshal.FreeHGlobal(intPtr);
 		}
 		// Modules in the file are initialized only when at least one class passes; the file is
 		// then recorded in ModulePath.
-		if (list.Count > 0)
+		if (moduleTypes.Count > 0)
 		{
 			ModulePath.Add(fileName);
-			using List<Type>.Enumerator enumerator = list.GetEnumerator();
+			using List<Type>.Enumerator enumerator = moduleTypes.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
-				Type current = enumerator.Current;
-				InitializeType(current);
+				InitializeType(enumerator.Current);
 			}
 		}
 		else
@@ -359,21 +358,21 @@ public sealed class PluginManager
 		ModuleAttribute moduleAttribute = type.GetCustomAttributes(typeof(ModuleAttribute), inherit: false)[0] as ModuleAttribute;
 		// Set before any button is made, because FindGroup adds groups to this page.
 		_activeRibbonPage = FindPage(moduleAttribute.Group);
-		List<MethodInfo> list = new List<MethodInfo>();
+		List<MethodInfo> actionMethods = new List<MethodInfo>();
 		MethodInfo[] methods = type.GetMethods();
 		foreach (MethodInfo methodInfo in methods)
 		{
 			if (methodInfo.IsPublic && !methodInfo.IsAbstract && methodInfo.GetCustomAttributes(typeof(ActionAttribute), inherit: false).Length != 0)
 			{
-				list.Add(methodInfo);
+				actionMethods.Add(methodInfo);
 			}
 		}
 		// Methods are sorted by action id so a parent sub-menu exists before its children are
 		// attached.
-		list.Sort(new MethodComparer());
+		actionMethods.Sort(new MethodComparer());
 		// With no action methods, the module is never created and nothing is registered for the
 		// type.
-		if (list.Count == 0)
+		if (actionMethods.Count == 0)
 		{
 			return;
 		}
@@ -383,7 +382,7 @@ public sealed class PluginManager
 		_ModuleList.Add(instance);
 		// Adding the same type twice throws.
 		_typeButtons.Add(type, new List<ButtonPair>());
-		using List<MethodInfo>.Enumerator enumerator = list.GetEnumerator();
+		using List<MethodInfo>.Enumerator enumerator = actionMethods.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			MethodInfo current = enumerator.Current;
@@ -464,14 +463,14 @@ public sealed class PluginManager
 	/// </summary>
 	public List<IBarItem> GetButtons(Type type)
 	{
-        List<IBarItem> list = new List<IBarItem>();
-        if (_typeButtons.TryGetValue(type, out var value))
+        List<IBarItem> buttons = new List<IBarItem>();
+        if (_typeButtons.TryGetValue(type, out var pairs))
         {
-            foreach (ButtonPair item in value)
+            foreach (ButtonPair item in pairs)
             {
-                list.Add(item.Button);
+                buttons.Add(item.Button);
             }
         }
-        return list;
+        return buttons;
     }
 }
