@@ -30,7 +30,7 @@ namespace BravaZa.GeoCAD.Utils
         {
             _cellSize = 16;
             _colorRect = new Rectangle[256];
-            bool flag = false;
+            bool initialized = false;
             try
             {
                 InitializeComponent();
@@ -39,20 +39,20 @@ namespace BravaZa.GeoCAD.Utils
                 this.ClientSize = new System.Drawing.Size(_cellSize * 16, (_cellSize + 2) * 16);
                 for (int i = 0; i < 0x10; i++)
                 {
-                    int num2 = 0;
+                    int column = 0;
                     // Cells are numbered down columns: index j sits at row j % 16, column j / 16,
                     // so index 33 is drawn at (32, 48).
-                    for (int j = i; num2 < 0x10; j += 0x10)
+                    for (int j = i; column < 0x10; j += 0x10)
                     {
-                        _colorRect[j] = new Rectangle(_cellSize * num2, _cellSize * i + 0x20, _cellSize, _cellSize);
-                        num2++;
+                        _colorRect[j] = new Rectangle(_cellSize * column, _cellSize * i + 0x20, _cellSize, _cellSize);
+                        column++;
                     }
                 }
-                flag = true;
+                initialized = true;
             }
             finally
             {
-                if (!flag)
+                if (!initialized)
                 {
                     this.Dispose(true);
                 }
@@ -77,10 +77,9 @@ namespace BravaZa.GeoCAD.Utils
 
         private void DisposeComponents()
         {
-            System.ComponentModel.Container container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
         }
 
