@@ -45,8 +45,7 @@ namespace BravaZa.GeoCAD.Models
         {
             foreach (IProject p in projectList)
             {
-                IntPtr h = p.Handle;
-                if (h.ToPointer() == nProject)
+                if (p.Handle.ToPointer() == nProject)
                 {
                     return p;
                 }
@@ -114,8 +113,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr value = *(IntPtr*)NativeModule.ModuleHandle;
-                return value;
+                return *(IntPtr*)NativeModule.ModuleHandle;
             }
         }
 
@@ -210,17 +208,16 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int num;
+                int stored;
                 if (value)
                 {
-                    num = 1;
+                    stored = 1;
                 }
                 else
                 {
-                    num = 0;
+                    stored = 0;
                 }
-                int* ptr = NativeModule.UsePenFlag;
-                *ptr = num;
+                *NativeModule.UsePenFlag = stored;
             }
         }
 
@@ -406,8 +403,7 @@ namespace BravaZa.GeoCAD.Models
                     ActiveProject = null;
             }
             projectList.Remove(project);
-            IntPtr h1 = project.Handle;
-            NativeModule.CloseNativeProject((BravaZa.GeoCAD.Project*)h1.ToPointer());
+            NativeModule.CloseNativeProject((BravaZa.GeoCAD.Project*)project.Handle.ToPointer());
             // Outside of application shutdown, at least one project stays open: closing the last
             // one makes the main form create a new one. This requires MainForm to be set.
             if ((applicationState != ApplicationState.Closing) && (projectList.Count == 0))
@@ -614,36 +610,21 @@ namespace BravaZa.GeoCAD.Models
                 cursorSelectSnap = new Cursor[5];
                 ResourceManager rm = new ResourceManager("BravaZa.GeoCAD.Resource", Assembly.GetExecutingAssembly());
                 cursorPan = new Cursor(new MemoryStream((byte[])rm.GetObject("cr_pan")));
-                Cursor cd1 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_1")));
-                cursorDrawSnap[0] = cd1;
-                Cursor cd2 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_2")));
-                cursorDrawSnap[1] = cd2;
-                Cursor cd3 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_3")));
-                cursorDrawSnap[2] = cd3;
-                Cursor cd4 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_4")));
-                cursorDrawSnap[3] = cd4;
-                Cursor cd5 = new Cursor(new MemoryStream((byte[])rm.GetObject("cr_draw_snap_5")));
-                cursorDrawSnap[4] = cd5;
-                Cursor cs1 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select1")));
-                cursorSelect[0] = cs1;
-                Cursor cs2 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select2")));
-                cursorSelect[1] = cs2;
-                Cursor cs3 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select3")));
-                cursorSelect[2] = cs3;
-                Cursor cs4 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select4")));
-                cursorSelect[3] = cs4;
-                Cursor cs5 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select5")));
-                cursorSelect[4] = cs5;
-                Cursor css1 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_1")));
-                cursorSelectSnap[0] = css1;
-                Cursor css2 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_2")));
-                cursorSelectSnap[1] = css2;
-                Cursor css3 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_3")));
-                cursorSelectSnap[2] = css3;
-                Cursor css4 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_4")));
-                cursorSelectSnap[3] = css4;
-                Cursor css5 = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_5")));
-                cursorSelectSnap[4] = css5;
+                cursorDrawSnap[0] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_1")));
+                cursorDrawSnap[1] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_2")));
+                cursorDrawSnap[2] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_3")));
+                cursorDrawSnap[3] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_draw_snap_4")));
+                cursorDrawSnap[4] = new Cursor(new MemoryStream((byte[])rm.GetObject("cr_draw_snap_5")));
+                cursorSelect[0] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select1")));
+                cursorSelect[1] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select2")));
+                cursorSelect[2] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select3")));
+                cursorSelect[3] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select4")));
+                cursorSelect[4] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select5")));
+                cursorSelectSnap[0] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_1")));
+                cursorSelectSnap[1] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_2")));
+                cursorSelectSnap[2] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_3")));
+                cursorSelectSnap[3] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_4")));
+                cursorSelectSnap[4] = new Cursor(new System.IO.MemoryStream((byte[])rm.GetObject("cr_select_snap_5")));
 
                 cursorDraw = new Cursor(new MemoryStream((byte[])rm.GetObject("cr_draw")));
             }
