@@ -37,12 +37,10 @@ namespace BravaZa.GeoCAD.Models
             if (ownsNative == true)
             {
                 NtvCrossSectionSet* ptr = nativeWrapper;
-                NtvCrossSectionSet* ptr2 = ptr;
                 if (ptr != null)
                 {
-                    ptr = ptr2;
                     global::Module1.DestroyCrossSectionSet(ptr);
-                    global::Module1.@delete((void*)ptr, (uint)sizeof(NtvCrossSectionSet));
+                    global::Module1.@delete(ptr, (uint)sizeof(NtvCrossSectionSet));
                     nativeWrapper = null;
                 }
             }
@@ -53,8 +51,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr result = new IntPtr(nativeWrapper);
-                return result;
+                return new IntPtr(nativeWrapper);
             }
         }
 
@@ -71,13 +68,13 @@ namespace BravaZa.GeoCAD.Models
                 {
                     return null;
                 }
-                byte* ptr2 = (byte*)ptr + 56;
-                sbyte* ptr3 = (sbyte*)ptr2;
-                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                byte* str = (byte*)ptr + 56;
+                sbyte* chars = (sbyte*)str;
+                if (16u <= (uint)(*(int*)(str + 20)))
                 {
-                    ptr3 = *(sbyte**)ptr2;
+                    chars = *(sbyte**)str;
                 }
-                string result = new string(ptr3);
+                string result = new string(chars);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -96,13 +93,13 @@ namespace BravaZa.GeoCAD.Models
                 {
                     return null;
                 }
-                byte* ptr2 = (byte*)ptr + 80;
-                sbyte* ptr3 = (sbyte*)ptr2;
-                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                byte* str = (byte*)ptr + 80;
+                sbyte* chars = (sbyte*)str;
+                if (16u <= (uint)(*(int*)(str + 20)))
                 {
-                    ptr3 = *(sbyte**)ptr2;
+                    chars = *(sbyte**)str;
                 }
-                string result = new string(ptr3);
+                string result = new string(chars);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -156,14 +153,14 @@ namespace BravaZa.GeoCAD.Models
             }
             if (index >= 0)
             {
-                var ptr3 = &ptr->sections;
-                if (index < ptr3->Count)
+                var sections = &ptr->sections;
+                if (index < sections->Count)
                 {
-                    NtvCrossSection* ptr5 = ptr3->_Myfirst + index;
-                    if (ptr5 != null)
+                    NtvCrossSection* section = sections->_Myfirst + index;
+                    if (section != null)
                     {
                         GC.KeepAlive(this);
-                        return new CrossSection(ptr5, takeOwnership: false);
+                        return new CrossSection(section, takeOwnership: false);
                     }
                 }
             }
@@ -175,14 +172,13 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         public ICrossSection[] GetAllSections()
         {
-            int num = 0;
-            ICrossSection[] array = new ICrossSection[GetSectionCount()];
-            for (; num < array.Length; num++)
+            int index = 0;
+            ICrossSection[] sections = new ICrossSection[GetSectionCount()];
+            for (; index < sections.Length; index++)
             {
-                ICrossSection crossSection = GetSection(num);
-                array[num] = crossSection;
+                sections[index] = GetSection(index);
             }
-            return array;
+            return sections;
         }
 
         /// <summary>
@@ -200,12 +196,12 @@ namespace BravaZa.GeoCAD.Models
             {
                 throw new ArgumentException("item");
             }
-            NtvCrossSection* ptr2 = crossSection.nativeWrapper;
-            if (ptr2 == null)
+            NtvCrossSection* section = crossSection.nativeWrapper;
+            if (section == null)
             {
                 throw new ArgumentException("item");
             }
-            global::Module1.push_back((std.CrossSectionVector*)((byte*)ptr + 108), ptr2);
+            global::Module1.push_back((std.CrossSectionVector*)((byte*)ptr + 108), section);
             GC.KeepAlive(this);
         }
 
@@ -252,18 +248,15 @@ namespace BravaZa.GeoCAD.Models
             {
                 return null;
             }
-            NtvCrossSectionSet* ptr2 = ptr;
-            int num = global::Module1.GetSectionBySta(ptr2, sta, tol);
-            NtvCrossSection* ptr4;
-            if (num >= 0)
+            int index = global::Module1.GetSectionBySta(ptr, sta, tol);
+            if (index >= 0)
             {
                 // The index from the lookup is turned into an address within the section array.
-                NtvCrossSection* ptr3 = ptr2->sections._Myfirst + num;
-                if (ptr3 != null)
+                NtvCrossSection* section = ptr->sections._Myfirst + index;
+                if (section != null)
                 {
-                    ptr4 = ptr3;
                     GC.KeepAlive(this);
-                    return new CrossSection(ptr4, takeOwnership: false);
+                    return new CrossSection(section, takeOwnership: false);
                 }
             }
             GC.KeepAlive(this);
