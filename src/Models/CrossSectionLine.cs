@@ -36,12 +36,10 @@ namespace BravaZa.GeoCAD.Models
             if (ownsNative == true)
             {
                 NtvCrossSectionLine* ptr = nativeWrapper;
-                NtvCrossSectionLine* ptr2 = ptr;
                 if (ptr != null)
                 {
-                    ptr = ptr2;
                     global::Module1.DestroyCrossSectionLine(ptr);
-                    global::Module1.@delete((void*)ptr, (uint)sizeof(NtvCrossSectionLine));
+                    global::Module1.@delete(ptr, (uint)sizeof(NtvCrossSectionLine));
                     nativeWrapper = null;
                 }
             }
@@ -52,8 +50,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr result = new IntPtr(nativeWrapper);
-                return result;
+                return new IntPtr(nativeWrapper);
             }
         }
 
@@ -71,13 +68,13 @@ namespace BravaZa.GeoCAD.Models
                 {
                     return null;
                 }
-                byte* ptr2 = (byte*)ptr + 4;
-                sbyte* ptr3 = (sbyte*)ptr2;
-                if (16u <= (uint)(*(int*)(ptr2 + 20)))
+                byte* str = (byte*)ptr + 4;
+                sbyte* chars = (sbyte*)str;
+                if (16u <= (uint)(*(int*)(str + 20)))
                 {
-                    ptr3 = *(sbyte**)ptr2;
+                    chars = *(sbyte**)str;
                 }
-                string result = new string(ptr3);
+                string result = new string(chars);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -125,14 +122,13 @@ namespace BravaZa.GeoCAD.Models
         /// </summary>
         public ISectionPoint[] GetAllPoints()
         {
-            int num = 0;
-            ISectionPoint[] array = new ISectionPoint[GetPointCount()];
-            for (; num < array.Length; num++)
+            int index = 0;
+            ISectionPoint[] points = new ISectionPoint[GetPointCount()];
+            for (; index < points.Length; index++)
             {
-                ISectionPoint sectionPoint = GetPoint(num);
-                array[num] = sectionPoint;
+                points[index] = GetPoint(index);
             }
-            return array;
+            return points;
         }
 
         /// <summary>
@@ -151,10 +147,10 @@ namespace BravaZa.GeoCAD.Models
             {
                 return false;
             }
-            NtvSectionPoint* ptr2 = sectionPoint.nativeWrapper;
-            if (ptr2 != null)
+            NtvSectionPoint* point = sectionPoint.nativeWrapper;
+            if (point != null)
             {
-                bool result = global::Module1.RemovePoint(ptr, ptr2);
+                bool result = global::Module1.RemovePoint(ptr, point);
                 GC.KeepAlive(this);
                 return result;
             }
