@@ -48,8 +48,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr result = new IntPtr(nativeWrapper);
-                return result;
+                return new IntPtr(nativeWrapper);
             }
         }
 
@@ -141,11 +140,11 @@ namespace BravaZa.GeoCAD.Models
             // ArgumentOutOfRangeException.
             if (index >= 0)
             {
-                var ptr2 = &ptr->lines;
-                if (index < ptr2->Count)
+                var lines = &ptr->lines;
+                if (index < lines->Count)
                 {
-                    NtvCrossSectionLine* first = ptr2->_Myfirst;
-                    if ((uint)ptr2->Count <= (uint)index)
+                    NtvCrossSectionLine* first = lines->_Myfirst;
+                    if ((uint)lines->Count <= (uint)index)
                     {
                         global::Module1.ThrowOutOfRange();
                     }
@@ -160,14 +159,13 @@ namespace BravaZa.GeoCAD.Models
 
         public ICrossSectionLine[] GetAllLines()
         {
-            int num = 0;
-            ICrossSectionLine[] array = new ICrossSectionLine[GetLineCount()];
-            for (; num < array.Length; num++)
+            int index = 0;
+            ICrossSectionLine[] lines = new ICrossSectionLine[GetLineCount()];
+            for (; index < lines.Length; index++)
             {
-                ICrossSectionLine crossSectionLine = GetLine(num);
-                array[num] = crossSectionLine;
+                lines[index] = GetLine(index);
             }
-            return array;
+            return lines;
         }
 
         /// <summary>
@@ -185,12 +183,12 @@ namespace BravaZa.GeoCAD.Models
             {
                 throw new ArgumentException("item");
             }
-            NtvCrossSectionLine* ptr2 = crossSectionLine.nativeWrapper;
-            if (ptr2 == null)
+            NtvCrossSectionLine* line = crossSectionLine.nativeWrapper;
+            if (line == null)
             {
                 throw new ArgumentException("item");
             }
-            global::Module1.push_back((std.CrossSectionLineVector*)((byte*)ptr + 176), ptr2);
+            global::Module1.push_back((std.CrossSectionLineVector*)((byte*)ptr + 176), line);
             GC.KeepAlive(this);
         }
 
