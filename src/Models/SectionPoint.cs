@@ -40,12 +40,10 @@ namespace BravaZa.GeoCAD.Models
             if (ownsNative == true)
             {
                 NtvSectionPoint* ptr = nativeWrapper;
-                NtvSectionPoint* ptr2 = ptr;
                 if (ptr != null)
                 {
-                    ptr = ptr2;
                     global::Module1.DestroyString((BravaZa.String*)((byte*)ptr + 40));
-                    global::Module1.@delete((void*)ptr, 44u);
+                    global::Module1.@delete(ptr, 44u);
                     nativeWrapper = null;
                 }
             }
@@ -171,8 +169,7 @@ namespace BravaZa.GeoCAD.Models
                 {
                     return null;
                 }
-                IntPtr intPtr = new IntPtr((void*)global::Module1.cstr((BravaZa.String*)((byte*)nativeWrapper + 40)));
-                string result = Marshal.PtrToStringAnsi(intPtr);
+                string result = Marshal.PtrToStringAnsi(new IntPtr(global::Module1.cstr((BravaZa.String*)((byte*)nativeWrapper + 40))));
                 GC.KeepAlive(this);
                 return result;
             }
