@@ -22,7 +22,7 @@ namespace BravaZa.GeoCAD.Models
         /// native GDI+ graphics pointer straight to the native printer; the field is
         /// nativeGraphics in the .NET Framework and nativeObject in Mono.
         /// </summary>
-        private static readonly FieldInfo nativeGraphics = ((Type)TypeOfGraphics).GetField(nameof(nativeGraphics), BindingFlags.Instance | BindingFlags.NonPublic) ?? ((Type)TypeOfGraphics).GetField("nativeObject", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly FieldInfo nativeGraphics = TypeOfGraphics.GetField(nameof(nativeGraphics), BindingFlags.Instance | BindingFlags.NonPublic) ?? TypeOfGraphics.GetField("nativeObject", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal readonly IFilterGeometry filterGeometry;
 
@@ -113,9 +113,9 @@ namespace BravaZa.GeoCAD.Models
                 {
                     do
                     {
-                        Project value = new Project(*current, false);
-                        value._parentProject = this;
-                        _referenceProjects.Add(value);
+                        Project reference = new Project(*current, false);
+                        reference._parentProject = this;
+                        _referenceProjects.Add(reference);
                         current++;
                     }
                     while (current != last);
@@ -137,8 +137,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int visible = (value ? 1 : 0);
-                nativeWrapper->WMSVisible = visible;
+                nativeWrapper->WMSVisible = value ? 1 : 0;
             }
         }
 
@@ -152,8 +151,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int visible = (value ? 1 : 0);
-                nativeWrapper->WFSVisible = visible;
+                nativeWrapper->WFSVisible = value ? 1 : 0;
             }
         }
 
@@ -168,8 +166,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int visible = (value ? 1 : 0);
-                nativeWrapper->CADVisible = visible;
+                nativeWrapper->CADVisible = value ? 1 : 0;
             }
         }
 
@@ -183,8 +180,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int visible = (value ? 1 : 0);
-                nativeWrapper->CADVisible = visible;
+                nativeWrapper->CADVisible = value ? 1 : 0;
             }
         }
 
@@ -222,9 +218,9 @@ namespace BravaZa.GeoCAD.Models
                 {
                     foreach (KeyValuePair<string, object> item in ownValues)
                     {
-                        if (item.Value is IDisposable disposable2)
+                        if (item.Value is IDisposable disposable)
                         {
-                            disposable2.Dispose();
+                            disposable.Dispose();
                         }
                     }
                 }
@@ -311,10 +307,9 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                var result = _activeLineType;
                 // With no line type chosen, falls back to the first native line type, which
                 // assumes the list holds at least one entry.
-                return result ?? GetLineType(0);
+                return _activeLineType ?? GetLineType(0);
             }
             set
             {
@@ -397,9 +392,8 @@ namespace BravaZa.GeoCAD.Models
                 {
                     stringBuilder.Append("( & ) ");
                 }
-                string value = FileName;
-                string text = ((!string.IsNullOrWhiteSpace(value)) ? value : "Yeni Proje");
-                stringBuilder.Append(text);
+                string fileName = FileName;
+                stringBuilder.Append(!string.IsNullOrWhiteSpace(fileName) ? fileName : "Yeni Proje");
                 if (nativeWrapper->Changed())
                 {
                     stringBuilder.Append(" *");
@@ -468,8 +462,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int webMapActive = (value ? 1 : 0);
-                nativeWrapper->WebMapActive = webMapActive;
+                nativeWrapper->WebMapActive = value ? 1 : 0;
             }
         }
 
@@ -958,16 +951,15 @@ namespace BravaZa.GeoCAD.Models
         {
             // Copies every layer starting at arrayIndex; the array must hold arrayIndex plus Count
             // slots or indexing throws.
-            int num = 0;
+            int index = 0;
             if (0 < Count)
             {
                 do
                 {
-                    Layer value = new Layer(*(*nativeWrapper)[num]);
-                    array[num + arrayIndex] = value;
-                    num++;
+                    array[index + arrayIndex] = new Layer(*(*nativeWrapper)[index]);
+                    index++;
                 }
-                while (num < Count);
+                while (index < Count);
             }
         }
 
@@ -990,8 +982,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                Layer result = new Layer(*(*nativeWrapper)[index]);
-                return result;
+                return new Layer(*(*nativeWrapper)[index]);
             }
             set
             {
@@ -1054,13 +1045,13 @@ namespace BravaZa.GeoCAD.Models
         {
             // Returns null on an empty project; otherwise wraps the last layer before removing it
             // from the native list, so the caller still holds a handle to it.
-            int num = nativeWrapper->Count() - 1;
-            if (num == -1)
+            int last = nativeWrapper->Count() - 1;
+            if (last == -1)
             {
                 return null;
             }
-            Layer result = new Layer(*(*nativeWrapper)[num]);
-            nativeWrapper->RemoveAt(num);
+            Layer result = new Layer(*(*nativeWrapper)[last]);
+            nativeWrapper->RemoveAt(last);
             return result;
         }
 
@@ -1113,8 +1104,7 @@ namespace BravaZa.GeoCAD.Models
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                int visible = (value ? 1 : 0);
-                nativeWrapper->Visible = visible;
+                nativeWrapper->Visible = value ? 1 : 0;
             }
         }
 
@@ -1139,35 +1129,34 @@ namespace BravaZa.GeoCAD.Models
             // Allocates the native project block from the engine's allocator, which frees every
             // project. The block is freed here only when the clone call throws before the flag is
             // set; on success the native project built in it is handed to the new wrapper.
-            BravaZa.GeoCAD.Project* ptr = (BravaZa.GeoCAD.Project*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.Project));
-            bool flag = false;
+            BravaZa.GeoCAD.Project* block = (BravaZa.GeoCAD.Project*)Module1.@new((uint)sizeof(BravaZa.GeoCAD.Project));
+            bool cloned = false;
             BravaZa.GeoCAD.Project* wrapper;
             try
             {
-                if (ptr != null)
+                if (block != null)
                 {
-                    wrapper = ptr->Clone(nativeWrapper);
-                    flag = true;
+                    wrapper = block->Clone(nativeWrapper);
+                    cloned = true;
                 }
                 else
                 {
                     wrapper = null;
-                    flag = true;
+                    cloned = true;
                 }
             }
             finally
             {
                 // The flag is set on both branches, so the block is freed only when Clone throws;
                 // once the native copy exists, ownership passes to the returned Project.
-                if (!flag)
+                if (!cloned)
                 {
-                    Module1.delete(ptr, (uint)sizeof(BravaZa.GeoCAD.Project));
+                    Module1.delete(block, (uint)sizeof(BravaZa.GeoCAD.Project));
                 }
             }
             // Passing true walks the native reference list of the clone and wraps each reference
             // project as well.
-            Project result = new Project(wrapper, true);
-            return result;
+            return new Project(wrapper, true);
         }
 
         public unsafe double PixelToDistance(int pixel)
@@ -1254,20 +1243,19 @@ namespace BravaZa.GeoCAD.Models
                 var fontFamilies = &(*nativeWrapper).fontFamilies;
                 // Element count of the native string vector; each entry is converted from ANSI in
                 // order.
-                uint num = (uint)(fontFamilies->_Mylast - fontFamilies->_Myfirst);
-                string[] array = new string[num];
-                uint num2 = 0u;
-                if (0u < num)
+                uint count = (uint)(fontFamilies->_Mylast - fontFamilies->_Myfirst);
+                string[] names = new string[count];
+                uint index = 0u;
+                if (0u < count)
                 {
                     do
                     {
-                        string result = Marshal.PtrToStringAnsi(new IntPtr((fontFamilies->_Myfirst + num2)->GetChars()));
-                        array[num2] = result;
-                        num2++;
+                        names[index] = Marshal.PtrToStringAnsi(new IntPtr((fontFamilies->_Myfirst + index)->GetChars()));
+                        index++;
                     }
-                    while (num2 < num);
+                    while (index < count);
                 }
-                return array;
+                return names;
             }
         }
 
@@ -1299,8 +1287,7 @@ namespace BravaZa.GeoCAD.Models
             [return: MarshalAs(UnmanagedType.U1)]
             public unsafe bool MoveNext()
             {
-                uint num = index;
-                if (num >= nativeWrapper->lineTypes.Size())
+                if (index >= nativeWrapper->lineTypes.Size())
                 {
                     // Reaching the end pushes the index past the size so that later MoveNext calls
                     // keep returning false until Reset.
@@ -1308,7 +1295,7 @@ namespace BravaZa.GeoCAD.Models
                 }
                 // The line type index is narrowed to short, which limits this enumeration to 32767
                 // entries.
-                current = new LineType((short)index, nativeWrapper->lineTypes[num]);
+                current = new LineType((short)index, nativeWrapper->lineTypes[index]);
                 index++;
                 return true;
             }
