@@ -27,21 +27,21 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     /// </summary>
     public unsafe LinearRing(int vertexCount, RingState state)
     {
-        Types.LinearRing* ptr = (Types.LinearRing*)global::Module1.@new(12u);
+        Types.LinearRing* block = (Types.LinearRing*)global::Module1.@new(12u);
         // The flag is set right after the native constructor returns, so the finally block frees
         // the raw allocation only when that constructor throws.
         bool constructed = false;
-        Types.LinearRing* ptr2;
+        Types.LinearRing* ring;
         try
         {
-            if (ptr != null)
+            if (block != null)
             {
-                ptr2 = global::Module1.gsg(ptr);
+                ring = global::Module1.gsg(block);
                 constructed = true;
             }
             else
             {
-                ptr2 = null;
+                ring = null;
                 constructed = true;
             }
         }
@@ -49,12 +49,12 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
         {
             if (!constructed)
             {
-                global::Module1.delete((void*)ptr, 12u);
+                global::Module1.delete(block, 12u);
             }
         }
-        // If the allocation returned null, ptr2 is null and the State write faults here.
-        nativeWrapper = ptr2;
-        ptr2->State = (int)state;
+        // If the allocation returned null, ring is null and the State write faults here.
+        nativeWrapper = ring;
+        ring->State = (int)state;
         global::Module1.grv((PolyVertexArray*)nativeWrapper, (uint)vertexCount);
         // Keeps this object reachable until the native calls above have finished with its pointer.
         GC.KeepAlive(this);
@@ -87,19 +87,19 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         get
         {
-            Types.Vertex2D* ptr = (Types.Vertex2D*)global::Module1.@new(16u);
+            Types.Vertex2D* block = (Types.Vertex2D*)global::Module1.@new(16u);
             bool constructed = false;
-            Types.Vertex2D* ptr2;
+            Types.Vertex2D* centroid;
             try
             {
-                if (ptr != null)
+                if (block != null)
                 {
-                    ptr2 = global::Module1.hmn((PolyVertexArray*)nativeWrapper, ptr);
+                    centroid = global::Module1.hmn((PolyVertexArray*)nativeWrapper, block);
                     constructed = true;
                 }
                 else
                 {
-                    ptr2 = null;
+                    centroid = null;
                     constructed = true;
                 }
             }
@@ -107,10 +107,10 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
             {
                 if (!constructed)
                 {
-                    global::Module1.delete((void*)ptr, 16u);
+                    global::Module1.delete(block, 16u);
                 }
             }
-            Vertex2D result = new Vertex2D(ptr2);
+            Vertex2D result = new Vertex2D(centroid);
             GC.KeepAlive(this);
             return result;
         }
@@ -122,8 +122,8 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
         {
             // The vertex count is read first and passed with the raw vertex array to the
             // orientation test.
-            uint num = global::Module1.grp((PolyVertexArray*)nativeWrapper);
-            bool result = global::Module1.hps(global::Module1.grq((PolyVertexArray*)nativeWrapper), num);
+            uint count = global::Module1.grp((PolyVertexArray*)nativeWrapper);
+            bool result = global::Module1.hps(global::Module1.grq((PolyVertexArray*)nativeWrapper), count);
             GC.KeepAlive(this);
             return result;
         }
@@ -137,11 +137,11 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         if (Dispose2Free)
         {
-            Types.LinearRing* ptr = nativeWrapper;
-            if (ptr != null)
+            Types.LinearRing* ring = nativeWrapper;
+            if (ring != null)
             {
-                global::Module1.gsi(ptr);
-                global::Module1.delete((void*)ptr, 12u);
+                global::Module1.gsi(ring);
+                global::Module1.delete(ring, 12u);
             }
         }
         nativeWrapper = null;
@@ -151,8 +151,8 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public virtual bool IsPointIn(IVertex2D vertex)
     {
         void* pointer = vertex.VertexHandle.ToPointer();
-        int num = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
-        bool result = global::Module1.eby(global::Module1.grq((PolyVertexArray*)nativeWrapper), num, (Types.Vertex2D*)pointer);
+        int count = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
+        bool result = global::Module1.eby(global::Module1.grq((PolyVertexArray*)nativeWrapper), count, (Types.Vertex2D*)pointer);
         GC.KeepAlive(this);
         return result;
     }
@@ -160,20 +160,19 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public virtual bool IsPointOn(IVertex2D vertex, double tolerance, bool onlyVertex)
     {
         void* pointer = vertex.VertexHandle.ToPointer();
-        int num = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
+        int count = (int)global::Module1.grp((PolyVertexArray*)nativeWrapper);
         // The native search returns -1 when no vertex or edge lies within tolerance; 24 is passed
         // as the element stride in bytes. With onlyVertex set, only vertices are matched.
-        int num2 = ((global::Module1.ciz((void*)global::Module1.grq((PolyVertexArray*)nativeWrapper), num, 24, (Types.Vertex2D*)pointer, tolerance, onlyVertex ? 1 : 0) != -1) ? 1 : 0);
+        bool found = global::Module1.ciz(global::Module1.grq((PolyVertexArray*)nativeWrapper), count, 24, (Types.Vertex2D*)pointer, tolerance, onlyVertex ? 1 : 0) != -1;
         GC.KeepAlive(this);
-        return (byte)num2 != 0;
+        return found;
     }
 
     public IntPtr Handle
     {
         get
         {
-            IntPtr result = (IntPtr)nativeWrapper;
-            return result;
+            return (IntPtr)nativeWrapper;
         }
     }
 
@@ -200,7 +199,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public unsafe IPolyVertex First()
     {
         // Returns null for an empty ring instead of reading element 0.
-        BravaZa.GeoCAD.Internals.PolyVertex result = ((global::Module1.grp((PolyVertexArray*)nativeWrapper) == 0) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)0)));
+        BravaZa.GeoCAD.Internals.PolyVertex result = ((global::Module1.grp((PolyVertexArray*)nativeWrapper) == 0) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, 0u)));
         GC.KeepAlive(this);
         return result;
     }
@@ -209,8 +208,8 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         // On an empty ring the unsigned count minus 1 wraps to uint.MaxValue, which is taken to
         // mean there is no last vertex.
-        uint num = global::Module1.grp((PolyVertexArray*)nativeWrapper) - 1;
-        BravaZa.GeoCAD.Internals.PolyVertex result = ((num == uint.MaxValue) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, num)));
+        uint last = global::Module1.grp((PolyVertexArray*)nativeWrapper) - 1;
+        BravaZa.GeoCAD.Internals.PolyVertex result = ((last == uint.MaxValue) ? null : new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, last)));
         GC.KeepAlive(this);
         return result;
     }
@@ -305,9 +304,9 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         get
         {
-            uint result = global::Module1.grp((PolyVertexArray*)nativeWrapper);
+            uint count = global::Module1.grp((PolyVertexArray*)nativeWrapper);
             GC.KeepAlive(this);
-            return (int)result;
+            return (int)count;
         }
     }
 
@@ -316,8 +315,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public virtual void Add(IPolyVertex item)
     {
         void* pointer = item.VertexHandle.ToPointer();
-        Types.LinearRing* ptr = nativeWrapper;
-        global::Module1.hmj((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
+        global::Module1.hmj((PolyVertexArray*)nativeWrapper, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
     }
 
@@ -331,8 +329,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public unsafe bool Contains(IPolyVertex item)
     {
         void* pointer = item.VertexHandle.ToPointer();
-        Types.LinearRing* ptr = nativeWrapper;
-        bool result = global::Module1.hmq((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
+        bool result = global::Module1.hmq((PolyVertexArray*)nativeWrapper, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
         return result;
     }
@@ -345,8 +342,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         for (int i = 0; i < Count; i++)
         {
-            BravaZa.GeoCAD.Internals.PolyVertex polyVertex = new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)i));
-            array[i + arrayIndex] = polyVertex;
+            array[i + arrayIndex] = new BravaZa.GeoCAD.Internals.PolyVertex(global::Module1.hme((PolyVertexArray*)nativeWrapper, (uint)i));
         }
         GC.KeepAlive(this);
     }
@@ -354,12 +350,12 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public virtual bool Remove(IPolyVertex item)
     {
         // Only the first matching vertex found by IndexOf is removed.
-        int num = IndexOf(item);
-        if (num == -1)
+        int index = IndexOf(item);
+        if (index == -1)
         {
             return false;
         }
-        global::Module1.hml((PolyVertexArray*)nativeWrapper, (uint)num);
+        global::Module1.hml((PolyVertexArray*)nativeWrapper, (uint)index);
         GC.KeepAlive(this);
         return true;
     }
@@ -376,8 +372,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
         set
         {
             void* pointer = value.VertexHandle.ToPointer();
-            Types.LinearRing* ptr = nativeWrapper;
-            global::Module1.hmf((PolyVertexArray*)ptr, (uint)index, (Types.PolyVertex*)pointer);
+            global::Module1.hmf((PolyVertexArray*)nativeWrapper, (uint)index, (Types.PolyVertex*)pointer);
             GC.KeepAlive(this);
         }
     }
@@ -385,8 +380,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public unsafe int IndexOf(IPolyVertex item)
     {
         void* pointer = item.VertexHandle.ToPointer();
-        Types.LinearRing* ptr = nativeWrapper;
-        int result = global::Module1.hmr((PolyVertexArray*)ptr, (Types.PolyVertex*)pointer);
+        int result = global::Module1.hmr((PolyVertexArray*)nativeWrapper, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
         return result;
     }
@@ -394,8 +388,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public virtual void Insert(int index, IPolyVertex item)
     {
         void* pointer = item.VertexHandle.ToPointer();
-        Types.LinearRing* ptr = nativeWrapper;
-        global::Module1.hmk((PolyVertexArray*)ptr, (uint)index, (Types.PolyVertex*)pointer);
+        global::Module1.hmk((PolyVertexArray*)nativeWrapper, (uint)index, (Types.PolyVertex*)pointer);
         GC.KeepAlive(this);
     }
 
@@ -409,8 +402,7 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     {
         get
         {
-            IntPtr result = (IntPtr)nativeWrapper;
-            return result;
+            return (IntPtr)nativeWrapper;
         }
     }
 
@@ -432,16 +424,16 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     /// </summary>
     public bool GetLineSegments(IList<ILineSegment> list)
     {
-        uint num = 0u;
+        uint index = 0u;
         // The count is read again on every pass, so the loop follows the current vertex count.
-        if (num + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper))
+        if (index + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper))
         {
             do
             {
-                list.Add(new BravaZa.GeoCAD.Types.LineSegment(nativeParent, RingIndex, (int)num));
-                num++;
+                list.Add(new BravaZa.GeoCAD.Types.LineSegment(nativeParent, RingIndex, (int)index));
+                index++;
             }
-            while (num + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper));
+            while (index + 1 < global::Module1.grp((PolyVertexArray*)nativeWrapper));
         }
         bool result = global::Module1.grp((PolyVertexArray*)nativeWrapper) > 1;
         GC.KeepAlive(this);
@@ -451,8 +443,8 @@ public unsafe partial class LinearRing : ILinearRing, IDisposable
     public unsafe void Reverse()
     {
         // Reverses the vertex order in place between the array start and its end pointer.
-        Types.PolyVertex* array = global::Module1.hmg((PolyVertexArray*)nativeWrapper);
-        global::Module1.ebz(global::Module1.grq((PolyVertexArray*)nativeWrapper), array);
+        Types.PolyVertex* end = global::Module1.hmg((PolyVertexArray*)nativeWrapper);
+        global::Module1.ebz(global::Module1.grq((PolyVertexArray*)nativeWrapper), end);
         GC.KeepAlive(this);
     }
 
