@@ -74,8 +74,7 @@ public abstract unsafe partial class Geometry : IGeometry
     {
         get
         {
-            IntPtr result = (IntPtr)nativeWrapper;
-            return result;
+            return (IntPtr)nativeWrapper;
         }
     }
 
@@ -84,7 +83,7 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             // A geometry counts as selected whenever DGNHandle is non-zero.
-            return ((long)nativeWrapper->DGNHandle != 0) ? true : false;
+            return nativeWrapper->DGNHandle != 0;
         }
     }
 
@@ -180,8 +179,7 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             // The layer name is read from 12 bytes past the start of the native layer object.
-            IntPtr ptr = (IntPtr)(void*)global::Module1.gsl((BravaZa.String*)((byte*)nativeWrapper->TheLayer + 12));
-            string result = Marshal.PtrToStringAnsi(ptr);
+            string result = Marshal.PtrToStringAnsi((IntPtr)global::Module1.gsl((BravaZa.String*)((byte*)nativeWrapper->TheLayer + 12)));
             GC.KeepAlive(this);
             return result;
         }
@@ -194,7 +192,7 @@ public abstract unsafe partial class Geometry : IGeometry
         get => CommandOf(nativeWrapper->Command);
         set
         {
-            BravaZa.GeoCAD.Geometry* ptr = nativeWrapper;
+            BravaZa.GeoCAD.Geometry* geometry = nativeWrapper;
             BravaZa.GeoCAD.Types.Command* handle;
             if (value == null)
             {
@@ -202,11 +200,10 @@ public abstract unsafe partial class Geometry : IGeometry
             }
             else
             {
-                IntPtr handle2 = value.Handle;
-                handle = (BravaZa.GeoCAD.Types.Command*)handle2.ToPointer();
+                handle = (BravaZa.GeoCAD.Types.Command*)value.Handle.ToPointer();
             }
             // A null command passes a null pointer to the native setter.
-            global::Module1.grf(ptr, handle);
+            global::Module1.grf(geometry, handle);
             GC.KeepAlive(this);
         }
     }
@@ -218,8 +215,7 @@ public abstract unsafe partial class Geometry : IGeometry
     public virtual unsafe bool LocationForPolygon(IPolygon3D polygon, BravaZa.GeoCAD.Types.GeometryLocation location)
     {
         void* pointer = polygon.Handle.ToPointer();
-        BravaZa.GeoCAD.Geometry* ptr = nativeWrapper;
-        bool result = global::Module1.hnj(ptr, (BravaZa.GeoCAD.Polygon3D*)pointer, (GeometryLocation)location);
+        bool result = global::Module1.hnj(nativeWrapper, (BravaZa.GeoCAD.Polygon3D*)pointer, location);
         GC.KeepAlive(this);
         return result;
     }
@@ -229,9 +225,9 @@ public abstract unsafe partial class Geometry : IGeometry
         afn* fileReferences = &nativeWrapper->FileReferences;
         // The file list holds 24-byte native string entries, so the count is the byte span divided
         // by 24; a span of 72 bytes means 3 files.
-        int num = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
+        int count = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
         GC.KeepAlive(this);
-        return num;
+        return count;
     }
 
     public unsafe string GetFileReference(int index)
@@ -239,16 +235,15 @@ public abstract unsafe partial class Geometry : IGeometry
         afn* fileReferences = &nativeWrapper->FileReferences;
         if (index < (fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24 && index >= 0)
         {
-            eg* ptr = (eg*)(index * 24 + fileReferences->Mypnextnode);
-            sbyte* value = (sbyte*)ptr;
+            eg* entry = (eg*)(index * 24 + fileReferences->Mypnextnode);
+            sbyte* chars = (sbyte*)entry;
             // A capacity of 16 or more, read at offset 20, means the text lives on the heap behind
             // a pointer stored in the entry; smaller strings sit inline in the entry itself.
-            if (16u <= *(uint*)((byte*)ptr + 20))
+            if (16u <= *(uint*)((byte*)entry + 20))
             {
-                value = *(sbyte**)ptr;
+                chars = *(sbyte**)entry;
             }
-            IntPtr ptr2 = (IntPtr)value;
-            string result = Marshal.PtrToStringAnsi(ptr2);
+            string result = Marshal.PtrToStringAnsi((IntPtr)chars);
             GC.KeepAlive(this);
             return result;
         }
@@ -267,9 +262,9 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             afn* fileReferences = &nativeWrapper->FileReferences;
-            int num = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
+            int count = (int)((fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24);
             // The text is built for display in Turkish.
-            string result = $"{(uint)num} Adet Dosya";
+            string result = $"{(uint)count} Adet Dosya";
             GC.KeepAlive(this);
             return result;
         }
@@ -280,24 +275,23 @@ public abstract unsafe partial class Geometry : IGeometry
         get
         {
             afn* fileReferences = &nativeWrapper->FileReferences;
-            uint num = 0u;
+            uint index = 0u;
             // The array is sized from the count before the loop, so the list must not grow while
             // it is filled.
-            string[] array = new string[(fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24];
+            string[] names = new string[(fileReferences->Mynextnode - fileReferences->Mypnextnode) / 24];
             afn* fileReferences2 = &nativeWrapper->FileReferences;
-            if (num < (uint)((fileReferences2->Mynextnode - fileReferences2->Mypnextnode) / 24))
+            if (index < (uint)((fileReferences2->Mynextnode - fileReferences2->Mypnextnode) / 24))
             {
                 do
                 {
-                    string @fileReference = GetFileReference((int)num);
-                    array[num] = @fileReference;
-                    num++;
+                    names[index] = GetFileReference((int)index);
+                    index++;
                     fileReferences2 = &nativeWrapper->FileReferences;
                 }
-                while (num < (uint)((fileReferences2->Mynextnode - fileReferences2->Mypnextnode) / 24));
+                while (index < (uint)((fileReferences2->Mynextnode - fileReferences2->Mypnextnode) / 24));
             }
             GC.KeepAlive(this);
-            return array;
+            return names;
         }
     }
 
