@@ -20,11 +20,10 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     {
         get
         {
-            BravaZa.GeoCAD.Geometry* ptr = nativeWrapper;
+            BravaZa.GeoCAD.Geometry* geometry = nativeWrapper;
             // The embedded vertex sits 72 bytes into the native geometry; a null wrapper gives a
             // zero handle.
-            IntPtr result = (IntPtr)((ptr != null) ? ((void*)((byte*)ptr + 72)) : null);
-            return result;
+            return (IntPtr)((geometry != null) ? ((void*)((byte*)geometry + 72)) : null);
         }
     }
 
@@ -97,9 +96,9 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
 
     public IVertex2D Delta(IVertex2D other)
     {
-        Types.Vertex2D* ptr = global::Module1.Vertex2DDelta((Types.Vertex2D*)Vertex, (Types.Vertex2D*)global::Module1.@new(16u), (Types.Vertex2D*)other.VertexHandle);
+        Types.Vertex2D* delta = global::Module1.Vertex2DDelta((Types.Vertex2D*)Vertex, (Types.Vertex2D*)global::Module1.@new(16u), (Types.Vertex2D*)other.VertexHandle);
         GC.KeepAlive(this);
-        return new Vertex2D(ptr);
+        return new Vertex2D(delta);
     }
 
     public virtual int Hash
@@ -117,10 +116,10 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     /// </summary>
     public double Magnitude()
     {
-        double num = X * X;
-        double num2 = Y * Y + num;
+        double xSquared = X * X;
+        double xySquared = Y * Y + xSquared;
         double z = Z;
-        return Math.Sqrt(Z * z + num2);
+        return Math.Sqrt(Z * z + xySquared);
     }
 
     /// <summary>
@@ -129,23 +128,23 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
     /// </summary>
     public unsafe IVertex3D Cross(IVertex3D other)
     {
-        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        Types.Vertex3D* block = (Types.Vertex3D*)global::Module1.@new(20u);
         bool constructed = false;
-        Types.Vertex3D* ptr2;
+        Types.Vertex3D* vertex;
         try
         {
-            if (ptr != null)
+            if (block != null)
             {
                 // Z is stored as float, so the component loses precision when narrowed.
                 float z = (float)(X * other.Y - Y * other.X);
-                double num = Z * other.X - other.Z * X;
-                double num2 = other.Z * Y - other.Y * Z;
-                ptr2 = global::Module1.gsc(ptr, num, num2, z);
+                double y = Z * other.X - other.Z * X;
+                double x = other.Z * Y - other.Y * Z;
+                vertex = global::Module1.gsc(block, y, x, z);
                 constructed = true;
             }
             else
             {
-                ptr2 = null;
+                vertex = null;
                 constructed = true;
             }
         }
@@ -153,32 +152,32 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
         {
             if (!constructed)
             {
-                global::Module1.delete((void*)ptr, 20u);
+                global::Module1.delete(block, 20u);
             }
         }
-        Vertex3D result = new Vertex3D(ptr2);
+        Vertex3D result = new Vertex3D(vertex);
         GC.KeepAlive(this);
         return result;
     }
 
     public virtual unsafe IVertex3D Add(IVertex3D other)
     {
-        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        Types.Vertex3D* block = (Types.Vertex3D*)global::Module1.@new(20u);
         bool constructed = false;
-        Types.Vertex3D* ptr2;
+        Types.Vertex3D* vertex;
         try
         {
-            if (ptr != null)
+            if (block != null)
             {
                 float z = (float)(Z + other.Z);
                 // The first argument is Y + other.Y and the second is X + other.X, so the native
                 // constructor gets them in this order.
-                ptr2 = global::Module1.gsc(ptr, Y + other.Y, X + other.X, z);
+                vertex = global::Module1.gsc(block, Y + other.Y, X + other.X, z);
                 constructed = true;
             }
             else
             {
-                ptr2 = null;
+                vertex = null;
                 constructed = true;
             }
         }
@@ -186,30 +185,30 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
         {
             if (!constructed)
             {
-                global::Module1.delete((void*)ptr, 20u);
+                global::Module1.delete(block, 20u);
             }
         }
-        Vertex3D result = new Vertex3D(ptr2);
+        Vertex3D result = new Vertex3D(vertex);
         GC.KeepAlive(this);
         return result;
     }
 
     public unsafe IVertex3D Subtract(IVertex3D other)
     {
-        Types.Vertex3D* ptr = (Types.Vertex3D*)global::Module1.@new(20u);
+        Types.Vertex3D* block = (Types.Vertex3D*)global::Module1.@new(20u);
         bool constructed = false;
-        Types.Vertex3D* ptr2;
+        Types.Vertex3D* vertex;
         try
         {
-            if (ptr != null)
+            if (block != null)
             {
                 float z = (float)(Z - other.Z);
-                ptr2 = global::Module1.gsc(ptr, Y - other.Y, X - other.X, z);
+                vertex = global::Module1.gsc(block, Y - other.Y, X - other.X, z);
                 constructed = true;
             }
             else
             {
-                ptr2 = null;
+                vertex = null;
                 constructed = true;
             }
         }
@@ -217,10 +216,10 @@ public abstract unsafe partial class SingleVertexGeometry : Geometry, ISingleVer
         {
             if (!constructed)
             {
-                global::Module1.delete((void*)ptr, 20u);
+                global::Module1.delete(block, 20u);
             }
         }
-        Vertex3D result = new Vertex3D(ptr2);
+        Vertex3D result = new Vertex3D(vertex);
         GC.KeepAlive(this);
         return result;
     }
