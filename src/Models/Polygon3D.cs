@@ -238,7 +238,7 @@ namespace BravaZa.GeoCAD.Models
         public virtual List<ILineSegment> GetLineSegments()
         {
             List<ILineSegment> list = new List<ILineSegment>();
-            GetLineSegments((IList<ILineSegment>)list);
+            GetLineSegments(list);
             return list;
         }
 
@@ -246,7 +246,7 @@ namespace BravaZa.GeoCAD.Models
         {
             // Transforms the vertices in place; Update is not called here.
             foreach (ILinearRing ring in this)
-                transform.Transform<IPolyVertex>((IEnumerable<IPolyVertex>) ring);
+                transform.Transform<IPolyVertex>(ring);
         }
 
         public virtual unsafe void Reverse()
@@ -277,7 +277,7 @@ namespace BravaZa.GeoCAD.Models
                     tolerance);
             // A null native result, such as an empty clip, becomes null rather than an empty
             // polygon, so callers must check.
-            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : (Polygon3D) null;
+            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : null;
         }
 
         public unsafe IPolygon3D ClipPolygon(IPolygon3D polygon, ClipOp clipOp, double tolerance)
@@ -285,7 +285,7 @@ namespace BravaZa.GeoCAD.Models
             GeoCAD.Polygon3D* nativeObjectPtr =
                 NativeMethods.Polygon_Clip((GeoCAD.Polygon3D*) nativeWrapper, (GeoCAD.Polygon3D*) polygon.Handle.ToPointer(), (int) clipOp,
                     tolerance);
-            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : (Polygon3D) null;
+            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : null;
         }
 
         public unsafe IPolygon3D ClipPolygon(IPolygon3D polygon, ClipOp clipOp)
@@ -293,22 +293,22 @@ namespace BravaZa.GeoCAD.Models
             GeoCAD.Polygon3D* nativeObjectPtr =
                 NativeMethods.Polygon_Clip((GeoCAD.Polygon3D*) nativeWrapper, (GeoCAD.Polygon3D*) polygon.Handle.ToPointer(), (int) clipOp,
                     0.1);
-            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : (Polygon3D) null;
+            return nativeObjectPtr != null ? new Polygon3D(nativeObjectPtr) : null;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool ClockwiseCorrection()
         {
-            bool flag = false;
+            bool reversed = false;
             GeoCAD.Polygon3D* polygon = (GeoCAD.Polygon3D*) nativeWrapper;
-            uint num = 0;
+            uint index = 0;
             // The loop is guarded because a do/while would otherwise read ring 0 of a polygon with
             // no rings.
             if (0U < NativeMethods.LinearRingArray_get_Count((LinearRingArray*) ((IntPtr) polygon + 72)))
             {
                 do
                 {
-                    Types.LinearRing* ring = NativeMethods.Polygon_get_Ring(polygon, num);
+                    Types.LinearRing* ring = NativeMethods.Polygon_get_Ring(polygon, index);
                     // A ring whose state int at offset 8 equals 1 is expected to run clockwise;
                     // any other value means counter-clockwise. Rings that disagree are reversed.
                     bool clockwise = *(int*) ((IntPtr) ring + 8) == 1;
@@ -318,14 +318,14 @@ namespace BravaZa.GeoCAD.Models
                     {
                         NativeMethods.PolyVertexArray_Reverse(NativeMethods.PolyVertexArray_get_DataStart((PolyVertexArray*) ring),
                             NativeMethods.PolyVertexArray_get_DataEnd((PolyVertexArray*) ring));
-                        flag = true;
+                        reversed = true;
                     }
-                    ++num;
-                } while (num < NativeMethods.LinearRingArray_get_Count((LinearRingArray*) ((IntPtr) polygon + 72)));
+                    ++index;
+                } while (index < NativeMethods.LinearRingArray_get_Count((LinearRingArray*) ((IntPtr) polygon + 72)));
             }
 
             // Returns true if at least one ring was reversed. Update is not called.
-            return flag;
+            return reversed;
         }
 
         public unsafe IPolygon3D Offset(double offset, JoinType joinType, EndType endType)
