@@ -29,10 +29,10 @@ namespace BravaZa.GeoCAD.Models
         public virtual unsafe ICurveVertex Last()
         {
             // On an empty array, count - 1 wraps to uint.MaxValue, which signals "no vertex".
-            uint num = NativeMethods.Vertex3DArray_get_Count((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) - 1U;
-            return num != uint.MaxValue
+            uint last = NativeMethods.Vertex3DArray_get_Count((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112)) - 1U;
+            return last != uint.MaxValue
                 ? new Internals.CurveVertex(
-                    NativeMethods.Vertex3DArray_GetAt((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (int) num))
+                    NativeMethods.Vertex3DArray_GetAt((Types.Vertex3DArray*) ((IntPtr) nativeWrapper + 112), (int) last))
                 : null;
         }
 
@@ -146,7 +146,7 @@ namespace BravaZa.GeoCAD.Models
 
         public sealed override void Transform(ITransform transform)
         {
-            transform.Transform<ICurveVertex>((IEnumerable<ICurveVertex>) this);
+            transform.Transform<ICurveVertex>(this);
         }
 
         public virtual unsafe void Reverse()
