@@ -21,10 +21,10 @@ namespace BravaZa.GeoCAD.Models
             {
                 var vector = (std.aeq*)nativeWrapper;
                 // The last pointer minus the first counts the raster pointers.
-                var num = (int)(vector->_Mylast - vector->_Myfirst);
+                var count = (int)(vector->_Mylast - vector->_Myfirst);
                 // Keeps this object reachable until the native read above has finished.
                 GC.KeepAlive(this);
-                return num;
+                return count;
             }
         }
 
@@ -43,8 +43,7 @@ namespace BravaZa.GeoCAD.Models
         {
             for (int index = 0; index < Count; ++index)
             {
-                IRaster raster = this[index];
-                array[arrayIndex + index] = raster;
+                array[arrayIndex + index] = this[index];
             }
         }
 
