@@ -83,7 +83,6 @@ namespace BravaZa.GeoCAD.Models
             _selectionParameter = new SelectionParameter();
             _referenceProjects = new List<IProject>();
             _parentProject = null;
-            _parentProject = null;
             LayerSortOrder = LayerSortOrder.Creation;
             nativeWrapper = wrapper;
             SelectColor = 84;
