@@ -60,8 +60,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
                 // Perimeter is computed natively over the current vertex list; nothing is cached,
                 // so each read walks the list again.
                 Vertex3DArray* array = (Vertex3DArray*)((nint)nativeWrapper + 24);
-                double result = global::Module1.hld(array);
-                return result;
+                return global::Module1.hld(array);
             }
         }
     }
@@ -108,8 +107,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.htj((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.htj((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -120,8 +118,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.htl((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.htl((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -132,8 +129,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.htk((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.htk((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -144,8 +140,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.htg((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.htg((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -156,8 +151,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.hth((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.hth((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -168,8 +162,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
         {
             unsafe
             {
-                double result = global::Module1.hti((NativeHelperPoly*)nativeWrapper);
-                return result;
+                return global::Module1.hti((NativeHelperPoly*)nativeWrapper);
             }
         }
     }
@@ -216,8 +209,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
             // Lookup is done natively by vertex pointer; how equality is judged is up to the
             // native routine.
             var vertex = (NativeVertex3D*) hn.ToPointer();
-            var result = global::Module1.hlh(array, vertex);
-            return result;
+            return global::Module1.hlh(array, vertex);
         }
     }
 
@@ -268,8 +260,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
             var hn = item.VertexHandle;
             Vertex3DArray* array = (Vertex3DArray*)((nint)nativeWrapper + 24);
             var vertex = (NativeVertex3D*) hn.ToPointer();
-            var result = global::Module1.hlf(array, vertex);
-            return result;
+            return global::Module1.hlf(array, vertex);
         }
     }
 
@@ -280,8 +271,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
             var hn = item.VertexHandle;
             Vertex3DArray* array = (Vertex3DArray*)((nint)nativeWrapper + 24);
             var vertex = (NativeVertex3D*) hn.ToPointer();
-            var result = global::Module1.hlg(array, vertex);
-            return result;
+            return global::Module1.hlg(array, vertex);
         }
     }
 
@@ -346,8 +336,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
                 // Returns IntPtr.Zero when there is no native wrapper, instead of the bare 24-byte
                 // offset.
                 void* array = wrapper == null ? null : (void*)((nint)wrapper + 24);
-                var result = new IntPtr(array);
-                return result;
+                return new IntPtr(array);
             }
         }
     }
@@ -363,8 +352,7 @@ public partial class HelperPoly : HelperObject, IHelperPolyline
                 Vertex3DArray* array = (Vertex3DArray*)((nint)nativeWrapper + 24);
                 // Area comes from the native routine; per the summary, a self-crossing outline can
                 // yield zero.
-                double result = global::Module1.hle(array);
-                return result;
+                return global::Module1.hle(array);
             }
         }
     }

@@ -2532,8 +2532,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 // Exposes the raw native pointer as an IntPtr. The caller gets the address only
                 // and takes on no ownership of the native object.
-                IntPtr result = new IntPtr(this.nativeWrapper);
-                return result;
+                return new IntPtr(this.nativeWrapper);
             }
         }
 
@@ -2602,8 +2601,7 @@ namespace BravaZa.GeoCAD.Models
             {
                 // Returns the native pointer as an IntPtr. Nothing is copied or owned through this
                 // handle.
-                IntPtr result = new IntPtr(this.nativeWrapper);
-                return result;
+                return new IntPtr(this.nativeWrapper);
             }
         }
 

@@ -190,8 +190,7 @@ namespace BravaZa.GeoCAD.Models
         {
             get
             {
-                IntPtr result = new IntPtr(nativeWrapper);
-                return result;
+                return new IntPtr(nativeWrapper);
             }
         }
 

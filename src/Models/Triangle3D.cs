@@ -313,8 +313,7 @@ namespace BravaZa.GeoCAD.Models
 			// The polygon is updated after the ring is filled, so any derived data is worked out
 			// from all four points.
 			Module1.Polygon3D_Update(p);
-	        var result = ObjectFactory.Default.Polygon3D((Object*) p);
-	        return result;
+	        return ObjectFactory.Default.Polygon3D((Object*) p);
         }
 	}
 }

@@ -89,8 +89,7 @@ public class LineSegment : ILineSegment
     {
         get
         {
-            IntPtr result = new IntPtr(nativeWrapper);
-            return result;
+            return new IntPtr(nativeWrapper);
         }
     }
 
