@@ -21,15 +21,15 @@ public class BarSubItemEx : BarSubItem, IBarItem
 	{
 		// If InitializeComponent throws, the half-built item is disposed before the exception
 		// leaves the constructor.
-		bool flag = false;
+		bool initialized = false;
 		try
 		{
 			InitializeComponent();
-			flag = true;
+			initialized = true;
 		}
 		finally
 		{
-			if (!flag)
+			if (!initialized)
 			{
 				base.Dispose(true);
 			}
