@@ -1,4 +1,4 @@
-// Geometry ([geometry]): wrappers over the engine's records, made through a project's layer or standing alone.
+// Geometry: wrappers over the engine's records, made through a project's layer or standing alone.
 using System;
 using System.Collections.Generic;
 using System.Linq;

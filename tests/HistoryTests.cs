@@ -1,4 +1,4 @@
-// Undo/redo and snapping ([history]).
+// Undo/redo and snapping.
 using System.Collections.Generic;
 using System.Linq;
 using BravaZa.GeoCAD.Interfaces;

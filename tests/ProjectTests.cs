@@ -1,4 +1,4 @@
-// Projects and layers ([project]): the hub, projects, layers, geometry in layers, queries, edits, files, CRS.
+// Projects and layers: the hub, projects, layers, geometry in layers, queries, edits, files, CRS.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Road design ([roaddesign]): the spiral (clothoid) object made in a layer as a host makes it, and the clothoid rules it rests on.
+// Road design: the spiral (clothoid) object made in a layer as a host makes it, and the clothoid rules it rests on.
 using System;
 using System.Linq;
 using BravaZa.GeoCAD.Interfaces;
