@@ -284,6 +284,12 @@ namespace GeoCAD.Tests
 			new CreatePoint(project, v => picked = v, 10);
 			Click(150, 90);
 			Assert.Equal(150.0, picked?.Y);
+			project.SteepMode = true;
+			HostApplication.CreateRing(r => ring = r);
+			foreach (var (y, x) in new[] { (10.0, 10.0), (60.0, 10.0), (65.0, 40.0) }) Click(y, x);
+			Click(150, 90, MouseButtons.Right);
+			Pump(() => ring?.Count == 4);
+			Assert.True(ring[2].IsSame(new Vertex2D(60, 40)));
 			project.Draw();
 			using (var image = control.Snapshot()) Assert.DoesNotContain(Enumerable.Range(0, 20000), i => image.GetPixel(i % 200, i / 200).ToArgb() == HostApplication.GetPaletteColor(project.SelectColor).ToArgb());
 		}

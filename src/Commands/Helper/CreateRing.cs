@@ -200,8 +200,9 @@ namespace BravaZa.GeoCAD.Commands.Helper
             // With two entries the rubber-band vertex is index 1. Otherwise it is Count-2, just
             // before the closing vertex.
             IVertex3D previous = count != 2 ? _helperPoly[count - 2] : _helperPoly[1];
+            // Steep mode squares the cursor to the last placed vertex, just before the rubber band.
             if (Project.SteepMode)
-                Project.CheckSteepMode(_helperPoly[0], Project.MousePosition);
+                Project.CheckSteepMode(_helperPoly[count != 2 ? count - 3 : 0], Project.MousePosition);
             previous.@set(Project.MousePosition);
             // Only once the closing vertex exists, a circle sized to the snap tolerance marks the
             // first vertex when the cursor is within reach of it.
