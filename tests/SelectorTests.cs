@@ -267,6 +267,17 @@ namespace GeoCAD.Tests
 			Assert.True(HostApplication.CopyContainer.Reference.IsSame(list[1][0][0]));
 			Assert.Equal(1, HostApplication.CopyContainer.Project.GetObjectCount(ObjectType.Polygon));
 
+			var unchosen = DialogResult.OK;
+			Ui.WhenShown<PolygonSelectorForm>(f =>
+			{
+				((GridView)Ui.Find<GridControl>(f, "gridControl").MainView).FocusedRowHandle = -1;
+				Ui.Find<SimpleButton>(f, "btSelect").PerformClick();
+				unchosen = f.DialogResult;
+				Ui.Find<SimpleButton>(f, "btCancel").PerformClick();
+			});
+			Assert.Null(PolygonSelectorForm.Execute(list, owner));
+			Assert.Equal(DialogResult.None, unchosen);
+
 			var shown = new List<IPolygon3D>();
 			var place = System.Drawing.Point.Empty;
 			Ui.WhenShown<PolygonSelectorForm>(f =>

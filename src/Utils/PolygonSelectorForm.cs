@@ -314,9 +314,8 @@ namespace BravaZa.GeoCAD.Utils
                 if (form.ShowDialog() != DialogResult.OK)
                     return null;
 
-                // _index is static, so it holds the row handle from the last Select click; it is
-                // read as an index into list, which matches only while the grid is unsorted and
-                // unfiltered.
+                // _index is static, so it holds the list index of the row chosen by the last
+                // Select click.
                 return list[_index];
             }
         }
@@ -621,9 +620,13 @@ namespace BravaZa.GeoCAD.Utils
             }
             else
             {
-                _index = polyView.FocusedRowHandle;
+                // The focused row is looked up in the list, since a sorted or filtered grid's row
+                // handle is not a list index.
+                _index = _polygonList.IndexOf(FocusedQueryPolygon());
                 if (_index > -1)
                     Close();
+                else
+                    this.DialogResult = DialogResult.None;
             }
 
             // Runs after Close because Close on a modal dialog only hides it; the command's
@@ -652,7 +655,7 @@ namespace BravaZa.GeoCAD.Utils
             {
                 if (polyView.FocusedRowHandle != -1)
                 {
-                    var polygon = _polygonList[polyView.FocusedRowHandle];
+                    var polygon = FocusedQueryPolygon();
                     var renderer = _command.Project.ActiveRenderer;
                     if (renderer.SetViewPort(polygon.Extent, true))
                         renderer.Draw();
@@ -676,7 +679,7 @@ namespace BravaZa.GeoCAD.Utils
 
             if (e.FocusedRowHandle >= 0)
             {
-                var polygon = _polygonList[e.FocusedRowHandle];
+                var polygon = (IPolygon3D)polyView.GetRow(e.FocusedRowHandle);
 
                 var renderer = _command.Project.ActiveRenderer;
                 // The slider change below also fires tbTransparent_EditValueChanged, which writes
@@ -745,7 +748,7 @@ namespace BravaZa.GeoCAD.Utils
             }
             if (polyView.FocusedRowHandle >= 0)
             {
-                var polygon = _polygonList[polyView.FocusedRowHandle];
+                var polygon = FocusedQueryPolygon();
                 polygon.Layer.AreaHatchFillAlpha = 255 - tbTransparent.Value;
             }
         }
@@ -765,7 +768,7 @@ namespace BravaZa.GeoCAD.Utils
         {
             if (polyView.FocusedRowHandle != -1)
             {
-                var polygon = _isQueryPreview ? FocusedQueryPolygon() : _polygonList[polyView.FocusedRowHandle];
+                var polygon = FocusedQueryPolygon();
                 if (polygon != null)
                     HostApplication.SingleGeometryInspectorExecutor.Invoke(polygon.Layer
                         .Project, polygon, SingleGeometryInspectorCallback);
@@ -775,13 +778,11 @@ namespace BravaZa.GeoCAD.Utils
         private void btDelete_Click(object sender, EventArgs e)
         {
             int rowHandle;
-            IPolygon3D focusedPolygon = null;
-            if (_isQueryPreview)
-                focusedPolygon = FocusedQueryPolygon();
+            IPolygon3D focusedPolygon = FocusedQueryPolygon();
 
-            // In preview mode the row handle is not used as a list index; the focused object is
-            // looked up in the list instead.
-            rowHandle = _isQueryPreview ? (focusedPolygon == null ? -1 : _polygonList.IndexOf(focusedPolygon)) : polyView.FocusedRowHandle;
+            // The row handle is not used as a list index; the focused object is looked up in the
+            // list instead.
+            rowHandle = focusedPolygon == null ? -1 : _polygonList.IndexOf(focusedPolygon);
             if (rowHandle != -1)
             {
                 DialogResult result = MessageBox.Show("Seçili alanı silmek istediğinize emin misiniz?", "Sil Onay", MessageBoxButtons.YesNo);
