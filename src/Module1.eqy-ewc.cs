@@ -346,8 +346,8 @@ internal partial class Module1
             dqf(_Ptmp_0);
             dqo(_Ptmp_0, _Pmid_0);
         }
-        // This member is moved, not copied: ewc empties the source at offset 92.
-        ewc((std.qk*)((byte*)_Left + 92), (std.qk*)((byte*)_Right + 92));
+        // The vector at offset 92 is copied too, so the source keeps its values.
+        VecFromArray((ArrayStyleVector<double>*)((byte*)_Left + 92), VecToArray((ArrayStyleVector<double>*)((byte*)_Right + 92)));
         *(int*)((byte*)_Left + 104) = *(int*)((byte*)_Right + 104);
         return _Left;
     }
