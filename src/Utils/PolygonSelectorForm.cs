@@ -679,7 +679,7 @@ namespace BravaZa.GeoCAD.Utils
 
             if (e.FocusedRowHandle >= 0)
             {
-                var polygon = (IPolygon3D)polyView.GetRow(e.FocusedRowHandle);
+                var polygon = FocusedQueryPolygon();
 
                 var renderer = _command.Project.ActiveRenderer;
                 // The slider change below also fires tbTransparent_EditValueChanged, which writes
